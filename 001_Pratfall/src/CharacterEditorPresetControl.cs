@@ -1,0 +1,8 @@
+using Godot;
+
+[GlobalClass]
+public partial class CharacterEditorPresetControl : BoxContainer
+{
+    [Export] public Button Button;
+    [Export] public Button DeleteButton;
+}

@@ -1,0 +1,106 @@
+/// <summary>
+/// Values are grouped by hundreds: 1–31 general settings, 101–107 hazards and plants, 200s food,
+/// 300s items, and 400s materials.
+/// </summary>
+public enum CustomGameSettings
+{
+	None = 0,
+	BiomeLength = 1,
+	Reverse = 2,
+	LowGravity = 3,
+	CheckpointAtHydrant = 4,
+	DisableDirectRevive = 5,
+	DisableHydrantRevive = 6,
+	ExplosionRadius = 7,
+	ExplosionDamage = 8,
+	SingleBiome = 9,
+	FixedSeed = 10,
+	FallDamage = 11,
+	FallRagdoll = 12,
+	HighSpeedPickaxe = 13,
+	DiggingStrength = 14,
+	PackageSpawnRate = 15,
+	SnackBoxSpawnRate = 16,
+	ReviveSpawnRate = 17,
+	InfiniteAmmo = 18,
+	WormSpawnFrequency = 19,
+	BatKickSpawnFrequency = 20,
+	BatBombSpawnFrequency = 21,
+	BatEatSpawnFrequency = 22,
+	HealthDrain = 23,
+	DisableRagdollWhenHitByItems = 24,
+	DisableJump = 25,
+	DisableGlowsticks = 26,
+	DisablePickaxe = 27,
+	UseFixedSeed = 28,
+	SelectedPreset = 29,
+	SelectedDifficulty = 30,
+	ClodChance = 31,
+
+	/// <summary>
+	/// Each group starts at its own hundred, so a new general setting must stay below 101.
+	/// </summary>
+	HazardMine = 101,
+	HazardDiggingTrap = 102,
+	HazardBonkShroom = 103,
+	HazardLavaBubble = 104,
+	PlantCucumber = 105,
+	PlantWildMint = 106,
+	PlantSplashberry = 107,
+
+	ItemFoodHam = 200,
+	ItemFoodCannedTuna = 201,
+	ItemFoodMilk = 202,
+	ItemFoodFreezePop = 203,
+	ItemFoodGrapeJuice = 204,
+	ItemFoodDeepDishPizza = 205,
+	ItemFoodSqueakers = 206,
+
+	ItemDingus = 300,
+	ItemArchBean = 301,
+	ItemTrineBean = 302,
+	ItemSproutPod = 303,
+	ItemFoamJar = 304,
+	ItemCheeseBomb = 305,
+	ItemCloudBomb = 306,
+	/// <summary>
+	/// Value 307 has no member, so items are not contiguous. Counting from 300 by index would
+	/// misalign.
+	/// </summary>
+	ItemBomb = 308,
+	ItemBeachBomb = 309,
+	ItemBoomStick = 310,
+	ItemTimeBomb = 311,
+	ItemPopFrog = 312,
+	ItemLongRangeWarp = 313,
+	ItemExtractor = 314,
+	ItemMegaphone = 315,
+	ItemFlareGun = 316,
+	ItemDrillLauncher = 317,
+	ItemFoamCannon = 318,
+	ItemBeamBlaster = 319,
+	ItemZiplineLauncher = 320,
+	ItemThumper = 321,
+	ItemBatHorn = 322,
+
+	/// <summary>
+	/// Materials run without gaps from 400 to 416.
+	/// </summary>
+	MaterialStone = 400,
+	MaterialCrystals = 401,
+	MaterialRockHard = 402,
+	MaterialRockSoft = 403,
+	MaterialIce = 404,
+	MaterialFoam = 405,
+	MaterialRubber = 406,
+	MaterialBridge = 407,
+	MaterialLava = 408,
+	MaterialObsidian = 409,
+	MaterialTasty = 410,
+	MaterialExplosive = 411,
+	MaterialSnow = 412,
+	MaterialClouds = 413,
+	MaterialCarpet = 414,
+	MaterialIceHard = 415,
+	MaterialRockAsh = 416,
+}

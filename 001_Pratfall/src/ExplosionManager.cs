@@ -1,0 +1,742 @@
+using Godot;
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+[Icon("res://addons/landavel_shared_code/editor/icons/entity.svg")]
+[GlobalClass]
+public partial class ExplosionManager : Node3D, IEntity, ILifecycleHandler
+{
+	public NetworkComponent NetworkComponent => EcsHelper.GetComponentRef(ref __internalNetworkComponent, this, ComponentType.NetworkComponent);
+	private NetworkComponent __internalNetworkComponent;
+	public ContactListenerComponent ContactListenerComponent => EcsHelper.GetComponentRef(ref __internalContactListenerComponent, this, ComponentType.ContactListenerComponent);
+	private ContactListenerComponent __internalContactListenerComponent;
+	public GameplayTagComponent GameplayTagComponent => EcsHelper.GetComponentRef(ref __internalGameplayTagComponent, this, ComponentType.GameplayTagComponent);
+	private GameplayTagComponent __internalGameplayTagComponent;
+	public AlignWithVelocityComponent AlignWithVelocityComponent => EcsHelper.GetComponentRef(ref __internalAlignWithVelocityComponent, this, ComponentType.AlignWithVelocityComponent);
+	private AlignWithVelocityComponent __internalAlignWithVelocityComponent;
+	public AnimationTreePhysicsTickComponent AnimationTreePhysicsTickComponent => EcsHelper.GetComponentRef(ref __internalAnimationTreePhysicsTickComponent, this, ComponentType.AnimationTreePhysicsTickComponent);
+	private AnimationTreePhysicsTickComponent __internalAnimationTreePhysicsTickComponent;
+	public AudioPlayerComponent AudioPlayerComponent => EcsHelper.GetComponentRef(ref __internalAudioPlayerComponent, this, ComponentType.AudioPlayerComponent);
+	private AudioPlayerComponent __internalAudioPlayerComponent;
+	public BatEatComponent BatEatComponent => EcsHelper.GetComponentRef(ref __internalBatEatComponent, this, ComponentType.BatEatComponent);
+	private BatEatComponent __internalBatEatComponent;
+	public BatExplodeComponent BatExplodeComponent => EcsHelper.GetComponentRef(ref __internalBatExplodeComponent, this, ComponentType.BatExplodeComponent);
+	private BatExplodeComponent __internalBatExplodeComponent;
+	public BatFlyingMovementComponent BatFlyingMovementComponent => EcsHelper.GetComponentRef(ref __internalBatFlyingMovementComponent, this, ComponentType.BatFlyingMovementComponent);
+	private BatFlyingMovementComponent __internalBatFlyingMovementComponent;
+	public BatKickComponent BatKickComponent => EcsHelper.GetComponentRef(ref __internalBatKickComponent, this, ComponentType.BatKickComponent);
+	private BatKickComponent __internalBatKickComponent;
+	public BiomeFlagPoleComponent BiomeFlagPoleComponent => EcsHelper.GetComponentRef(ref __internalBiomeFlagPoleComponent, this, ComponentType.BiomeFlagPoleComponent);
+	private BiomeFlagPoleComponent __internalBiomeFlagPoleComponent;
+	public BoneAttachmentSyncComponent BoneAttachmentSyncComponent => EcsHelper.GetComponentRef(ref __internalBoneAttachmentSyncComponent, this, ComponentType.BoneAttachmentSyncComponent);
+	private BoneAttachmentSyncComponent __internalBoneAttachmentSyncComponent;
+	public BossHealthComponent BossHealthComponent => EcsHelper.GetComponentRef(ref __internalBossHealthComponent, this, ComponentType.BossHealthComponent);
+	private BossHealthComponent __internalBossHealthComponent;
+	public BuriedMineComponent BuriedMineComponent => EcsHelper.GetComponentRef(ref __internalBuriedMineComponent, this, ComponentType.BuriedMineComponent);
+	private BuriedMineComponent __internalBuriedMineComponent;
+	public CameraShakeComponent CameraShakeComponent => EcsHelper.GetComponentRef(ref __internalCameraShakeComponent, this, ComponentType.CameraShakeComponent);
+	private CameraShakeComponent __internalCameraShakeComponent;
+	public CameraShakeReceiverComponent CameraShakeReceiverComponent => EcsHelper.GetComponentRef(ref __internalCameraShakeReceiverComponent, this, ComponentType.CameraShakeReceiverComponent);
+	private CameraShakeReceiverComponent __internalCameraShakeReceiverComponent;
+	public ChangeLightOverTimeComponent ChangeLightOverTimeComponent => EcsHelper.GetComponentRef(ref __internalChangeLightOverTimeComponent, this, ComponentType.ChangeLightOverTimeComponent);
+	private ChangeLightOverTimeComponent __internalChangeLightOverTimeComponent;
+	public ChangeMaterialContinuouslyComponent ChangeMaterialContinuouslyComponent => EcsHelper.GetComponentRef(ref __internalChangeMaterialContinuouslyComponent, this, ComponentType.ChangeMaterialContinuouslyComponent);
+	private ChangeMaterialContinuouslyComponent __internalChangeMaterialContinuouslyComponent;
+	public CheckpointStatueComponent CheckpointStatueComponent => EcsHelper.GetComponentRef(ref __internalCheckpointStatueComponent, this, ComponentType.CheckpointStatueComponent);
+	private CheckpointStatueComponent __internalCheckpointStatueComponent;
+	public ChunkPhysicsObjectComponent ChunkPhysicsObjectComponent => EcsHelper.GetComponentRef(ref __internalChunkPhysicsObjectComponent, this, ComponentType.ChunkPhysicsObjectComponent);
+	private ChunkPhysicsObjectComponent __internalChunkPhysicsObjectComponent;
+	public CloudRotationComponent CloudRotationComponent => EcsHelper.GetComponentRef(ref __internalCloudRotationComponent, this, ComponentType.CloudRotationComponent);
+	private CloudRotationComponent __internalCloudRotationComponent;
+	public CollisionSoundComponent CollisionSoundComponent => EcsHelper.GetComponentRef(ref __internalCollisionSoundComponent, this, ComponentType.CollisionSoundComponent);
+	private CollisionSoundComponent __internalCollisionSoundComponent;
+	public CoreDamageCrackComponent CoreDamageCrackComponent => EcsHelper.GetComponentRef(ref __internalCoreDamageCrackComponent, this, ComponentType.CoreDamageCrackComponent);
+	private CoreDamageCrackComponent __internalCoreDamageCrackComponent;
+	public CoreDeathComponent CoreDeathComponent => EcsHelper.GetComponentRef(ref __internalCoreDeathComponent, this, ComponentType.CoreDeathComponent);
+	private CoreDeathComponent __internalCoreDeathComponent;
+	public PlayerCosmeticsComponent PlayerCosmeticsComponent => EcsHelper.GetComponentRef(ref __internalPlayerCosmeticsComponent, this, ComponentType.PlayerCosmeticsComponent);
+	private PlayerCosmeticsComponent __internalPlayerCosmeticsComponent;
+	public CrownFloatComponent CrownFloatComponent => EcsHelper.GetComponentRef(ref __internalCrownFloatComponent, this, ComponentType.CrownFloatComponent);
+	private CrownFloatComponent __internalCrownFloatComponent;
+	public DeathComponent DeathComponent => EcsHelper.GetComponentRef(ref __internalDeathComponent, this, ComponentType.DeathComponent);
+	private DeathComponent __internalDeathComponent;
+	public DepthScoreComponent DepthScoreComponent => EcsHelper.GetComponentRef(ref __internalDepthScoreComponent, this, ComponentType.DepthScoreComponent);
+	private DepthScoreComponent __internalDepthScoreComponent;
+	public DespawnWhenTooFarAwayComponent DespawnWhenTooFarAwayComponent => EcsHelper.GetComponentRef(ref __internalDespawnWhenTooFarAwayComponent, this, ComponentType.DespawnWhenTooFarAwayComponent);
+	private DespawnWhenTooFarAwayComponent __internalDespawnWhenTooFarAwayComponent;
+	public DestroyEntityBelowYComponent DestroyEntityBelowYComponent => EcsHelper.GetComponentRef(ref __internalDestroyEntityBelowYComponent, this, ComponentType.DestroyEntityBelowYComponent);
+	private DestroyEntityBelowYComponent __internalDestroyEntityBelowYComponent;
+	public DestroyOnDeathComponent DestroyOnDeathComponent => EcsHelper.GetComponentRef(ref __internalDestroyOnDeathComponent, this, ComponentType.DestroyOnDeathComponent);
+	private DestroyOnDeathComponent __internalDestroyOnDeathComponent;
+	public DiggingMineComponent DiggingMineComponent => EcsHelper.GetComponentRef(ref __internalDiggingMineComponent, this, ComponentType.DiggingMineComponent);
+	private DiggingMineComponent __internalDiggingMineComponent;
+	public DisableVisibilityOnCompatibilityRendererComponent DisableVisibilityOnCompatibilityRendererComponent => EcsHelper.GetComponentRef(ref __internalDisableVisibilityOnCompatibilityRendererComponent, this, ComponentType.DisableVisibilityOnCompatibilityRendererComponent);
+	private DisableVisibilityOnCompatibilityRendererComponent __internalDisableVisibilityOnCompatibilityRendererComponent;
+	public DistanceLightComponent DistanceLightComponent => EcsHelper.GetComponentRef(ref __internalDistanceLightComponent, this, ComponentType.DistanceLightComponent);
+	private DistanceLightComponent __internalDistanceLightComponent;
+	public DogBarkComponent DogBarkComponent => EcsHelper.GetComponentRef(ref __internalDogBarkComponent, this, ComponentType.DogBarkComponent);
+	private DogBarkComponent __internalDogBarkComponent;
+	public EmissiveLightComponent EmissiveLightComponent => EcsHelper.GetComponentRef(ref __internalEmissiveLightComponent, this, ComponentType.EmissiveLightComponent);
+	private EmissiveLightComponent __internalEmissiveLightComponent;
+	public EmoteComponent EmoteComponent => EcsHelper.GetComponentRef(ref __internalEmoteComponent, this, ComponentType.EmoteComponent);
+	private EmoteComponent __internalEmoteComponent;
+	public EnableInteractableOnDugOut EnableInteractableOnDugOut => EcsHelper.GetComponentRef(ref __internalEnableInteractableOnDugOut, this, ComponentType.EnableInteractableOnDugOut);
+	private EnableInteractableOnDugOut __internalEnableInteractableOnDugOut;
+	public EnemySpawnerComponent EnemySpawnerComponent => EcsHelper.GetComponentRef(ref __internalEnemySpawnerComponent, this, ComponentType.EnemySpawnerComponent);
+	private EnemySpawnerComponent __internalEnemySpawnerComponent;
+	public ExplosionComponent ExplosionComponent => EcsHelper.GetComponentRef(ref __internalExplosionComponent, this, ComponentType.ExplosionComponent);
+	private ExplosionComponent __internalExplosionComponent;
+	public ExplosionInstanceComponent ExplosionInstanceComponent => EcsHelper.GetComponentRef(ref __internalExplosionInstanceComponent, this, ComponentType.ExplosionInstanceComponent);
+	private ExplosionInstanceComponent __internalExplosionInstanceComponent;
+	public ExplosionReceiverComponent ExplosionReceiverComponent => EcsHelper.GetComponentRef(ref __internalExplosionReceiverComponent, this, ComponentType.ExplosionReceiverComponent);
+	private ExplosionReceiverComponent __internalExplosionReceiverComponent;
+	public FirstPersonMovementComponent FirstPersonMovementComponent => EcsHelper.GetComponentRef(ref __internalFirstPersonMovementComponent, this, ComponentType.FirstPersonMovementComponent);
+	private FirstPersonMovementComponent __internalFirstPersonMovementComponent;
+	public FlagPoleItemSpawnComponent FlagPoleItemSpawnComponent => EcsHelper.GetComponentRef(ref __internalFlagPoleItemSpawnComponent, this, ComponentType.FlagPoleItemSpawnComponent);
+	private FlagPoleItemSpawnComponent __internalFlagPoleItemSpawnComponent;
+	public FlickerLightSizeComponent FlickerLightSizeComponent => EcsHelper.GetComponentRef(ref __internalFlickerLightSizeComponent, this, ComponentType.FlickerLightSizeComponent);
+	private FlickerLightSizeComponent __internalFlickerLightSizeComponent;
+	public GamemodeSignComponent GamemodeSignComponent => EcsHelper.GetComponentRef(ref __internalGamemodeSignComponent, this, ComponentType.GamemodeSignComponent);
+	private GamemodeSignComponent __internalGamemodeSignComponent;
+	public GameOverOnAllPlayersDeadComponent GameOverOnAllPlayersDeadComponent => EcsHelper.GetComponentRef(ref __internalGameOverOnAllPlayersDeadComponent, this, ComponentType.GameOverOnAllPlayersDeadComponent);
+	private GameOverOnAllPlayersDeadComponent __internalGameOverOnAllPlayersDeadComponent;
+	public GoblinMovementComponent GoblinMovementComponent => EcsHelper.GetComponentRef(ref __internalGoblinMovementComponent, this, ComponentType.GoblinMovementComponent);
+	private GoblinMovementComponent __internalGoblinMovementComponent;
+	public GoblinSpawnComponent GoblinSpawnComponent => EcsHelper.GetComponentRef(ref __internalGoblinSpawnComponent, this, ComponentType.GoblinSpawnComponent);
+	private GoblinSpawnComponent __internalGoblinSpawnComponent;
+	public GoldCoinComponent GoldCoinComponent => EcsHelper.GetComponentRef(ref __internalGoldCoinComponent, this, ComponentType.GoldCoinComponent);
+	private GoldCoinComponent __internalGoldCoinComponent;
+	public HatFallPropellerComponent HatFallPropellerComponent => EcsHelper.GetComponentRef(ref __internalHatFallPropellerComponent, this, ComponentType.HatFallPropellerComponent);
+	private HatFallPropellerComponent __internalHatFallPropellerComponent;
+	public HealOnKillComponent HealOnKillComponent => EcsHelper.GetComponentRef(ref __internalHealOnKillComponent, this, ComponentType.HealOnKillComponent);
+	private HealOnKillComponent __internalHealOnKillComponent;
+	public HitPointsComponent HitPointsComponent => EcsHelper.GetComponentRef(ref __internalHitPointsComponent, this, ComponentType.HitPointsComponent);
+	private HitPointsComponent __internalHitPointsComponent;
+	public HudMarkerComponent HudMarkerComponent => EcsHelper.GetComponentRef(ref __internalHudMarkerComponent, this, ComponentType.HudMarkerComponent);
+	private HudMarkerComponent __internalHudMarkerComponent;
+	public IconComponent IconComponent => EcsHelper.GetComponentRef(ref __internalIconComponent, this, ComponentType.IconComponent);
+	private IconComponent __internalIconComponent;
+	public ImposterReplaceComponent ImposterReplaceComponent => EcsHelper.GetComponentRef(ref __internalImposterReplaceComponent, this, ComponentType.ImposterReplaceComponent);
+	private ImposterReplaceComponent __internalImposterReplaceComponent;
+	public IncreaseLightIntensityOnCompatibilityRendererComponent IncreaseLightIntensityOnCompatibilityRendererComponent => EcsHelper.GetComponentRef(ref __internalIncreaseLightIntensityOnCompatibilityRendererComponent, this, ComponentType.IncreaseLightIntensityOnCompatibilityRendererComponent);
+	private IncreaseLightIntensityOnCompatibilityRendererComponent __internalIncreaseLightIntensityOnCompatibilityRendererComponent;
+	public IncreaseParticlesOnCompatibilityRendererComponent IncreaseParticlesOnCompatibilityRendererComponent => EcsHelper.GetComponentRef(ref __internalIncreaseParticlesOnCompatibilityRendererComponent, this, ComponentType.IncreaseParticlesOnCompatibilityRendererComponent);
+	private IncreaseParticlesOnCompatibilityRendererComponent __internalIncreaseParticlesOnCompatibilityRendererComponent;
+	public InteractableAudioPlayerComponent InteractableAudioPlayerComponent => EcsHelper.GetComponentRef(ref __internalInteractableAudioPlayerComponent, this, ComponentType.InteractableAudioPlayerComponent);
+	private InteractableAudioPlayerComponent __internalInteractableAudioPlayerComponent;
+	public InteractableBounceComponent InteractableBounceComponent => EcsHelper.GetComponentRef(ref __internalInteractableBounceComponent, this, ComponentType.InteractableBounceComponent);
+	private InteractableBounceComponent __internalInteractableBounceComponent;
+	public InteractableChameleonBranchComponent InteractableChameleonBranchComponent => EcsHelper.GetComponentRef(ref __internalInteractableChameleonBranchComponent, this, ComponentType.InteractableChameleonBranchComponent);
+	private InteractableChameleonBranchComponent __internalInteractableChameleonBranchComponent;
+	public InteractableEmissionEnergyCurveComponent InteractableEmissionEnergyCurveComponent => EcsHelper.GetComponentRef(ref __internalInteractableEmissionEnergyCurveComponent, this, ComponentType.InteractableEmissionEnergyCurveComponent);
+	private InteractableEmissionEnergyCurveComponent __internalInteractableEmissionEnergyCurveComponent;
+	public InteractableExplosionComponent InteractableExplosionComponent => EcsHelper.GetComponentRef(ref __internalInteractableExplosionComponent, this, ComponentType.InteractableExplosionComponent);
+	private InteractableExplosionComponent __internalInteractableExplosionComponent;
+	public InteractableGravityComponent InteractableGravityComponent => EcsHelper.GetComponentRef(ref __internalInteractableGravityComponent, this, ComponentType.InteractableGravityComponent);
+	private InteractableGravityComponent __internalInteractableGravityComponent;
+	public InteractableNodeVisibilityComponent InteractableNodeVisibilityComponent => EcsHelper.GetComponentRef(ref __internalInteractableNodeVisibilityComponent, this, ComponentType.InteractableNodeVisibilityComponent);
+	private InteractableNodeVisibilityComponent __internalInteractableNodeVisibilityComponent;
+	public InteractableParticleComponent InteractableParticleComponent => EcsHelper.GetComponentRef(ref __internalInteractableParticleComponent, this, ComponentType.InteractableParticleComponent);
+	private InteractableParticleComponent __internalInteractableParticleComponent;
+	public InteractableScaleCurveComponent InteractableScaleCurveComponent => EcsHelper.GetComponentRef(ref __internalInteractableScaleCurveComponent, this, ComponentType.InteractableScaleCurveComponent);
+	private InteractableScaleCurveComponent __internalInteractableScaleCurveComponent;
+	public InteractableSpinComponent InteractableSpinComponent => EcsHelper.GetComponentRef(ref __internalInteractableSpinComponent, this, ComponentType.InteractableSpinComponent);
+	private InteractableSpinComponent __internalInteractableSpinComponent;
+	public InventoryComponent InventoryComponent => EcsHelper.GetComponentRef(ref __internalInventoryComponent, this, ComponentType.InventoryComponent);
+	private InventoryComponent __internalInventoryComponent;
+	public KnockbackOnHitComponent KnockbackOnHitComponent => EcsHelper.GetComponentRef(ref __internalKnockbackOnHitComponent, this, ComponentType.KnockbackOnHitComponent);
+	private KnockbackOnHitComponent __internalKnockbackOnHitComponent;
+	public LifetimeComponent LifetimeComponent => EcsHelper.GetComponentRef(ref __internalLifetimeComponent, this, ComponentType.LifetimeComponent);
+	private LifetimeComponent __internalLifetimeComponent;
+	public LightBlinkComponent LightBlinkComponent => EcsHelper.GetComponentRef(ref __internalLightBlinkComponent, this, ComponentType.LightBlinkComponent);
+	private LightBlinkComponent __internalLightBlinkComponent;
+	public LineComponent LineComponent => EcsHelper.GetComponentRef(ref __internalLineComponent, this, ComponentType.LineComponent);
+	private LineComponent __internalLineComponent;
+	public LoadLevelVolumeComponent LoadLevelVolumeComponent => EcsHelper.GetComponentRef(ref __internalLoadLevelVolumeComponent, this, ComponentType.LoadLevelVolumeComponent);
+	private LoadLevelVolumeComponent __internalLoadLevelVolumeComponent;
+	public MeshRandomizerComponent MeshRandomizerComponent => EcsHelper.GetComponentRef(ref __internalMeshRandomizerComponent, this, ComponentType.MeshRandomizerComponent);
+	private MeshRandomizerComponent __internalMeshRandomizerComponent;
+	public NetworkContactComponent NetworkContactComponent => EcsHelper.GetComponentRef(ref __internalNetworkContactComponent, this, ComponentType.NetworkContactComponent);
+	private NetworkContactComponent __internalNetworkContactComponent;
+	public NetworkEntitySpawnComponent NetworkEntitySpawnComponent => EcsHelper.GetComponentRef(ref __internalNetworkEntitySpawnComponent, this, ComponentType.NetworkEntitySpawnComponent);
+	private NetworkEntitySpawnComponent __internalNetworkEntitySpawnComponent;
+	public NetworkGroupComponent NetworkGroupComponent => EcsHelper.GetComponentRef(ref __internalNetworkGroupComponent, this, ComponentType.NetworkGroupComponent);
+	private NetworkGroupComponent __internalNetworkGroupComponent;
+	public NetworkVoicePlayerComponent NetworkVoicePlayerComponent => EcsHelper.GetComponentRef(ref __internalNetworkVoicePlayerComponent, this, ComponentType.NetworkVoicePlayerComponent);
+	private NetworkVoicePlayerComponent __internalNetworkVoicePlayerComponent;
+	public NodeRandomizerComponent NodeRandomizerComponent => EcsHelper.GetComponentRef(ref __internalNodeRandomizerComponent, this, ComponentType.NodeRandomizerComponent);
+	private NodeRandomizerComponent __internalNodeRandomizerComponent;
+	public NoFallDamageAreaComponent NoFallDamageAreaComponent => EcsHelper.GetComponentRef(ref __internalNoFallDamageAreaComponent, this, ComponentType.NoFallDamageAreaComponent);
+	private NoFallDamageAreaComponent __internalNoFallDamageAreaComponent;
+	public ParticleComponent ParticleComponent => EcsHelper.GetComponentRef(ref __internalParticleComponent, this, ComponentType.ParticleComponent);
+	private ParticleComponent __internalParticleComponent;
+	public PickaxeHittableComponent PickaxeHittableComponent => EcsHelper.GetComponentRef(ref __internalPickaxeHittableComponent, this, ComponentType.PickaxeHittableComponent);
+	private PickaxeHittableComponent __internalPickaxeHittableComponent;
+	public PickupItemOnDeathComponent PickupItemOnDeathComponent => EcsHelper.GetComponentRef(ref __internalPickupItemOnDeathComponent, this, ComponentType.PickupItemOnDeathComponent);
+	private PickupItemOnDeathComponent __internalPickupItemOnDeathComponent;
+	public PlayerAdvancedModeComponent PlayerAdvancedModeComponent => EcsHelper.GetComponentRef(ref __internalPlayerAdvancedModeComponent, this, ComponentType.PlayerAdvancedModeComponent);
+	private PlayerAdvancedModeComponent __internalPlayerAdvancedModeComponent;
+	public PlayerAmbientParticleComponent PlayerAmbientParticleComponent => EcsHelper.GetComponentRef(ref __internalPlayerAmbientParticleComponent, this, ComponentType.PlayerAmbientParticleComponent);
+	private PlayerAmbientParticleComponent __internalPlayerAmbientParticleComponent;
+	public PlayerAnimationComponent PlayerAnimationComponent => EcsHelper.GetComponentRef(ref __internalPlayerAnimationComponent, this, ComponentType.PlayerAnimationComponent);
+	private PlayerAnimationComponent __internalPlayerAnimationComponent;
+	public PlayerCameraComponent PlayerCameraComponent => EcsHelper.GetComponentRef(ref __internalPlayerCameraComponent, this, ComponentType.PlayerCameraComponent);
+	private PlayerCameraComponent __internalPlayerCameraComponent;
+	public PlayerCatchComponent PlayerCatchComponent => EcsHelper.GetComponentRef(ref __internalPlayerCatchComponent, this, ComponentType.PlayerCatchComponent);
+	private PlayerCatchComponent __internalPlayerCatchComponent;
+	public PlayerCheckpointComponent PlayerCheckpointComponent => EcsHelper.GetComponentRef(ref __internalPlayerCheckpointComponent, this, ComponentType.PlayerCheckpointComponent);
+	private PlayerCheckpointComponent __internalPlayerCheckpointComponent;
+	public PlayerCollisionComponent PlayerCollisionComponent => EcsHelper.GetComponentRef(ref __internalPlayerCollisionComponent, this, ComponentType.PlayerCollisionComponent);
+	private PlayerCollisionComponent __internalPlayerCollisionComponent;
+	public PlayerContactDamageComponent PlayerContactDamageComponent => EcsHelper.GetComponentRef(ref __internalPlayerContactDamageComponent, this, ComponentType.PlayerContactDamageComponent);
+	private PlayerContactDamageComponent __internalPlayerContactDamageComponent;
+	public PlayerCrownComponent PlayerCrownComponent => EcsHelper.GetComponentRef(ref __internalPlayerCrownComponent, this, ComponentType.PlayerCrownComponent);
+	private PlayerCrownComponent __internalPlayerCrownComponent;
+	public PlayerDamageAreaComponent PlayerDamageAreaComponent => EcsHelper.GetComponentRef(ref __internalPlayerDamageAreaComponent, this, ComponentType.PlayerDamageAreaComponent);
+	private PlayerDamageAreaComponent __internalPlayerDamageAreaComponent;
+	public PlayerDistanceLightComponent PlayerDistanceLightComponent => EcsHelper.GetComponentRef(ref __internalPlayerDistanceLightComponent, this, ComponentType.PlayerDistanceLightComponent);
+	private PlayerDistanceLightComponent __internalPlayerDistanceLightComponent;
+	public PlayerDropAdvantageComponent PlayerDropAdvantageComponent => EcsHelper.GetComponentRef(ref __internalPlayerDropAdvantageComponent, this, ComponentType.PlayerDropAdvantageComponent);
+	private PlayerDropAdvantageComponent __internalPlayerDropAdvantageComponent;
+	public PlayerEmoteComponent PlayerEmoteComponent => EcsHelper.GetComponentRef(ref __internalPlayerEmoteComponent, this, ComponentType.PlayerEmoteComponent);
+	private PlayerEmoteComponent __internalPlayerEmoteComponent;
+	public PlayerFallDamageComponent PlayerFallDamageComponent => EcsHelper.GetComponentRef(ref __internalPlayerFallDamageComponent, this, ComponentType.PlayerFallDamageComponent);
+	private PlayerFallDamageComponent __internalPlayerFallDamageComponent;
+	public PlayerGoldAttractorComponent PlayerGoldAttractorComponent => EcsHelper.GetComponentRef(ref __internalPlayerGoldAttractorComponent, this, ComponentType.PlayerGoldAttractorComponent);
+	private PlayerGoldAttractorComponent __internalPlayerGoldAttractorComponent;
+	public PlayerHandSlotComponent PlayerHandSlotComponent => EcsHelper.GetComponentRef(ref __internalPlayerHandSlotComponent, this, ComponentType.PlayerHandSlotComponent);
+	private PlayerHandSlotComponent __internalPlayerHandSlotComponent;
+	public PlayerHealthComponent PlayerHealthComponent => EcsHelper.GetComponentRef(ref __internalPlayerHealthComponent, this, ComponentType.PlayerHealthComponent);
+	private PlayerHealthComponent __internalPlayerHealthComponent;
+	public PlayerHealthDrainComponent PlayerHealthDrainComponent => EcsHelper.GetComponentRef(ref __internalPlayerHealthDrainComponent, this, ComponentType.PlayerHealthDrainComponent);
+	private PlayerHealthDrainComponent __internalPlayerHealthDrainComponent;
+	public PlayerHonkComponent PlayerHonkComponent => EcsHelper.GetComponentRef(ref __internalPlayerHonkComponent, this, ComponentType.PlayerHonkComponent);
+	private PlayerHonkComponent __internalPlayerHonkComponent;
+	public PlayerJourneyRecordComponent PlayerJourneyRecordComponent => EcsHelper.GetComponentRef(ref __internalPlayerJourneyRecordComponent, this, ComponentType.PlayerJourneyRecordComponent);
+	private PlayerJourneyRecordComponent __internalPlayerJourneyRecordComponent;
+	public PlayerLateJoinComponent PlayerLateJoinComponent => EcsHelper.GetComponentRef(ref __internalPlayerLateJoinComponent, this, ComponentType.PlayerLateJoinComponent);
+	private PlayerLateJoinComponent __internalPlayerLateJoinComponent;
+	public PlayerMaterialBootComponent PlayerMaterialBootComponent => EcsHelper.GetComponentRef(ref __internalPlayerMaterialBootComponent, this, ComponentType.PlayerMaterialBootComponent);
+	private PlayerMaterialBootComponent __internalPlayerMaterialBootComponent;
+	public PlayerMeshComponent PlayerMeshComponent => EcsHelper.GetComponentRef(ref __internalPlayerMeshComponent, this, ComponentType.PlayerMeshComponent);
+	private PlayerMeshComponent __internalPlayerMeshComponent;
+	public PlayerMonitorComponent PlayerMonitorComponent => EcsHelper.GetComponentRef(ref __internalPlayerMonitorComponent, this, ComponentType.PlayerMonitorComponent);
+	private PlayerMonitorComponent __internalPlayerMonitorComponent;
+	public PlayerMovementSoundComponent PlayerMovementSoundComponent => EcsHelper.GetComponentRef(ref __internalPlayerMovementSoundComponent, this, ComponentType.PlayerMovementSoundComponent);
+	private PlayerMovementSoundComponent __internalPlayerMovementSoundComponent;
+	public PlayerPickaxeComponent PlayerPickaxeComponent => EcsHelper.GetComponentRef(ref __internalPlayerPickaxeComponent, this, ComponentType.PlayerPickaxeComponent);
+	private PlayerPickaxeComponent __internalPlayerPickaxeComponent;
+	public PlayerPingingComponent PlayerPingingComponent => EcsHelper.GetComponentRef(ref __internalPlayerPingingComponent, this, ComponentType.PlayerPingingComponent);
+	private PlayerPingingComponent __internalPlayerPingingComponent;
+	public PlayerProgressionComponent PlayerProgressionComponent => EcsHelper.GetComponentRef(ref __internalPlayerProgressionComponent, this, ComponentType.PlayerProgressionComponent);
+	private PlayerProgressionComponent __internalPlayerProgressionComponent;
+	public PlayerReviveComponent PlayerReviveComponent => EcsHelper.GetComponentRef(ref __internalPlayerReviveComponent, this, ComponentType.PlayerReviveComponent);
+	private PlayerReviveComponent __internalPlayerReviveComponent;
+	public PlayerSkeletonComponent PlayerSkeletonComponent => EcsHelper.GetComponentRef(ref __internalPlayerSkeletonComponent, this, ComponentType.PlayerSkeletonComponent);
+	private PlayerSkeletonComponent __internalPlayerSkeletonComponent;
+	public PlayerSlideEffectComponent PlayerSlideEffectComponent => EcsHelper.GetComponentRef(ref __internalPlayerSlideEffectComponent, this, ComponentType.PlayerSlideEffectComponent);
+	private PlayerSlideEffectComponent __internalPlayerSlideEffectComponent;
+	public PlayerSpectateOnDeathComponent PlayerSpectateOnDeathComponent => EcsHelper.GetComponentRef(ref __internalPlayerSpectateOnDeathComponent, this, ComponentType.PlayerSpectateOnDeathComponent);
+	private PlayerSpectateOnDeathComponent __internalPlayerSpectateOnDeathComponent;
+	public PlayerTeleportEffectComponent PlayerTeleportEffectComponent => EcsHelper.GetComponentRef(ref __internalPlayerTeleportEffectComponent, this, ComponentType.PlayerTeleportEffectComponent);
+	private PlayerTeleportEffectComponent __internalPlayerTeleportEffectComponent;
+	public PlayerToastComponent PlayerToastComponent => EcsHelper.GetComponentRef(ref __internalPlayerToastComponent, this, ComponentType.PlayerToastComponent);
+	private PlayerToastComponent __internalPlayerToastComponent;
+	public PlayerUnconsciousComponent PlayerUnconsciousComponent => EcsHelper.GetComponentRef(ref __internalPlayerUnconsciousComponent, this, ComponentType.PlayerUnconsciousComponent);
+	private PlayerUnconsciousComponent __internalPlayerUnconsciousComponent;
+	public ProceduralCaveComponent ProceduralCaveComponent => EcsHelper.GetComponentRef(ref __internalProceduralCaveComponent, this, ComponentType.ProceduralCaveComponent);
+	private ProceduralCaveComponent __internalProceduralCaveComponent;
+	public ProjectileRagdollComponent ProjectileRagdollComponent => EcsHelper.GetComponentRef(ref __internalProjectileRagdollComponent, this, ComponentType.ProjectileRagdollComponent);
+	private ProjectileRagdollComponent __internalProjectileRagdollComponent;
+	public PuppyColorComponent PuppyColorComponent => EcsHelper.GetComponentRef(ref __internalPuppyColorComponent, this, ComponentType.PuppyColorComponent);
+	private PuppyColorComponent __internalPuppyColorComponent;
+	public RagdollComponent RagdollComponent => EcsHelper.GetComponentRef(ref __internalRagdollComponent, this, ComponentType.RagdollComponent);
+	private RagdollComponent __internalRagdollComponent;
+	public RandomBarkComponent RandomBarkComponent => EcsHelper.GetComponentRef(ref __internalRandomBarkComponent, this, ComponentType.RandomBarkComponent);
+	private RandomBarkComponent __internalRandomBarkComponent;
+	public RandomScaleSeedPositionComponent RandomScaleSeedPositionComponent => EcsHelper.GetComponentRef(ref __internalRandomScaleSeedPositionComponent, this, ComponentType.RandomScaleSeedPositionComponent);
+	private RandomScaleSeedPositionComponent __internalRandomScaleSeedPositionComponent;
+	public ReviveOnKillComponent ReviveOnKillComponent => EcsHelper.GetComponentRef(ref __internalReviveOnKillComponent, this, ComponentType.ReviveOnKillComponent);
+	private ReviveOnKillComponent __internalReviveOnKillComponent;
+	public RotateComponent RotateComponent => EcsHelper.GetComponentRef(ref __internalRotateComponent, this, ComponentType.RotateComponent);
+	private RotateComponent __internalRotateComponent;
+	public ScreenshotComponent ScreenshotComponent => EcsHelper.GetComponentRef(ref __internalScreenshotComponent, this, ComponentType.ScreenshotComponent);
+	private ScreenshotComponent __internalScreenshotComponent;
+	public SetShaderParamOnCompatibilityRendererComponent SetShaderParamOnCompatibilityRendererComponent => EcsHelper.GetComponentRef(ref __internalSetShaderParamOnCompatibilityRendererComponent, this, ComponentType.SetShaderParamOnCompatibilityRendererComponent);
+	private SetShaderParamOnCompatibilityRendererComponent __internalSetShaderParamOnCompatibilityRendererComponent;
+	public ShakeComponent ShakeComponent => EcsHelper.GetComponentRef(ref __internalShakeComponent, this, ComponentType.ShakeComponent);
+	private ShakeComponent __internalShakeComponent;
+	public ShowRandomMeshComponent ShowRandomMeshComponent => EcsHelper.GetComponentRef(ref __internalShowRandomMeshComponent, this, ComponentType.ShowRandomMeshComponent);
+	private ShowRandomMeshComponent __internalShowRandomMeshComponent;
+	public SpawnEntityOnDeathComponent SpawnEntityOnDeathComponent => EcsHelper.GetComponentRef(ref __internalSpawnEntityOnDeathComponent, this, ComponentType.SpawnEntityOnDeathComponent);
+	private SpawnEntityOnDeathComponent __internalSpawnEntityOnDeathComponent;
+	public SpawnGoldOnDeathComponent SpawnGoldOnDeathComponent => EcsHelper.GetComponentRef(ref __internalSpawnGoldOnDeathComponent, this, ComponentType.SpawnGoldOnDeathComponent);
+	private SpawnGoldOnDeathComponent __internalSpawnGoldOnDeathComponent;
+	public SpawnGrenadesOnExplosionComponent SpawnGrenadesOnExplosionComponent => EcsHelper.GetComponentRef(ref __internalSpawnGrenadesOnExplosionComponent, this, ComponentType.SpawnGrenadesOnExplosionComponent);
+	private SpawnGrenadesOnExplosionComponent __internalSpawnGrenadesOnExplosionComponent;
+	public SpittingEnemyComponent SpittingEnemyComponent => EcsHelper.GetComponentRef(ref __internalSpittingEnemyComponent, this, ComponentType.SpittingEnemyComponent);
+	private SpittingEnemyComponent __internalSpittingEnemyComponent;
+	public StickyComponent StickyComponent => EcsHelper.GetComponentRef(ref __internalStickyComponent, this, ComponentType.StickyComponent);
+	private StickyComponent __internalStickyComponent;
+	public StunAreaComponent StunAreaComponent => EcsHelper.GetComponentRef(ref __internalStunAreaComponent, this, ComponentType.StunAreaComponent);
+	private StunAreaComponent __internalStunAreaComponent;
+	public TalkAnimationBlendComponent TalkAnimationBlendComponent => EcsHelper.GetComponentRef(ref __internalTalkAnimationBlendComponent, this, ComponentType.TalkAnimationBlendComponent);
+	private TalkAnimationBlendComponent __internalTalkAnimationBlendComponent;
+	public ThrowFlareComponent ThrowFlareComponent => EcsHelper.GetComponentRef(ref __internalThrowFlareComponent, this, ComponentType.ThrowFlareComponent);
+	private ThrowFlareComponent __internalThrowFlareComponent;
+	public TrackerHatNumberComponent TrackerHatNumberComponent => EcsHelper.GetComponentRef(ref __internalTrackerHatNumberComponent, this, ComponentType.TrackerHatNumberComponent);
+	private TrackerHatNumberComponent __internalTrackerHatNumberComponent;
+	public TreasureComponent TreasureComponent => EcsHelper.GetComponentRef(ref __internalTreasureComponent, this, ComponentType.TreasureComponent);
+	private TreasureComponent __internalTreasureComponent;
+	public VoxelFieldComponent VoxelFieldComponent => EcsHelper.GetComponentRef(ref __internalVoxelFieldComponent, this, ComponentType.VoxelFieldComponent);
+	private VoxelFieldComponent __internalVoxelFieldComponent;
+	public WaterBubbleComponent WaterBubbleComponent => EcsHelper.GetComponentRef(ref __internalWaterBubbleComponent, this, ComponentType.WaterBubbleComponent);
+	private WaterBubbleComponent __internalWaterBubbleComponent;
+	public WinGameOnDeathComponent WinGameOnDeathComponent => EcsHelper.GetComponentRef(ref __internalWinGameOnDeathComponent, this, ComponentType.WinGameOnDeathComponent);
+	private WinGameOnDeathComponent __internalWinGameOnDeathComponent;
+	public WorldEnvironmentBlendComponent WorldEnvironmentBlendComponent => EcsHelper.GetComponentRef(ref __internalWorldEnvironmentBlendComponent, this, ComponentType.WorldEnvironmentBlendComponent);
+	private WorldEnvironmentBlendComponent __internalWorldEnvironmentBlendComponent;
+	public WorldEnvironmentSettingsComponent WorldEnvironmentSettingsComponent => EcsHelper.GetComponentRef(ref __internalWorldEnvironmentSettingsComponent, this, ComponentType.WorldEnvironmentSettingsComponent);
+	private WorldEnvironmentSettingsComponent __internalWorldEnvironmentSettingsComponent;
+	public WormMovementComponent WormMovementComponent => EcsHelper.GetComponentRef(ref __internalWormMovementComponent, this, ComponentType.WormMovementComponent);
+	private WormMovementComponent __internalWormMovementComponent;
+	public WormSpawnComponent WormSpawnComponent => EcsHelper.GetComponentRef(ref __internalWormSpawnComponent, this, ComponentType.WormSpawnComponent);
+	private WormSpawnComponent __internalWormSpawnComponent;
+	public ZiplineComponent ZiplineComponent => EcsHelper.GetComponentRef(ref __internalZiplineComponent, this, ComponentType.ZiplineComponent);
+	private ZiplineComponent __internalZiplineComponent;
+	public ZiplineUserComponent ZiplineUserComponent => EcsHelper.GetComponentRef(ref __internalZiplineUserComponent, this, ComponentType.ZiplineUserComponent);
+	private ZiplineUserComponent __internalZiplineUserComponent;
+	public InteractableColliderTrackingComponent InteractableColliderTrackingComponent => EcsHelper.GetComponentRef(ref __internalInteractableColliderTrackingComponent, this, ComponentType.InteractableColliderTrackingComponent);
+	private InteractableColliderTrackingComponent __internalInteractableColliderTrackingComponent;
+	public InteractableComponent InteractableComponent => EcsHelper.GetComponentRef(ref __internalInteractableComponent, this, ComponentType.InteractableComponent);
+	private InteractableComponent __internalInteractableComponent;
+	public InteractableHolderComponent InteractableHolderComponent => EcsHelper.GetComponentRef(ref __internalInteractableHolderComponent, this, ComponentType.InteractableHolderComponent);
+	private InteractableHolderComponent __internalInteractableHolderComponent;
+	public GenerateBlobOnContactComponent GenerateBlobOnContactComponent => EcsHelper.GetComponentRef(ref __internalGenerateBlobOnContactComponent, this, ComponentType.GenerateBlobOnContactComponent);
+	private GenerateBlobOnContactComponent __internalGenerateBlobOnContactComponent;
+	public GenerateBridgeTrajectoryComponent GenerateBridgeTrajectoryComponent => EcsHelper.GetComponentRef(ref __internalGenerateBridgeTrajectoryComponent, this, ComponentType.GenerateBridgeTrajectoryComponent);
+	private GenerateBridgeTrajectoryComponent __internalGenerateBridgeTrajectoryComponent;
+	public GenerateSpikeOnBounceComponent GenerateSpikeOnBounceComponent => EcsHelper.GetComponentRef(ref __internalGenerateSpikeOnBounceComponent, this, ComponentType.GenerateSpikeOnBounceComponent);
+	private GenerateSpikeOnBounceComponent __internalGenerateSpikeOnBounceComponent;
+	public InteractableActivateFreezeBootComponent InteractableActivateFreezeBootComponent => EcsHelper.GetComponentRef(ref __internalInteractableActivateFreezeBootComponent, this, ComponentType.InteractableActivateFreezeBootComponent);
+	private InteractableActivateFreezeBootComponent __internalInteractableActivateFreezeBootComponent;
+	public InteractableBatHornComponent InteractableBatHornComponent => EcsHelper.GetComponentRef(ref __internalInteractableBatHornComponent, this, ComponentType.InteractableBatHornComponent);
+	private InteractableBatHornComponent __internalInteractableBatHornComponent;
+	public InteractableBatteryComponent InteractableBatteryComponent => EcsHelper.GetComponentRef(ref __internalInteractableBatteryComponent, this, ComponentType.InteractableBatteryComponent);
+	private InteractableBatteryComponent __internalInteractableBatteryComponent;
+	public InteractableCameraComponent InteractableCameraComponent => EcsHelper.GetComponentRef(ref __internalInteractableCameraComponent, this, ComponentType.InteractableCameraComponent);
+	private InteractableCameraComponent __internalInteractableCameraComponent;
+	public InteractableCrownComponent InteractableCrownComponent => EcsHelper.GetComponentRef(ref __internalInteractableCrownComponent, this, ComponentType.InteractableCrownComponent);
+	private InteractableCrownComponent __internalInteractableCrownComponent;
+	public InteractableDogHoleComponent InteractableDogHoleComponent => EcsHelper.GetComponentRef(ref __internalInteractableDogHoleComponent, this, ComponentType.InteractableDogHoleComponent);
+	private InteractableDogHoleComponent __internalInteractableDogHoleComponent;
+	public InteractableDogPoopComponent InteractableDogPoopComponent => EcsHelper.GetComponentRef(ref __internalInteractableDogPoopComponent, this, ComponentType.InteractableDogPoopComponent);
+	private InteractableDogPoopComponent __internalInteractableDogPoopComponent;
+	public InteractableDrillerComponent InteractableDrillerComponent => EcsHelper.GetComponentRef(ref __internalInteractableDrillerComponent, this, ComponentType.InteractableDrillerComponent);
+	private InteractableDrillerComponent __internalInteractableDrillerComponent;
+	public InteractableDrillLauncherComponent InteractableDrillLauncherComponent => EcsHelper.GetComponentRef(ref __internalInteractableDrillLauncherComponent, this, ComponentType.InteractableDrillLauncherComponent);
+	private InteractableDrillLauncherComponent __internalInteractableDrillLauncherComponent;
+	public InteractableExtractorComponent InteractableExtractorComponent => EcsHelper.GetComponentRef(ref __internalInteractableExtractorComponent, this, ComponentType.InteractableExtractorComponent);
+	private InteractableExtractorComponent __internalInteractableExtractorComponent;
+	public InteractableFeedFoodToPlayer InteractableFeedFoodToPlayer => EcsHelper.GetComponentRef(ref __internalInteractableFeedFoodToPlayer, this, ComponentType.InteractableFeedFoodToPlayer);
+	private InteractableFeedFoodToPlayer __internalInteractableFeedFoodToPlayer;
+	public InteractableFireworksComponent InteractableFireworksComponent => EcsHelper.GetComponentRef(ref __internalInteractableFireworksComponent, this, ComponentType.InteractableFireworksComponent);
+	private InteractableFireworksComponent __internalInteractableFireworksComponent;
+	public InteractableFlareComponent InteractableFlareComponent => EcsHelper.GetComponentRef(ref __internalInteractableFlareComponent, this, ComponentType.InteractableFlareComponent);
+	private InteractableFlareComponent __internalInteractableFlareComponent;
+	public InteractableFoodVoiceModifierComponent InteractableFoodVoiceModifierComponent => EcsHelper.GetComponentRef(ref __internalInteractableFoodVoiceModifierComponent, this, ComponentType.InteractableFoodVoiceModifierComponent);
+	private InteractableFoodVoiceModifierComponent __internalInteractableFoodVoiceModifierComponent;
+	public InteractableGravityModifierComponent InteractableGravityModifierComponent => EcsHelper.GetComponentRef(ref __internalInteractableGravityModifierComponent, this, ComponentType.InteractableGravityModifierComponent);
+	private InteractableGravityModifierComponent __internalInteractableGravityModifierComponent;
+	public InteractableGrenadeComponent InteractableGrenadeComponent => EcsHelper.GetComponentRef(ref __internalInteractableGrenadeComponent, this, ComponentType.InteractableGrenadeComponent);
+	private InteractableGrenadeComponent __internalInteractableGrenadeComponent;
+	public InteractableGunComponent InteractableGunComponent => EcsHelper.GetComponentRef(ref __internalInteractableGunComponent, this, ComponentType.InteractableGunComponent);
+	private InteractableGunComponent __internalInteractableGunComponent;
+	public InteractableHealthPotionComponent InteractableHealthPotionComponent => EcsHelper.GetComponentRef(ref __internalInteractableHealthPotionComponent, this, ComponentType.InteractableHealthPotionComponent);
+	private InteractableHealthPotionComponent __internalInteractableHealthPotionComponent;
+	public InteractableLaserGunComponent InteractableLaserGunComponent => EcsHelper.GetComponentRef(ref __internalInteractableLaserGunComponent, this, ComponentType.InteractableLaserGunComponent);
+	private InteractableLaserGunComponent __internalInteractableLaserGunComponent;
+	public InteractableLoadLevelComponent InteractableLoadLevelComponent => EcsHelper.GetComponentRef(ref __internalInteractableLoadLevelComponent, this, ComponentType.InteractableLoadLevelComponent);
+	private InteractableLoadLevelComponent __internalInteractableLoadLevelComponent;
+	public InteractableMegaphoneComponent InteractableMegaphoneComponent => EcsHelper.GetComponentRef(ref __internalInteractableMegaphoneComponent, this, ComponentType.InteractableMegaphoneComponent);
+	private InteractableMegaphoneComponent __internalInteractableMegaphoneComponent;
+	public InteractablePickupItemComponent InteractablePickupItemComponent => EcsHelper.GetComponentRef(ref __internalInteractablePickupItemComponent, this, ComponentType.InteractablePickupItemComponent);
+	private InteractablePickupItemComponent __internalInteractablePickupItemComponent;
+	public InteractablePlaySoundComponent InteractablePlaySoundComponent => EcsHelper.GetComponentRef(ref __internalInteractablePlaySoundComponent, this, ComponentType.InteractablePlaySoundComponent);
+	private InteractablePlaySoundComponent __internalInteractablePlaySoundComponent;
+	public InteractableReviveAllComponent InteractableReviveAllComponent => EcsHelper.GetComponentRef(ref __internalInteractableReviveAllComponent, this, ComponentType.InteractableReviveAllComponent);
+	private InteractableReviveAllComponent __internalInteractableReviveAllComponent;
+	public InteractableSetUnconsciousComponent InteractableSetUnconsciousComponent => EcsHelper.GetComponentRef(ref __internalInteractableSetUnconsciousComponent, this, ComponentType.InteractableSetUnconsciousComponent);
+	private InteractableSetUnconsciousComponent __internalInteractableSetUnconsciousComponent;
+	public InteractableShowCharacterEditorComponent InteractableShowCharacterEditorComponent => EcsHelper.GetComponentRef(ref __internalInteractableShowCharacterEditorComponent, this, ComponentType.InteractableShowCharacterEditorComponent);
+	private InteractableShowCharacterEditorComponent __internalInteractableShowCharacterEditorComponent;
+	public InteractableShowGameCustomizerComponent InteractableShowGameCustomizerComponent => EcsHelper.GetComponentRef(ref __internalInteractableShowGameCustomizerComponent, this, ComponentType.InteractableShowGameCustomizerComponent);
+	private InteractableShowGameCustomizerComponent __internalInteractableShowGameCustomizerComponent;
+	public InteractableShowInviteOverlayComponent InteractableShowInviteOverlayComponent => EcsHelper.GetComponentRef(ref __internalInteractableShowInviteOverlayComponent, this, ComponentType.InteractableShowInviteOverlayComponent);
+	private InteractableShowInviteOverlayComponent __internalInteractableShowInviteOverlayComponent;
+	public InteractableSpawnerComponent InteractableSpawnerComponent => EcsHelper.GetComponentRef(ref __internalInteractableSpawnerComponent, this, ComponentType.InteractableSpawnerComponent);
+	private InteractableSpawnerComponent __internalInteractableSpawnerComponent;
+	public InteractableStartDrillerComponent InteractableStartDrillerComponent => EcsHelper.GetComponentRef(ref __internalInteractableStartDrillerComponent, this, ComponentType.InteractableStartDrillerComponent);
+	private InteractableStartDrillerComponent __internalInteractableStartDrillerComponent;
+	public InteractableTeleporterComponent InteractableTeleporterComponent => EcsHelper.GetComponentRef(ref __internalInteractableTeleporterComponent, this, ComponentType.InteractableTeleporterComponent);
+	private InteractableTeleporterComponent __internalInteractableTeleporterComponent;
+	public InteractableThumperComponent InteractableThumperComponent => EcsHelper.GetComponentRef(ref __internalInteractableThumperComponent, this, ComponentType.InteractableThumperComponent);
+	private InteractableThumperComponent __internalInteractableThumperComponent;
+	public InteractableTreasureChestComponent InteractableTreasureChestComponent => EcsHelper.GetComponentRef(ref __internalInteractableTreasureChestComponent, this, ComponentType.InteractableTreasureChestComponent);
+	private InteractableTreasureChestComponent __internalInteractableTreasureChestComponent;
+	public InteractableUnlockDogBallAchievementComponent InteractableUnlockDogBallAchievementComponent => EcsHelper.GetComponentRef(ref __internalInteractableUnlockDogBallAchievementComponent, this, ComponentType.InteractableUnlockDogBallAchievementComponent);
+	private InteractableUnlockDogBallAchievementComponent __internalInteractableUnlockDogBallAchievementComponent;
+	public InteractableVendingMachineComponent InteractableVendingMachineComponent => EcsHelper.GetComponentRef(ref __internalInteractableVendingMachineComponent, this, ComponentType.InteractableVendingMachineComponent);
+	private InteractableVendingMachineComponent __internalInteractableVendingMachineComponent;
+	public InteractableWinComponent InteractableWinComponent => EcsHelper.GetComponentRef(ref __internalInteractableWinComponent, this, ComponentType.InteractableWinComponent);
+	private InteractableWinComponent __internalInteractableWinComponent;
+	public InteractableZiplineLauncherComponent InteractableZiplineLauncherComponent => EcsHelper.GetComponentRef(ref __internalInteractableZiplineLauncherComponent, this, ComponentType.InteractableZiplineLauncherComponent);
+	private InteractableZiplineLauncherComponent __internalInteractableZiplineLauncherComponent;
+	public InverseExplosionSnakeComponent InverseExplosionSnakeComponent => EcsHelper.GetComponentRef(ref __internalInverseExplosionSnakeComponent, this, ComponentType.InverseExplosionSnakeComponent);
+	private InverseExplosionSnakeComponent __internalInverseExplosionSnakeComponent;
+	public SpawnMeshOnBounceComponent SpawnMeshOnBounceComponent => EcsHelper.GetComponentRef(ref __internalSpawnMeshOnBounceComponent, this, ComponentType.SpawnMeshOnBounceComponent);
+	private SpawnMeshOnBounceComponent __internalSpawnMeshOnBounceComponent;
+	public InteractionComponent InteractionComponent => EcsHelper.GetComponentRef(ref __internalInteractionComponent, this, ComponentType.InteractionComponent);
+	private InteractionComponent __internalInteractionComponent;
+	public NetworkTransformComponent NetworkTransformComponent => EcsHelper.GetComponentRef(ref __internalNetworkTransformComponent, this, ComponentType.NetworkTransformComponent);
+	private NetworkTransformComponent __internalNetworkTransformComponent;
+	public RotateHolderComponent RotateHolderComponent => EcsHelper.GetComponentRef(ref __internalRotateHolderComponent, this, ComponentType.RotateHolderComponent);
+	private RotateHolderComponent __internalRotateHolderComponent;
+	public ChunkEntityComponent ChunkEntityComponent => EcsHelper.GetComponentRef(ref __internalChunkEntityComponent, this, ComponentType.ChunkEntityComponent);
+	private ChunkEntityComponent __internalChunkEntityComponent;
+	public ChunkLoaderComponent ChunkLoaderComponent => EcsHelper.GetComponentRef(ref __internalChunkLoaderComponent, this, ComponentType.ChunkLoaderComponent);
+	private ChunkLoaderComponent __internalChunkLoaderComponent;
+	public VoxelFieldInstance VoxelFieldInstance => EcsHelper.GetComponentRef(ref __internalVoxelFieldInstance, this, ComponentType.VoxelFieldInstance);
+	private VoxelFieldInstance __internalVoxelFieldInstance;
+	public TestComponent TestComponent => EcsHelper.GetComponentRef(ref __internalTestComponent, this, ComponentType.TestComponent);
+	private TestComponent __internalTestComponent;
+	public StatsRuntimeComponent StatsRuntimeComponent => EcsHelper.GetComponentRef(ref __internalStatsRuntimeComponent, this, ComponentType.StatsRuntimeComponent);
+	private StatsRuntimeComponent __internalStatsRuntimeComponent;
+	
+	public System.Collections.Generic.Dictionary<int, IComponent> Components { get; } = new(IEntity.DefaultComponentsDictCapacity);
+	public static ExplosionManager Instance;
+	
+	[Export] public PackedScene ExplosionInstanceScene;
+	
+	[Export] public int NumParticlesOnDig = 20;
+	[Export] public DynamicParticleSystem ParticleSystem;
+	
+	[Export] public PackedScene WormHoleScene;
+	[Export] public Curve WormHoleScaleCurve;
+	[Export] public float WormHoleAnimationDuration = 1f;
+	[Export] public AudioClip WormHoleSound;
+
+	public override void _EnterTree()
+	{
+		base._EnterTree();
+		Instance = this;
+	}
+
+	public void OnStart()
+	{
+		Network.EventManager.OnNetworkEventReceived += OnNetworkEventReceived;
+	}
+	
+	public void OnDestroy()
+	{
+		Network.EventManager.OnNetworkEventReceived -= OnNetworkEventReceived;
+	}
+	
+	void OnNetworkEventReceived(ushort eventId, NetworkFrameEvent eventData)
+	{
+		if (eventId == Constants.EventIdShovelPosition)
+		{
+			var data = eventData.GetEvent<NetworkEvent<Vector3, Vector3, float, byte>>();
+			ShovelPosition(data.Value1, data.Value2, data.Value3, data.Value4, false);
+		}
+
+		if (eventId == Constants.EventIdChangeFloorAt)
+		{
+			var data = eventData.GetEvent<NetworkEvent<Vector3, float, byte>>();
+			DoChangeMaterialInRadius(data.Value1, data.Value2, ProceduralCaveComponent.Instance.GetMaterialForId(data.Value3));
+		}
+	}
+	
+	public void DoShovel(Vector3 point, Vector3 normal, byte materialId, float radius, bool spawnChunk)
+	{
+		var material = ProceduralCaveComponent.Instance.GetMaterialForId(materialId);
+		ShovelPosition(point, normal, radius * material.DiggableRadiusMultiplier, materialId, spawnChunk);
+		Network.EventManager.SendEvent(Constants.EventIdShovelPosition, new NetworkEvent<Vector3, Vector3, float, byte>(point, normal, radius * material.DiggableRadiusMultiplier, materialId), NetworkMessageSendOption.Reliable, "Constants.EventIdShovelPosition");
+		
+		if (material.SpawnGoldOnDestruction)
+		{
+			GoldManager.Instance.SpawnGoldFromPickaxeAt(point, normal);
+		}
+	}
+	
+	void ShovelPosition(Vector3 pos, Vector3 normal, float radius, byte materialId, bool spawnChunk)
+	{
+		if (!ProceduralCaveComponent.Instance.IsValid() || ProceduralCaveComponent.Instance.VoxelField == null)
+		{
+			return;
+		}
+		
+		ProceduralCaveComponent.Instance.VoxelField.AddSphere(pos, radius, null, true, null, false, null, true, materialId != 17);
+
+		WakeUpGoldInRadius(pos, radius);
+		var material = ProceduralCaveComponent.Instance.GetMaterialForId(materialId);
+		if (material.DestructibleByPickaxe)
+		{
+		    SpawnParticles(NumParticlesOnDig, pos, materialId, radius);
+		}
+
+		ProceduralCaveComponent.Instance.VoxelField.ClearInstancedMeshesAtPosition(pos, 1 + radius);
+
+		if (spawnChunk)
+		{
+			var setting = CustomGameManager.GetGameSettings(CustomGameSettings.ClodChance, CustomGameSettingsClodChance.Normal);
+
+			var useMaterialBasedChance = material.SpawnChunkOnBreaking;
+			var alwaysChunk = false;
+
+			if (setting == CustomGameSettingsClodChance.None)
+			{
+				useMaterialBasedChance = false;
+			}
+			else if (setting == CustomGameSettingsClodChance.Always)
+			{
+				alwaysChunk = true;
+			}
+			else if (setting == CustomGameSettingsClodChance.AllMaterials)
+			{
+				useMaterialBasedChance = true;
+				alwaysChunk = true;
+			}
+
+			if (useMaterialBasedChance)
+			{
+				var seed = ProceduralCaveComponent.Instance.GetPositionSeed(pos.RoundToVector3I());
+				var rand = new Pcg32(seed);
+			
+				if (alwaysChunk || rand.Next(0, 100) < material.SpawnChunkChance)
+				{
+					var chunkSpawnResult = Network.ComponentManager.SpawnNetworkPrefab(material.MaterialChunkScene);
+					var chunkNode = chunkSpawnResult.RootNode as Node3D;
+					var chunkEntity = chunkSpawnResult.RootNode as IEntity;
+
+					chunkNode.GlobalPosition = pos + normal * 0.5f;
+
+					if (chunkEntity.GenerateBlobOnContactComponent.IsValid())
+					{
+						chunkEntity.GenerateBlobOnContactComponent.MaterialId.Value = materialId;
+					}
+				}
+			}
+		}
+	}
+	
+	private void SpawnParticles(int num, Vector3 pos, byte materialId, float radius)
+	{
+		if (!ProceduralCaveComponent.Instance.IsValid() || !DynamicParticleManager.Instance.IsValid())
+		{
+			return;
+		}
+
+		var materialConfig = ProceduralCaveComponent.Instance.GetMaterialForId(materialId);
+		
+        ParticleSystem.SpawnRadius = radius / 2;
+        ParticleSystem.NumParticles = num;
+        DynamicParticleManager.Instance.SpawnParticleSystem(ParticleSystem, pos, materialConfig.ParticleColor);
+	}
+	
+	public void SpawnExplosionInNetwork(Vector3 position, float radius, float damage, float knockback, MaterialConfig material = null, bool isRandomExplosion = false)
+	{
+		if (Network.ComponentManager == null || Network.IsShuttingDown)
+		{
+			return;
+		}
+		
+		var root = Network.ComponentManager.SpawnNetworkPrefab(ExplosionInstanceScene);
+		var node = root.RootNode as Node3D;
+		
+		var entity = node as IEntity;
+		node.GlobalPosition = position;
+		entity.ExplosionInstanceComponent.ExplosionRadius.Value = radius * CustomGameManager.GetGameSettings(CustomGameSettings.ExplosionRadius, 1f);
+		entity.ExplosionInstanceComponent.ExplosionDamage.Value = damage * CustomGameManager.GetGameSettings(CustomGameSettings.ExplosionDamage, 1f);
+		entity.ExplosionInstanceComponent.ExplosionKnockback.Value = knockback;
+		entity.ExplosionInstanceComponent.IsRandomExplosion.Value = isRandomExplosion;
+		entity.ExplosionInstanceComponent.MaterialId.Value = material.IsValid() ? material.MaterialId : -1;
+	}
+
+	public void DoExplosionDamage(Vector3 position, float radius, float damage, float knockback, MaterialConfig material = null, bool isRandomExplosion = false)
+	{
+		if (!ProceduralCaveComponent.Instance.IsValid() || ProceduralCaveComponent.Instance.VoxelField == null)
+		{
+			return;
+		}
+		
+		knockback *= 10f;
+		
+		ProceduralCaveComponent.Instance.VoxelField.AddSphere(position, radius, material, true, null, false, null, true, true);
+		WakeUpGoldInRadius(position, radius);
+
+		IterateEntitiesInRadius(position, radius, entity =>
+		{
+			var hittablePos = entity as Node3D;
+			var distanceToExplosion = hittablePos.GlobalPosition.DistanceTo(position);
+			var savedByInvulnerability = false;
+			
+			if (entity.HitPointsComponent.IsValid())
+			{
+				var dmg = damage;
+				if (entity is Player)
+				{
+					dmg = Mathf.Lerp(damage, 0, Mathf.Clamp(distanceToExplosion / radius, 0, 1f));
+				}
+				
+				var wasAlreadyDead = entity.HitPointsComponent.IsDead();
+				entity.HitPointsComponent.TakeDamage((ushort)dmg);
+				
+				if (entity.HitPointsComponent.IsCurrentlyInvincible())
+				{
+					savedByInvulnerability = true;
+				}
+
+				if (entity is Player && entity == Player.LocalPlayer && entity.DeathComponent.IsDead() && !wasAlreadyDead)
+				{
+					GameEventBus.Instance.SendEvent(GameplayTags.Stats_Gameplay_Died_By_Explosion, new GameEvent<IEntity>(Player.LocalPlayer));
+				}
+			}
+			
+			if (entity.ExplosionReceiverComponent.IsValid())
+			{
+				entity.ExplosionReceiverComponent.OnHitByExplosion(position, isRandomExplosion);
+			}
+			
+			var rigidEntity = entity as RigidBody3DEntity;
+			if (rigidEntity != null && !savedByInvulnerability)
+			{
+				var impulse = Mathf.Lerp(knockback, 0, distanceToExplosion);
+				var dir = position - hittablePos.GlobalPosition;
+				dir.Y = 0.5f; // Always knock them up a little
+				
+				rigidEntity.ApplyCentralImpulseSafe(dir.Normalized() * impulse * rigidEntity.Mass);
+			}
+
+			if (entity.PlayerUnconsciousComponent.IsValid() && !savedByInvulnerability)
+			{
+				entity.PlayerUnconsciousComponent.SetUnconsciousFor(3);
+			}
+		});
+		
+		ProceduralCaveComponent.Instance.VoxelField.ClearInstancedMeshesAtPosition(position, radius + 2);
+	}
+	
+	public void ChangeMaterialInRadius(Vector3 position, float radius, MaterialConfig material)
+	{
+		DoChangeMaterialInRadius(position, radius, material);
+		Network.EventManager.SendEvent(Constants.EventIdChangeFloorAt, new NetworkEvent<Vector3, float, byte>(position, radius, material.MaterialId), NetworkMessageSendOption.Reliable, "Constants.EventIdChangeFloorAt");
+	}
+
+	private void DoChangeMaterialInRadius(Vector3 position, float radius, MaterialConfig material)
+	{
+		ProceduralCaveComponent.Instance.VoxelField.ChangeMaterialInSphere(position, radius, material, null);
+	}
+	
+	public void IterateEntitiesInRadius(Vector3 position, float radius, Action<IEntity> callback)
+	{
+		var spaceState = GetWorld3D().DirectSpaceState;
+        var pointsQuery = new SphereShape3D
+        {
+            Radius = radius,
+        };
+
+        var shapeQuery = new PhysicsShapeQueryParameters3D
+        {
+            Shape = pointsQuery,
+            Transform = Transform3D.Identity with { Origin = position },
+            CollisionMask = 553,
+            CollideWithBodies = true,
+            CollideWithAreas = true,
+        };
+        
+        foreach (var shapeHit in spaceState.IntersectShape(shapeQuery, 64))
+        {
+	        var entity = shapeHit["collider"].Obj as IEntity;
+	        if (entity != null)
+	        {
+		        callback.Invoke(entity);
+	        }
+        }
+	}
+	
+	public void WakeUpGoldInRadius(Vector3 position, float radius)
+	{
+		var spaceState = GetWorld3D().DirectSpaceState;
+		var pointsQuery = new SphereShape3D
+		{
+			Radius = radius,
+		};
+
+		var shapeQuery = new PhysicsShapeQueryParameters3D
+		{
+			Shape = pointsQuery,
+			Transform = Transform3D.Identity with { Origin = position },
+			CollisionMask = 2048,
+			CollideWithBodies = true,
+		};
+        
+		foreach (var shapeHit in spaceState.IntersectShape(shapeQuery, 64))
+		{
+			var entity = shapeHit["collider"].Obj as RigidBody3DCheapEntity;
+			if (entity != null && entity.GoldCoinComponent.IsValid())
+			{
+				entity.ApplyCentralForceSafe(new Vector3(0, 0.001f, 0));
+			}
+		}
+	}
+	
+	public void PlayWormholeAnimation(Vector3 position)
+	{
+		if (LevelManager.GetActiveWorldRoot(out var parent))
+		{
+			WormHoleSound.Play(position, -1);
+
+			var hole = WormHoleScene.Instantiate<Node3D>();
+			parent.AddChild(hole);
+			hole.GlobalPosition = position;
+			hole.Scale = WormHoleScaleCurve.Sample(0f) * Vector3.One;
+
+			LerpJob.Create((j, f) =>
+			{
+				if (hole.IsValid())
+				{
+					hole.Scale = WormHoleScaleCurve.Sample(f) * Vector3.One;
+				}
+			}, _ =>
+			{
+				if (hole.IsValid())
+				{
+					hole.QueueFree();
+				}
+			}, WormHoleAnimationDuration, null);
+		}
+	}
+
+    #region GodotProcessMethods
+    
+	[MethodImpl(MethodImplOptions.AggressiveInlining)]
+	public LifecycleUpdateType GetUpdateType()
+	{
+		return LifecycleUpdateType.None;
+	}
+
+	[MethodImpl(MethodImplOptions.AggressiveInlining)]
+	public void ProcessNotification(int what)
+	{
+		LifecycleHelper.ProcessNotification(this, this, what);
+	}
+	
+	public override void _Notification(int what) 
+	{	
+		ProcessNotification(what);
+	}
+
+	#endregion
+}

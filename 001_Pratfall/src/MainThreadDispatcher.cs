@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Concurrent;
+using Godot;
+
+public partial class MainThreadDispatcher : Node {
+	public static MainThreadDispatcher Instance;
+	private readonly ConcurrentQueue<Action> _actions = new();
+	public override void _Ready() {
+		base._Ready();
+		// The last node to become ready replaces Instance.
+		Instance = this;
+		// Stays idle until Enqueue turns processing on.
+		SetProcess(false);
+	}
+
+	public override void _Process(double delta) {
+		base._Process(delta);
+		try {
+			// A throwing action stops the drain. The rest stay queued, so processing stays on and
+			// they run next frame.
+			while (_actions.TryDequeue(out Action act))
+				act();
+		} catch { }
+
+		if (_actions.IsEmpty) SetProcess(false);
+	}
+
+	public void Enqueue(Action action) {
+		_actions.Enqueue(action);
+		SetProcess(true);
+	}
+
+	public void Clear() {
+		_actions.Clear();
+	}
+}

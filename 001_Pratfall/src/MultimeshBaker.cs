@@ -1,0 +1,7 @@
+using Godot;
+
+[Tool]
+[GlobalClass]
+public partial class MultimeshBaker : Node
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Parameters for one frame; holds only its frame counter.
+/// </summary>
+public struct NetworkFrameParams
+{
+	public uint FrameCount;
+}

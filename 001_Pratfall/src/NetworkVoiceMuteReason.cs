@@ -1,0 +1,10 @@
+public enum NetworkVoiceMuteReason
+{
+    /// <summary>
+    /// PushToTalk is value 0, so a default-initialised reason reads as PushToTalk.
+    /// </summary>
+    PushToTalk,
+    User,
+    SystemBlockList,
+    LocalBlockList,
+}

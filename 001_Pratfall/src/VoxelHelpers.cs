@@ -1,0 +1,23 @@
+using Godot;
+
+// The custom voxel data structure (4 bytes per voxel)
+public struct VoxelData
+{
+    /// <summary>
+    /// Zero or below means solid and positive means air; float.MaxValue marks empty space.
+    /// </summary>
+    public float density; // Used for Marching Cubes sample
+    public byte materialId; // 0-255 texture ID
+}
+public struct SpeedrunLeaderboardUpdate
+{
+    public int Score;
+    public bool Changed;
+    public int NewGlobalRank;
+    public int OldGlobalRank;
+
+    /// <summary>
+    /// Positive when the new rank number is larger than the old one.
+    /// </summary>
+    public int RankChange => NewGlobalRank - OldGlobalRank;
+}
