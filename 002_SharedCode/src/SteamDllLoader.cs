@@ -25,7 +25,7 @@ public static class SteamDllLoader
         // Missing library is only logged, not thrown, so startup continues without Steam.
         if (string.IsNullOrEmpty(steamApiPath) || !File.Exists(steamApiPath))
         {
-            Log.Error($"Steam library does not exist at path:\n{steamApiPath}", color: ConsoleColor.Red);
+            Log.Error($"Steam library does not exist at path:\n{steamApiPath}", consoleColor: ConsoleColor.Red);
             return;
         }
 
@@ -35,7 +35,7 @@ public static class SteamDllLoader
             // Must be read right after LoadLibrary, before any other call can overwrite the last
             // Win32 error.
             int error = Marshal.GetLastWin32Error();
-            Log.Error($"Failed to load Steam library from path:\n{steamApiPath} (error {error})", color: ConsoleColor.Red);
+            Log.Error($"Failed to load Steam library from path:\n{steamApiPath} (error {error})", consoleColor: ConsoleColor.Red);
         }
     }
 

@@ -1,0 +1,9 @@
+namespace SharedCode
+{
+    public enum BuildConfiguration
+    {
+        Debug,
+        Release,
+        Shipping,
+    }
+}

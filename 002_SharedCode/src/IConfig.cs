@@ -1,0 +1,7 @@
+namespace SharedCode
+{
+    public interface IConfig
+    {
+        string FileName { get; set; }
+    }
+}
