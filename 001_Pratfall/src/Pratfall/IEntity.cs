@@ -1,7 +1,6 @@
 #pragma warning disable 8102
 
 using System.Diagnostics.CodeAnalysis;
-using Pratfall.Gamemode;
 using static Pratfall.ComponentExtensions;
 
 namespace Pratfall;
