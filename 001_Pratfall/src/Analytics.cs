@@ -47,7 +47,7 @@ public static class Analytics
     private static readonly ConcurrentQueue<AnalyticsEvent> EventQueue = new();
     private static readonly List<AnalyticsEvent> AnalyticsEvents = new(32);
     private static readonly SemaphoreSlim FlushLock = new(1, 1);
-    private static readonly HttpClient HttpClient = new();
+    private static readonly System.Net.Http.HttpClient HttpClient = new();
     private static readonly JsonSerializerOptions JsonSerializerOptions = new()
     {
         PropertyNamingPolicy = JsonNamingPolicy.CamelCase,

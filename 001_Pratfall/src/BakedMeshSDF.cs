@@ -113,7 +113,7 @@ public partial class BakedMeshSDF : Resource
         return (cellCount, gridOrigin);
     }
 
-    private static float DistancePointTriangle(Vector3 p, Vector3 a, Vector3 b, Vector3 c)
+    internal static float DistancePointTriangle(Vector3 p, Vector3 a, Vector3 b, Vector3 c)
     {
         var ab = b - a;
         var ac = c - a;
@@ -272,7 +272,7 @@ public partial class BakedMeshSDF : Resource
         var n = ab.Cross(ac).Normalized();
         return Math.Abs((p - a).Dot(n));
     }
-    private static bool IsPointInsideMesh(Vector3 p, Vector3[] vertices, int[] indices)
+    internal static bool IsPointInsideMesh(Vector3 p, Vector3[] vertices, int[] indices)
     {
         var count = 0;
         // A ray is cast along +X and crossings are counted. An odd count means the point is

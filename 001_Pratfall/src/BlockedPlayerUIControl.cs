@@ -17,7 +17,7 @@ public partial class BlockedPlayerUIControl : ButtonUIControl
 
     public void ApplyResolvedName(string username)
     {
-        if (!IsValid(this) || !IsValid(Title)) return;
+        if (!this.IsValid() || !Title.IsValid()) return;
         Title.Text = username;
     }
 

@@ -3,7 +3,7 @@ using Godot;
 
 [RequireComponent<NetworkComponent>]
 [GlobalClass]
-[Icon(IComponent.IconPath)]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class BossHealthComponent : Node, IComponent, ILifecycleHandler
 {
     [Export] public Area3D Trigger;

@@ -10,7 +10,7 @@ public partial class BuffBarControl : MarginContainer
     public void SetPlayerBuffComponent(PlayerBuffComponentBase playerBuffComponent)
     {
         _playerBuffComponent = playerBuffComponent;
-        if (IsValid(playerBuffComponent.Icon))
+        if (playerBuffComponent.Icon.IsValid())
         {
             TextureProgressBar.TextureUnder = playerBuffComponent.Icon;
             TextureProgressBar.TextureProgress = playerBuffComponent.Icon;

@@ -1,7 +1,7 @@
 using Godot;
 
 [GlobalClass]
-[Icon(IComponent.IconPath)]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class BuriedMineComponent : Node, IComponent, ILifecycleHandler
 {
 	[Export] public int DetectionRadius = 3;

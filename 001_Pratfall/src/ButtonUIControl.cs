@@ -62,7 +62,7 @@ public partial class ButtonUIControl : UIControlBase
 		_hadFocusLastFrame = hasFocus;
 	}
 
-	private void OnButtonPressedInternal()
+	protected virtual void OnButtonPressedInternal()
 	{
 		if (!IsEnabled)
 		{

@@ -220,9 +220,8 @@ public class ByteBufferReader
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public Half ReadHalf()
     {
-        // This is a numeric conversion of the ushort, not a reinterpretation of its bits as a
-        // half-float.
-        return (Half)ReadUInt16();
+        // Reinterprets the two bytes as the half-float bit pattern Write(Half) sent.
+        return BitConverter.UInt16BitsToHalf(ReadUInt16());
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]

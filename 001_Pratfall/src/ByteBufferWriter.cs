@@ -234,9 +234,8 @@ public class ByteBufferWriter
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Write(Half value)
     {
-        // Converts numerically to ushort rather than reinterpreting bits, so fractions are
-        // truncated and the IEEE half bit pattern is not preserved.
-        Write((ushort)value);
+        // Sends the IEEE half bit pattern, two bytes, so the value survives the trip exactly.
+        Write(BitConverter.HalfToUInt16Bits(value));
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]

@@ -1,7 +1,5 @@
 using Godot;
 using Godot.Collections;
-using static TricksMappingLoader;
-using static CrowdControlMappingLoader;
 
 [GlobalClass]
 public partial class CCEffect : Resource
@@ -12,7 +10,7 @@ public partial class CCEffect : Resource
     [Export] public bool Sellable = true;
     [Export] public bool PoolingDisabled = false;
     [Export]
-    public CCEffectMorality Morality = CCEffectMorality.NEUTRAL;
+    public CCEffectMorality Morality = CCEffectMorality.Neutral;
     [Export] public string DisplayName;
     [Export] public string Description;
     [Export] public int Price = 10;

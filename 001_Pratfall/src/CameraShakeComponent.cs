@@ -91,7 +91,7 @@ public partial class CameraShakeComponent : Node, IComponent, ILifecycleHandler
     /// Each call replaces the previous origin and intensity. The intensity is never decayed here,
     /// so the shake continues until StopShake or a value of 0.01 or less.
     /// </summary>
-    public void Shake(Vector3 position, float intensity)
+    public void Shake(Vector3 position, float intensity = 1f)
     {
         _shakeOriginPosition = position;
         _shakeIntensity = intensity;

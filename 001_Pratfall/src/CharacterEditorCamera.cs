@@ -1,7 +1,7 @@
 using Godot;
 
 [Icon("res://addons/tdd_shared_code/editor/icons/entity.svg")]
-public partial class CharacterEditorCamera : Node3D, IEntity
+public partial class CharacterEditorCamera : Node3D, IEntity, ILifecycleHandler
 {
 	[Export] public Camera3D Camera;
 

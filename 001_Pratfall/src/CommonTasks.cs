@@ -1,3 +1,4 @@
+using System;
 using Godot;
 
 public static class CommonTasks
@@ -45,7 +46,7 @@ public static class CommonTasks
         };
     }
 
-    public static Func<double, bool> FadeIn(Control control, double duration) {
+    public static Func<double, bool> FadeIn(Control control, double duration = 0.25) {
         var time = 0.0;
         return (delta) => {
             // A freed control ends the task instead of throwing.
@@ -75,7 +76,7 @@ public static class CommonTasks
         };
     }
 
-    public static Func<double, bool> FadeOut(Control control, double duration) {
+    public static Func<double, bool> FadeOut(Control control, double duration = 0.25) {
         var time = 0.0;
         return (delta) => {
             if (!GodotExtensions.IsValid(control)) {
@@ -180,7 +181,7 @@ public static class CommonTasks
     /// Every task is ticked every frame, even ones already done, and the result is true only when
     /// all report done together.
     /// </summary>
-    public static Func<double, bool> Combine(Func<double, bool>[] tasks) {
+    public static Func<double, bool> Combine(params Func<double, bool>[] tasks) {
         return (delta) => {
             var isTrue = true;
             foreach (var task in tasks)

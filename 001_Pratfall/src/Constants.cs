@@ -134,6 +134,16 @@ public static class Constants
 
     public const ushort EventIdAnswerVendingMachine = 169;
 
+    public const ushort EventIdPlayerBuffStart = 170;
+
+    public const ushort EventIdDoubleJump = 171;
+
+    public const ushort EventIdCrumbleDestroyStart = 172;
+
+    public const ushort EventIdCrumbleDestroyEnd = 173;
+
+    public const ushort EventIdGumballPop = 174;
+
     /// <summary>
     /// Resource events have their own blocks of ten (food 200s, fuel 210s, rack 220), so gameplay
     /// ids added after 169 must stop before 200 to avoid a clash.

@@ -1,7 +1,5 @@
 using Godot;
 using Pratfall;
-using Pratfall.Components;
-using Pratfall.Network;
 
 [GlobalClass]
 public partial class ControllerDebugUIController : UIViewControllerBase
@@ -206,7 +204,7 @@ public partial class ControllerDebugUIController : UIViewControllerBase
         var position = Player.LocalPlayer.Camera.GlobalPosition + Player.LocalPlayer.Camera.GlobalBasis.Z * -1;
         // Spawned through the network prefab path rather than instantiated locally; the cast
         // assumes the scene root is a Node3D.
-        var instance = ComponentManager.SpawnNetworkPrefab(scene).RootNode as Node3D;
+        var instance = Network.ComponentManager.SpawnNetworkPrefab(scene).RootNode as Node3D;
         instance.GlobalPosition = position;
     }
 

@@ -1,8 +1,5 @@
 using Godot;
 using System;
-using LANDAVEL.Components;
-using LANDAVEL.Godot.Internal;
-using LANDAVEL.Godot.Other;
 
 [GlobalClass, Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class CoreDamageCrackComponent : Node, IComponent, ILifecycleHandler

@@ -1,5 +1,4 @@
 using Godot;
-using Facepunch.Steamworks;
 using System;
 using System.Linq;
 

@@ -1,4 +1,3 @@
-using Facepunch.Steamworks;
 using Godot;
 using Godot.Collections;
 using System;

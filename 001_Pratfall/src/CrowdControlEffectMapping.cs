@@ -1,6 +1,5 @@
 using Godot;
 using Godot.Collections;
-using Facepunch.Steamworks;
 
 [GlobalClass]
 public partial class CrowdControlEffectMapping : Resource

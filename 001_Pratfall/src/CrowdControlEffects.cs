@@ -1,14 +1,5 @@
-using Network;
 using System;
 using Godot;
-
-public enum TimedEffectType
-{
-    Start,
-    Stop,
-    Pause,
-    Resume
-}
 
 [GlobalClass]
 public partial class CrowdControlEffects : Node
@@ -518,7 +509,7 @@ public partial class CrowdControlEffects : Node
     {
         // The prefab is spawned over the network and then immediately placed in the local player's
         // hands, so this always reports success.
-        var actor = ComponentManager.SpawnNetworkPrefab(scene).RootNode as IEntity;
+        var actor = Network.ComponentManager.SpawnNetworkPrefab(scene).RootNode as IEntity;
         Player.LocalPlayer.InteractableHolderComponent.PickupInteractable(actor.InteractableComponent);
 
         return CCEffectResult.SUCCESS;
@@ -571,7 +562,7 @@ public partial class CrowdControlEffects : Node
         ExplosionManager.Instance.DoShovel(position, holdTransform.GlobalBasis.Z, matId, 2f);
         
         // Spawn the entity and move it to position
-        var rsp = ComponentManager.SpawnNetworkPrefab(scene);
+        var rsp = Network.ComponentManager.SpawnNetworkPrefab(scene);
         // The same root node is viewed both as a Node3D, for placement, and as an IEntity, for
         // component access.
         var node = rsp.RootNode as Node3D;

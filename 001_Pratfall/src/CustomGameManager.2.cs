@@ -6,10 +6,8 @@ using Godot.Bridge;
 
 [GlobalClass]
 [Icon("res://addons/tdd_shared_code/editor/icons/entity.svg")]
-public partial class CustomGameManager : Node, IEntity
+public partial class CustomGameManager : Node, IEntity, ILifecycleHandler
 {
-    public static CustomGameManager Instance;
-
     private static string _cachedUserDataPath;
 
     [Export] public CustomGamePreset[] Presets;
@@ -279,14 +277,14 @@ public partial class CustomGameManager : Node, IEntity
         if (!NetworkComponent.HasAuthority())
         {
             NetworkComponent.SendEvent(166, new NetworkEvent<int>((int)difficultyLevel),
-                source: "Constants.EventIdApplyDifficulty");
+                eventIdName: "Constants.EventIdApplyDifficulty");
             return;
         }
 
         ProgressionSettings.Clear();
         switch (difficultyLevel)
         {
-            case DifficultyLevel.None:
+            case DifficultyLevel.Easy:
                 ApplyDifficultyIndex(0);
                 break;
             case DifficultyLevel.Peaceful:
@@ -325,7 +323,7 @@ public partial class CustomGameManager : Node, IEntity
         return Instance.Settings;
     }
 
-    public static T GetGameSettings<T>(CustomGameSettings settings, T defaultValue)
+    public static T GetGameSettings<T>(CustomGameSettings settings, T defaultValue = default)
     {
         if (!Instance.IsValid())
         {
@@ -431,10 +429,10 @@ public partial class CustomGameManager : Node, IEntity
                     Settings = Settings,
                     FixedSeedString = FixedSeedString
                 }, NetworkMessageSendOption.Reliable,
-                source: "Constants.EventIdUpdateCustomGameSettings");
+                eventIdName: "Constants.EventIdUpdateCustomGameSettings");
             NetworkComponent.SendEvent(153,
                 new CustomGameSettingsNetworkEvent { Settings = ProgressionSettings },
-                source: "Constants.EventIdUpdateProgressionGameSettings");
+                eventIdName: "Constants.EventIdUpdateProgressionGameSettings");
             return;
         }
     }

@@ -345,7 +345,7 @@ public partial class CustomGameModeUIController : UIViewControllerBase
 		{
 			button.Disabled = isReadonly;
 			// Readonly buttons also drop out of the focus chain, so gamepad navigation skips them.
-			button.FocusMode = isReadonly ? FocusModeEnum.None : FocusModeEnum.All;
+			button.FocusMode = isReadonly ? Control.FocusModeEnum.None : Control.FocusModeEnum.All;
 		}
 	}
 

@@ -1,6 +1,6 @@
 /// <summary>
 /// Values are grouped by hundreds: 1–31 general settings, 101–107 hazards and plants, 200s food,
-/// 300s items, and 400s materials.
+/// 300s items, 400s materials, and 500s scaled settings.
 /// </summary>
 public enum CustomGameSettings
 {
@@ -103,4 +103,41 @@ public enum CustomGameSettings
 	MaterialCarpet = 414,
 	MaterialIceHard = 415,
 	MaterialRockAsh = 416,
+
+	/// <summary>
+	/// The 500s are the scaled settings of CustomGameManager's range tables (NormalSensibleRanges,
+	/// DefaultCustomGameSettings), in their UI order; each value is an index into the setting's
+	/// multiplier table.
+	/// </summary>
+	Speed = 500,
+	EnemiesCount = 501,
+	EnemyRespawnRate = 502,
+	EnemySpawnMaxXPerRoom = 503,
+	MainGunMagazinesCount = 504,
+	MainGunAmmosPerMagazine = 505,
+	MainGunSpreadMult = 506,
+	MainGunKick = 507,
+	MainGunReload = 508,
+	MainGunRange = 509,
+	MainGunDamage = 510,
+	ExplosiveGunMagazineCount = 511,
+	ExplosiveGunShotsPerMagazines = 512,
+	MagnetGunMagnetismAccuracy = 513,
+	MagnetGunForceMultiplier = 514,
+	MagnetGunPullForceWallDivisor = 515,
+	MagnetGunMaxAttractionVelocity = 516,
+	HarpoonAccuracyMagnetism = 517,
+	HarpoonReloadSpeed = 518,
+	HarpoonHookDistance = 519,
+	GrinderBladesCount = 520,
+	GrinderRotationSpeed = 521,
+	GrinderRoomMovementSpeed = 522,
+	AbilityCooldown = 523,
+	DashCooldown = 524,
+	DashDistance = 525,
+	DashDuration = 526,
+	WallGlideMaxDuration = 527,
+	ShockwaveForceScale = 528,
+	ShockwaveRadiusScale = 529,
+	HeatWaveMaxDuration = 530,
 }

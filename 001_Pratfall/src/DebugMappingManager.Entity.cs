@@ -1,5 +1,4 @@
 using Godot;
-using GameB;
 
 partial class DebugMappingManager
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameB;
 using Godot;
 
 [GlobalClass][Icon("res://addons/tdd_shared_code/editor/icons/entity.svg")]

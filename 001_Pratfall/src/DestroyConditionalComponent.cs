@@ -1,5 +1,4 @@
 using Godot;
-using Network;
 
 [GlobalClass]
 public partial class DestroyConditionalComponent : Node, ILifecycleHandler
@@ -47,12 +46,12 @@ public partial class DestroyConditionalComponent : Node, ILifecycleHandler
 
         // Offline and online are decided by LobbyManager.IsSupportingMultiplayer, so at most one
         // of these two checks can match.
-        if (DestroyInOfflineMode && !LobbyManager.IsSupportingMultiplayer())
+        if (DestroyInOfflineMode && !Network.LobbyManager.IsSupportingMultiplayer())
         {
             DestroyTarget();
         }
 
-        if (DestroyInOnline && LobbyManager.IsSupportingMultiplayer())
+        if (DestroyInOnline && Network.LobbyManager.IsSupportingMultiplayer())
         {
             DestroyTarget();
         }

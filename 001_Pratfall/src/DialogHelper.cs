@@ -1,5 +1,4 @@
 using Godot;
-using SnowyPeakPark.Network;
 using System;
 
 public static class DialogHelper
@@ -19,7 +18,7 @@ public static class DialogHelper
 			if (result)
 			{
 				// 退出游戏
-				SnowyPeakPark.Network.Network.Instance.Shutdown(NetworkShutdownReason.LeavingGame);
+				Network.Instance.Shutdown(NetworkShutdownReason.LeavingGame);
 				// The network is shut down first, then the quit is given a short delay.
 				Game.Quit(0, 0.5f);
 			}
@@ -42,7 +41,7 @@ public static class DialogHelper
 			if (result)
 			{
 				// 退出世界
-				SnowyPeakPark.Network.Network.Instance.Shutdown(NetworkShutdownReason.LeavingLobby);
+				Network.Instance.Shutdown(NetworkShutdownReason.LeavingLobby);
 			}
 		});
 	}
@@ -68,12 +67,12 @@ public static class DialogHelper
 				// The restart is raised both locally and over the network, so this client and its
 				// peers both receive it.
 				GameEventBus.Instance.SendEvent(GameplayTags.Game_Restart, new GameEvent<bool>(false));
-				SnowyPeakPark.Network.Network.EventManager.SendEvent(Constants.EventIdGameRestart, new NetworkEvent<bool>(false), NetworkMessageSendOption.Reliable);
+				Network.EventManager.SendEvent(Constants.EventIdGameRestart, new NetworkEvent<bool>(false), NetworkMessageSendOption.Reliable);
 				// The level load waits for the loading screen callback, and is skipped if the
 				// level manager is no longer valid.
 				LoadingScreenManager.Instance.ShowLoadingScreen(true, () =>
 				{
-					if (LevelManager.Instance.IsValid()) LevelManager.Instance.RequestLevelLoad(LevelTypes.Park);
+					if (LevelManager.Instance.IsValid()) LevelManager.Instance.RequestLevelLoad(0);
 				});
 			}
 			return;

@@ -1,4 +1,3 @@
-using Facepunch.Steamworks;
 using Godot;
 
 /// <summary>

@@ -91,7 +91,7 @@ public partial class DynamicParticleManager : Node3D, IEntity
                     // piece, so each piece shrinks from its own size.
                     particle.Scale = particleScale.Lerp(Vector3.One * 0.01f, p);
                 }, (JobHandle j) => { if (particle.IsValid() && _pool != null) _pool.Return(particle); }, duration: system.ShrinkDuration);
-            }, duration: lifetime);
+            }, lifetime);
         }
     }
 

@@ -1,6 +1,6 @@
 using Godot;
 
-[GlobalClass, Icon(AddonPath.IconFolderPath + "component.svg"), ScriptPath]
+[GlobalClass, Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class EnemySpawnerComponent : Node, IComponent, ILifecycleHandler
 {
     [Export]

@@ -40,6 +40,16 @@ public class EosConfig
     public bool IsLobbyEnabled { get; init; } = true;
 
     /// <summary>
+    /// Enable or disable voice chat through the lobby's RTC room.
+    /// </summary>
+    public bool IsRtcEnabled { get; init; }
+
+    /// <summary>
+    /// Lets the game render the RTC room's received audio itself instead of the RTC output device.
+    /// </summary>
+    public bool RtcUseManualAudioOutput { get; init; }
+
+    /// <summary>
     /// Maximum number of login attempts.
     /// </summary>
     public int MaxLoginAttempts { get; init; } = 3;

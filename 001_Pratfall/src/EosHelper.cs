@@ -1,7 +1,4 @@
 using Godot;
-using EOSGodotCSharp.Common;
-using EOSGodotCSharp.Config;
-using EOSGodotCSharp.Manager;
 
 /// <summary>
 /// Helper class for initializing EOS Online services.

@@ -336,7 +336,7 @@ public static class EosLobbyManager
             // Reached when the search fails or nothing usable matched.
             if (retryCount > 0) // Try again
             {
-                WaitJob.Create(seconds: 2, onComplete: (handle) => FindLobby(roomCode, crossplayPlatform, retryCount - 1, onComplete));
+                WaitJob.Create((handle) => FindLobby(roomCode, crossplayPlatform, retryCount - 1, onComplete), 2);
             }
             else
             {

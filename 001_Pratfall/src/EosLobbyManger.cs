@@ -1,5 +1,4 @@
 using Epic.OnlineServices;
-using Epic.OnlineServices.Auth;
 using Epic.OnlineServices.Lobby;
 using System.Collections.Generic;
 

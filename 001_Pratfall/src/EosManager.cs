@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Net.Http;
 using System.Text.Json;
@@ -21,6 +22,11 @@ public static class EosManager
     public static Epic.OnlineServices.Platform.PlatformInterface Platform { get; private set; }
     public static Epic.OnlineServices.ProductUserId LocalUser { get; private set; }
     public static string LocalUserId { get; private set; }
+    /// <summary>
+    /// True while the local user has an active sanction; set by the sanctions query after each login and kept
+    /// as it was when that query fails.
+    /// </summary>
+    public static bool IsSanctioned { get; private set; }
 
     public static bool Initialize(EosConfig config, bool login)
     {
@@ -126,7 +132,7 @@ public static class EosManager
                     Log.Always("Steam login completed: " + LocalUserId, Log.LogLevel.Info, "[color=brown]EOS[/color]");
 
                     if (Config.IsLobbyEnabled)
-                        EosLobbyManger.Initialize();
+                        EosLobbyManager.Initialize();
 
                     if (Config.IsP2PEnabled)
                         EosP2PManager.Initialize();
@@ -165,7 +171,7 @@ public static class EosManager
                             Log.Always("DeviceId login completed: " + LocalUserId, Log.LogLevel.Info, "[color=brown]EOS[/color]");
 
                             if (Config.IsLobbyEnabled)
-                                EosLobbyManger.Initialize();
+                                EosLobbyManager.Initialize();
 
                             if (Config.IsP2PEnabled)
                                 EosP2PManager.Initialize();
@@ -214,7 +220,7 @@ public static class EosManager
         {
             Epic.OnlineServices.Connect.CreateDeviceIdOptions options = new()
             {
-                DeviceModel = Environment.MachineName
+                DeviceModel = System.Environment.MachineName
             };
 
             Platform.GetConnectInterface().CreateDeviceId(ref options, null, (ref Epic.OnlineServices.Connect.CreateDeviceIdCallbackInfo data) =>
@@ -230,7 +236,7 @@ public static class EosManager
             {
                 Epic.OnlineServices.Connect.CreateDeviceIdOptions options = new()
                 {
-                    DeviceModel = Environment.MachineName
+                    DeviceModel = System.Environment.MachineName
                 };
 
                 Platform.GetConnectInterface().CreateDeviceId(ref options, null, (ref Epic.OnlineServices.Connect.CreateDeviceIdCallbackInfo data) =>
@@ -419,9 +425,255 @@ public static class EosManager
         catch { }
     }
 
+    private static void QuerySanctions(Epic.OnlineServices.ProductUserId user)
+    {
+        Epic.OnlineServices.Sanctions.QueryActivePlayerSanctionsOptions options = new()
+        {
+            TargetUserId = user,
+            LocalUserId = user
+        };
+
+        Platform.GetSanctionsInterface().QueryActivePlayerSanctions(ref options, null, (ref Epic.OnlineServices.Sanctions.QueryActivePlayerSanctionsCallbackInfo data) =>
+        {
+            if (data.ResultCode != Epic.OnlineServices.Result.Success)
+            {
+                Log.Error($"Sanctions query failed: {data.ResultCode}", "[color=brown]EOS[/color]");
+                return;
+            }
+
+            Epic.OnlineServices.Sanctions.GetPlayerSanctionCountOptions countOptions = new() { TargetUserId = user };
+            IsSanctioned = Platform.GetSanctionsInterface().GetPlayerSanctionCount(ref countOptions) > 0;
+        });
+    }
+
+    /// <summary>
+    /// Looks up the display names of the given users in one query. On success the names come in the order of
+    /// the ids, null for a user whose info could not be copied; on failure the list is null.
+    /// </summary>
+    public static void ResolveUserNames(List<Epic.OnlineServices.ProductUserId> userIds, Action<bool, List<string>> onComplete)
+    {
+        Epic.OnlineServices.Connect.QueryProductUserIdMappingsOptions options = new()
+        {
+            LocalUserId = LocalUser,
+            ProductUserIds = userIds.ToArray()
+        };
+
+        Platform.GetConnectInterface().QueryProductUserIdMappings(ref options, null, (ref Epic.OnlineServices.Connect.QueryProductUserIdMappingsCallbackInfo data) =>
+        {
+            if (data.ResultCode != Epic.OnlineServices.Result.Success)
+            {
+                Log.Error($"Resolving user names failed: {data.ResultCode}", "[color=brown]EOS[/color]");
+                onComplete?.Invoke(false, null);
+                return;
+            }
+
+            var userNames = new List<string>(userIds.Count);
+            foreach (var userId in userIds)
+            {
+                Epic.OnlineServices.Connect.CopyProductUserInfoOptions copyOptions = new() { TargetUserId = userId };
+                var result = Platform.GetConnectInterface().CopyProductUserInfo(ref copyOptions, out var accountInfo);
+                userNames.Add(result == Epic.OnlineServices.Result.Success && accountInfo.HasValue ? (string)accountInfo.Value.DisplayName : null);
+            }
+
+            onComplete?.Invoke(true, userNames);
+        });
+    }
+
+    /// <summary>
+    /// The RTC room of the current lobby, or null while there is none.
+    /// </summary>
+    private static Epic.OnlineServices.Utf8String GetRtcRoomName()
+    {
+        return EosLobbyManager.GetRtcRoomName(EosLobbyManager.LobbyId, false);
+    }
+
+    /// <summary>
+    /// Reports each room participant's speaking state and audio status. Returns the notification id, 0 when
+    /// there is no room or the notification could not be added.
+    /// </summary>
+    public static ulong RegisterAddNotifyParticipantUpdated(Action<(Epic.OnlineServices.ProductUserId participantId, bool isSpeaking, Epic.OnlineServices.RTCAudio.RTCAudioStatus audioStatus)> onUpdated)
+    {
+        var roomName = GetRtcRoomName();
+        if (roomName == null) return 0;
+
+        Epic.OnlineServices.RTCAudio.AddNotifyParticipantUpdatedOptions options = new()
+        {
+            LocalUserId = LocalUser,
+            RoomName = roomName
+        };
+
+        return Platform.GetRTCInterface().GetAudioInterface().AddNotifyParticipantUpdated(ref options, null, data =>
+        {
+            onUpdated?.Invoke((data.ParticipantId, data.Speaking, data.AudioStatus));
+        });
+    }
+
+    public static void UnregisterAddNotifyParticipantUpdated(ulong notificationId)
+    {
+        Platform.GetRTCInterface().GetAudioInterface().RemoveNotifyParticipantUpdated(notificationId);
+    }
+
+    /// <summary>
+    /// Calls onChanged whenever a room participant's status changes. Returns the notification id, 0 when there
+    /// is no room or the notification could not be added.
+    /// </summary>
+    public static ulong RegisterAddNotifyParticipantStatusChanged(Action onChanged)
+    {
+        var roomName = GetRtcRoomName();
+        if (roomName == null) return 0;
+
+        Epic.OnlineServices.RTC.AddNotifyParticipantStatusChangedOptions options = new()
+        {
+            LocalUserId = LocalUser,
+            RoomName = roomName
+        };
+
+        return Platform.GetRTCInterface().AddNotifyParticipantStatusChanged(ref options, null, (ref Epic.OnlineServices.RTC.ParticipantStatusChangedCallbackInfo data) =>
+        {
+            onChanged?.Invoke();
+        });
+    }
+
+    public static void UnregisterAddNotifyParticipantStatusChanged(ulong notificationId)
+    {
+        Platform.GetRTCInterface().RemoveNotifyParticipantStatusChanged(notificationId);
+    }
+
+    /// <summary>
+    /// Hands over the local microphone's samples and sample rate before they are sent. Returns the
+    /// notification id, 0 when there is no room or the notification could not be added.
+    /// </summary>
+    public static ulong RegisterAddNotifyAudioBeforeSend(Action<(short[] samples, uint sampleRate)> onAudio)
+    {
+        var roomName = GetRtcRoomName();
+        if (roomName == null) return 0;
+
+        Epic.OnlineServices.RTCAudio.AddNotifyAudioBeforeSendOptions options = new()
+        {
+            LocalUserId = LocalUser,
+            RoomName = roomName
+        };
+
+        return Platform.GetRTCInterface().GetAudioInterface().AddNotifyAudioBeforeSend(ref options, null, data =>
+        {
+            if (data.Buffer.HasValue)
+                onAudio?.Invoke((data.Buffer.Value.Frames, data.Buffer.Value.SampleRate));
+        });
+    }
+
+    public static void UnregisterAddNotifyAudioBeforeSend(ulong notificationId)
+    {
+        Platform.GetRTCInterface().GetAudioInterface().RemoveNotifyAudioBeforeSend(notificationId);
+    }
+
+    /// <summary>
+    /// Hands over each remote participant's own (unmixed) samples before they are played, with the participant
+    /// and sample rate. Returns the notification id, 0 when there is no room or the notification could not be added.
+    /// </summary>
+    public static ulong RegisterAudioBeforeRenderNotify(Action<Epic.OnlineServices.ProductUserId, uint, short[]> onAudio)
+    {
+        var roomName = GetRtcRoomName();
+        if (roomName == null) return 0;
+
+        Epic.OnlineServices.RTCAudio.AddNotifyAudioBeforeRenderOptions options = new()
+        {
+            LocalUserId = LocalUser,
+            RoomName = roomName,
+            UnmixedAudio = true
+        };
+
+        return Platform.GetRTCInterface().GetAudioInterface().AddNotifyAudioBeforeRender(ref options, null, data =>
+        {
+            if (data.Buffer.HasValue)
+                onAudio?.Invoke(data.ParticipantId, data.Buffer.Value.SampleRate, data.Buffer.Value.Frames);
+        });
+    }
+
+    public static void UnregisterAudioBeforeRenderNotify(ulong notificationId)
+    {
+        Platform.GetRTCInterface().GetAudioInterface().RemoveNotifyAudioBeforeRender(notificationId);
+    }
+
+    /// <summary>
+    /// Sets how loud a remote participant is heard, on the RTC scale of 0 to 50.
+    /// </summary>
+    public static void UpdateParticipantRtcVolume(Epic.OnlineServices.ProductUserId participant, int volume)
+    {
+        var roomName = GetRtcRoomName();
+        if (roomName == null) return;
+
+        Epic.OnlineServices.RTCAudio.UpdateParticipantVolumeOptions options = new()
+        {
+            LocalUserId = LocalUser,
+            RoomName = roomName,
+            ParticipantId = participant,
+            Volume = volume
+        };
+
+        Platform.GetRTCInterface().GetAudioInterface().UpdateParticipantVolume(ref options, null, data =>
+        {
+            if (data.ResultCode != Epic.OnlineServices.Result.Success)
+                Log.Error($"Updating participant volume failed: {data.ResultCode}", "[color=brown]EOS[/color]");
+        });
+    }
+
+    /// <summary>
+    /// Turns sending of the local microphone on or off. The room drops the audio send filter on every change,
+    /// so it is attached again once the change succeeded.
+    /// </summary>
+    public static void SetPlayerRtcAudioEnabled(bool enabled)
+    {
+        var roomName = GetRtcRoomName();
+        if (roomName == null) return;
+
+        Epic.OnlineServices.RTCAudio.UpdateSendingOptions options = new()
+        {
+            LocalUserId = LocalUser,
+            RoomName = roomName,
+            AudioStatus = enabled ? Epic.OnlineServices.RTCAudio.RTCAudioStatus.Enabled : Epic.OnlineServices.RTCAudio.RTCAudioStatus.Disabled
+        };
+
+        Platform.GetRTCInterface().GetAudioInterface().UpdateSending(ref options, null, data =>
+        {
+            if (data.ResultCode != Epic.OnlineServices.Result.Success)
+            {
+                Log.Error($"Updating audio sending failed: {data.ResultCode}", "[color=brown]EOS[/color]");
+                return;
+            }
+
+            EosRtcAudioSendFilter.Refresh();
+        });
+    }
+
+    /// <summary>
+    /// Turns hearing one remote participant on or off.
+    /// </summary>
+    public static void SetPlayerRtcAudioEnabled(bool enabled, Epic.OnlineServices.ProductUserId participant)
+    {
+        var roomName = GetRtcRoomName();
+        if (roomName == null) return;
+
+        Epic.OnlineServices.RTCAudio.UpdateReceivingOptions options = new()
+        {
+            LocalUserId = LocalUser,
+            RoomName = roomName,
+            ParticipantId = participant,
+            AudioEnabled = enabled
+        };
+
+        Platform.GetRTCInterface().GetAudioInterface().UpdateReceiving(ref options, null, data =>
+        {
+            if (data.ResultCode != Epic.OnlineServices.Result.Success)
+                Log.Error($"Updating audio receiving failed: {data.ResultCode}", "[color=brown]EOS[/color]");
+        });
+    }
+
     private static void SetUser(Epic.OnlineServices.ProductUserId user)
     {
         LocalUser = user;
         LocalUserId = user != null ? user.ToString() : null;
+
+        if (user != null)
+            QuerySanctions(user);
     }
 }

@@ -16,7 +16,7 @@ public class EosNetworkLobbyManager : NetworkLobbyManagerBase
     {
         MaxLobbyMembers = (uint)(Network.Config.MaxLobbyMembers > 0 ? Network.Config.MaxLobbyMembers : 64);
         // Subscribe to lobby member changes
-        EosLobbyManger.OnLobbyMembersChanged += OnLobbyMembersChanged;
+        EosLobbyManager.OnLobbyMembersChanged += OnLobbyMembersChanged;
     }
 
     /// <summary>
@@ -25,7 +25,7 @@ public class EosNetworkLobbyManager : NetworkLobbyManagerBase
     public override void Cleanup()
     {
         base.Cleanup();
-        EosLobbyManger.Cleanup();
+        EosLobbyManager.Cleanup();
         _membersDict.Clear();
     }
 
@@ -34,7 +34,7 @@ public class EosNetworkLobbyManager : NetworkLobbyManagerBase
     /// </summary>
     ~EosNetworkLobbyManager()
     {
-        EosLobbyManger.OnLobbyMembersChanged -= OnLobbyMembersChanged;
+        EosLobbyManager.OnLobbyMembersChanged -= OnLobbyMembersChanged;
     }
 
     /// <summary>
@@ -86,7 +86,7 @@ public class EosNetworkLobbyManager : NetworkLobbyManagerBase
                 return;
             }
 
-            EosLobbyManger.CreateLobby(roomCode, MaxLobbyMembers, LobbyPermissionLevel.Publicadvertised, (lobbySuccess, lobbyId) =>
+            EosLobbyManager.CreateLobby(roomCode, MaxLobbyMembers, NetworkLobbyVisibility.Public, NetworkCrossplayPlatform.All, (lobbySuccess, lobbyId) =>
             {
                 if (lobbySuccess)
                 {
@@ -152,7 +152,7 @@ public class EosNetworkLobbyManager : NetworkLobbyManagerBase
                 return;
             }
 
-            EosLobbyManger.FindLobby(roomCode, 5, (findSuccess, lobbyId) =>
+            EosLobbyManager.FindLobby(roomCode, NetworkCrossplayPlatform.All, 5, (findSuccess, lobbyId) =>
             {
                 if (findSuccess)
                 {
@@ -203,7 +203,7 @@ public class EosNetworkLobbyManager : NetworkLobbyManagerBase
                 return;
             }
 
-            EosLobbyManger.JoinLobby(eosLobby.LobbyId, (joinSuccess, lobbyId) =>
+            EosLobbyManager.JoinLobby(eosLobby.LobbyId, (joinSuccess, lobbyId) =>
             {
                 if (joinSuccess)
                 {
@@ -277,7 +277,7 @@ public class EosNetworkLobbyManager : NetworkLobbyManagerBase
             }
             CurrentLobby = null;
             IsLobbyOwner = false;
-            EosLobbyManger.LeaveLobby(eosLobby.LobbyId, (leaveSuccess) =>
+            EosLobbyManager.LeaveLobby(eosLobby.LobbyId, (leaveSuccess) =>
             {
                 Status = NetworkLobbyManagerStatus.Ready;
                 Network.ConnectionManager.DisconnectAll();
@@ -318,7 +318,7 @@ public class EosNetworkLobbyManager : NetworkLobbyManagerBase
                 return;
             }
 
-            EosLobbyManger.UpdateLobbyMembers(eosLobby.LobbyId, (updateSuccess) =>
+            EosLobbyManager.UpdateLobbyMembers(eosLobby.LobbyId, (updateSuccess) =>
             {
                 CopyLobbyMembers();
                 onComplete?.Invoke(updateSuccess);
@@ -351,7 +351,7 @@ public class EosNetworkLobbyManager : NetworkLobbyManagerBase
         LobbyOwner = null;
 
         // Add new members
-        foreach (var memberUserId in EosLobbyManger.LobbyMembers)
+        foreach (var memberUserId in EosLobbyManager.LobbyMembers)
         {
             EosNetworkLobbyMember existingMember = GetMember(memberUserId);
             if (existingMember == null)
@@ -359,7 +359,7 @@ public class EosNetworkLobbyManager : NetworkLobbyManagerBase
                 existingMember = new EosNetworkLobbyMember
                 {
                     UserId = memberUserId,
-                    IsServer = EosLobbyManger.LobbyOwner == memberUserId,
+                    IsServer = EosLobbyManager.LobbyOwner == memberUserId,
                     IsLocal = memberUserId == EosManager.LocalUser,
                 };
 
@@ -387,7 +387,7 @@ public class EosNetworkLobbyManager : NetworkLobbyManagerBase
             EosNetworkLobbyMember member = LobbyMembers[i] as EosNetworkLobbyMember;
             if (member == null) continue;
 
-            if (!EosLobbyManger.LobbyMembers.Contains(member.UserId))
+            if (!EosLobbyManager.LobbyMembers.Contains(member.UserId))
             {
                 // Flag shutdown if the host left and the local user is a client
                 if (!IsLobbyOwner && member.IsServer)

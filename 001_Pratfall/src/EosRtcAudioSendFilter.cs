@@ -56,6 +56,11 @@ public static partial class EosRtcAudioSendFilter
         IntPtr handle,
         ulong notificationId);
 
+    /// <summary>
+    /// Version of the native options struct above that the SDK is told it gets.
+    /// </summary>
+    private const int AddNotifyAudioBeforeSendApiLatest = 1;
+
     private static ulong _notificationId;
     /// <summary>
     /// Volatile because the audio callback reads it from a native thread while SetProcessor may
@@ -83,6 +88,42 @@ public static partial class EosRtcAudioSendFilter
             Register();
         else
             Unregister();
+    }
+
+    /// <summary>
+    /// Attaches OnAudioBeforeSend to the current lobby's RTC room in place of any earlier attachment, which the
+    /// room may already have dropped. Without a room nothing is attached; failures are reported, not thrown.
+    /// </summary>
+    private static unsafe void Register()
+    {
+        Unregister();
+
+        IntPtr roomName = IntPtr.Zero;
+        try
+        {
+            var roomNameText = EosLobbyManager.GetRtcRoomName(EosLobbyManager.LobbyId, false);
+            if (roomNameText == null)
+                return;
+
+            // The SDK copies the options during the call, so the room name is freed right after it.
+            roomName = Marshal.StringToCoTaskMemUTF8(roomNameText);
+            var options = new AddNotifyAudioBeforeSendOptionsNative
+            {
+                ApiVersion = AddNotifyAudioBeforeSendApiLatest,
+                LocalUserId = EosManager.LocalUser.InnerHandle,
+                RoomName = roomName
+            };
+            _notificationId = AddNotifyAudioBeforeSend(GetAudioInterfaceHandle(), ref options, IntPtr.Zero, &OnAudioBeforeSend);
+        }
+        catch (Exception ex)
+        {
+            CrashReporter.CaptureException(ex);
+        }
+        finally
+        {
+            if (roomName != IntPtr.Zero)
+                Marshal.FreeCoTaskMem(roomName);
+        }
     }
 
     public static void Unregister()

@@ -1,7 +1,7 @@
 using System;
 using Godot;
 
-[GlobalClass, Icon(AddonPath.IconFolderPath + "component.svg"), ScriptPath]
+[GlobalClass, Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class ExplosionComponent : Node3D, IComponent, ILifecycleHandler
 {
 	[Export]

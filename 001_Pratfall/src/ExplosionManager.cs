@@ -458,7 +458,7 @@ public partial class ExplosionManager : Node3D, IEntity, ILifecycleHandler
 		}
 	}
 	
-	public void DoShovel(Vector3 point, Vector3 normal, byte materialId, float radius, bool spawnChunk)
+	public void DoShovel(Vector3 point, Vector3 normal, byte materialId, float radius = 2f, bool spawnChunk = true)
 	{
 		var material = ProceduralCaveComponent.Instance.GetMaterialForId(materialId);
 		ShovelPosition(point, normal, radius * material.DiggableRadiusMultiplier, materialId, spawnChunk);
@@ -495,7 +495,7 @@ public partial class ExplosionManager : Node3D, IEntity, ILifecycleHandler
 			var useMaterialBasedChance = material.SpawnChunkOnBreaking;
 			var alwaysChunk = false;
 
-			if (setting == CustomGameSettingsClodChance.None)
+			if (setting == CustomGameSettingsClodChance.Off)
 			{
 				useMaterialBasedChance = false;
 			}

@@ -41,7 +41,9 @@ public partial class FirstPersonMovementComponent : Node, IComponent, ILifecycle
     public bool IsSprinting;
     public MaterialConfig CurrentGroundMaterial;
     public float AddedSpeed;
-    public System.Action OnJump;
+    public bool AutoWalk;
+    public System.Action<bool> OnJump;
+    public System.Func<bool> CanDoubleJump;
 
     // State
     private readonly NetworkVarBool _isSitting;
@@ -76,6 +78,8 @@ public partial class FirstPersonMovementComponent : Node, IComponent, ILifecycle
     public Vector3 GroundNormal => _groundNormal;
     public Vector3 CurrentMovementInput => _movementInput.Value;
     public float CurrentHeadVerticalRotation => _headVerticalRotation.Value;
+    public float TimeSinceLastJump => _timeSinceLastJump;
+    public PhysicsMaterial PhysicsMaterial => _physicsMaterial;
 
     public void SetRotation(Vector2 rotation)
     {
@@ -249,6 +253,10 @@ public partial class FirstPersonMovementComponent : Node, IComponent, ILifecycle
             ProcessRotationInput)
         {
             inputDir = Input.GetVector(InputActions.MoveLeft, InputActions.MoveRight, InputActions.MoveBackward, InputActions.MoveForward);
+            if (AutoWalk)
+            {
+                inputDir.Y = 1f;
+            }
             ProcessLookInput(delta);
         }
         HandleGravityMovement(delta, inputDir);
@@ -343,7 +351,7 @@ public partial class FirstPersonMovementComponent : Node, IComponent, ILifecycle
 
         var inputDir = Input.GetVector(InputActions.MoveLeft, InputActions.MoveRight, InputActions.MoveBackward, InputActions.MoveForward);
         // The 0.01 squared threshold is a stick deadzone of 0.1.
-        return inputDir.LengthSquared() > 0.01f;
+        return AutoWalk || inputDir.LengthSquared() > 0.01f;
     }
 
     public override void _Input(InputEvent @event)
@@ -652,11 +660,12 @@ public partial class FirstPersonMovementComponent : Node, IComponent, ILifecycle
 
             _movementInput.Value = dir;
 
-            if (_isGrounded || HasCayoteTime())
+            var isCayoteTime = !_isGrounded && HasCayoteTime();
+            if (_isGrounded || isCayoteTime || (CanDoubleJump != null && CanDoubleJump()))
             {
                 if (IsAllowedToMove() && Input.IsActionJustPressed(InputActions.Jump))
                 {
-                    Jump();
+                    Jump(isCayoteTime);
                 }
             }
 
@@ -740,7 +749,7 @@ public partial class FirstPersonMovementComponent : Node, IComponent, ILifecycle
         return newDir;
     }
 
-    public void Jump()
+    public void Jump(bool isCayoteTime = false)
     {
         if (CustomGameManager.GetGameSettings<bool>(CustomGameSettings.DisableJump))
         {
@@ -766,7 +775,7 @@ public partial class FirstPersonMovementComponent : Node, IComponent, ILifecycle
         }
 
         Entity.PlayerAnimationComponent.PlayJump();
-        OnJump?.Invoke();
+        OnJump?.Invoke(isCayoteTime);
     }
 
     private void DampLinearMovement(double delta, float damp)

@@ -5,7 +5,7 @@ using System;
 /// Godot FreeFlyCamera Component.
 /// </summary>
 [Icon("res://addons/tdd_shared_code/editor/icons/entity.svg")]
-public partial class FreeFlyCamera : Node3D, IEntity
+public partial class FreeFlyCamera : Node3D, IEntity, ILifecycleHandler
 {
 	// EXPORTED FIELDS
 

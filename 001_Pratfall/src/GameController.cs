@@ -71,8 +71,7 @@ public partial class GameController : Node
                     RenderingServer.GetVideoAdapterType().ToString(),
                     RenderingServer.GetCurrentRenderingMethod(),
                     RenderingServer.GetCurrentRenderingDriverName()
-                ),
-                includeSystemProperties: false
+                )
             );
         }
         catch {  }
@@ -309,7 +308,7 @@ public partial class GameController : Node
         if (SceneManager.Instance.IsSceneLoaded("res://scenes/main_menu.tscn"))
         {
             // we're already in the main menu
-            LoadingScreenManager.Instance.HideLoadingScreen(force: true);
+            LoadingScreenManager.Instance.HideLoadingScreen(animated: false);
             onComplete?.Invoke();
             return;
         }
@@ -470,7 +469,7 @@ public partial class GameController : Node
     /// </summary>
     public void QuickRestart()
     {
-        GameEventBus.Instance.SendEvent(GameplayTags.Game_Restart, new GameEvent<bool>(inventoryOnly: true));
+        GameEventBus.Instance.SendEvent(GameplayTags.Game_Restart, new GameEvent<bool>(true));
         GameModeManager.Instance.OnGameModeEnd(false);
 
         Network.EventManager.SendEvent(Constants.EventIdQuickRestart, default(NetworkEvent), NetworkMessageSendOption.Reliable);

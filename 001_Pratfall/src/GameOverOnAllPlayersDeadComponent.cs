@@ -158,7 +158,7 @@ public partial class GameOverOnAllPlayersDeadComponent : Node, IComponent
 				continue;
 			
 			player.PlayerReviveComponent.RequestRevive(respawnPosition,
-				150, true, false, convertLivesRemainingToLivesLess: true);
+				150, true, false);
 		}
 	}
 	

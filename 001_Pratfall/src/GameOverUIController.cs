@@ -2,10 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using Godot;
-using Comora;
 using Godot.Collections;
 using ImGuiNET;
-using Network;
 using Random = System.Random;
 
 [GlobalClass]
@@ -316,7 +314,7 @@ public partial class GameOverUIController : UIViewControllerBase, ILifecycleHand
 			GameEventBus.Instance.SendEvent(GameplayTags.Game_Restart, new GameEvent<bool>(false));
 			// Restart is sent both on the local game event bus and over the network as a reliable
 			// event.
-			EventManager.SendEvent(Constants.EventIdGameRestart, new NetworkEvent<bool>(false), NetworkMessageSendOption.Reliable, "Constants.EventIdGameRestart");
+			Network.EventManager.SendEvent(Constants.EventIdGameRestart, new NetworkEvent<bool>(false), NetworkMessageSendOption.Reliable, "Constants.EventIdGameRestart");
 			LoadingScreenManager.Instance.ShowLoadingScreen(true, () =>
 			{
 				if (LevelManager.Instance.IsValid())
@@ -355,7 +353,7 @@ public partial class GameOverUIController : UIViewControllerBase, ILifecycleHand
 
 	private void OnBackToMainMenuButtonClicked()
 	{
-		var dialog = DialogHelper.ShowBackToMainMenuDialog();
+		DialogHelper.ShowBackToMainMenuDialog();
 	}
 
 	private void RevivePlayers(bool atStart = false)
@@ -545,8 +543,8 @@ public partial class GameOverUIController : UIViewControllerBase, ILifecycleHand
 					}
 
 					goldPercentageDescription = difficultyMode.GoldPercentageDescription;
-					// Every difficulty other than Puppy gets the peaceful icon.
-					PenaltyModeIcon.Texture = difficulty == DifficultyLevel.Puppy ? PuppyModeIcon : PeacefulModeIcon;
+					// Every difficulty other than Easy gets the peaceful icon.
+					PenaltyModeIcon.Texture = difficulty == DifficultyLevel.Easy ? PuppyModeIcon : PeacefulModeIcon;
 				}
 			}
 		}

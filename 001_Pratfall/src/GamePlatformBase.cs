@@ -151,6 +151,37 @@ public abstract class GamePlatformBase
         return string.Empty;
     }
 
+    public virtual bool IsSupportingFriendsList()
+    {
+        return false;
+    }
+
+    public virtual bool IsSupportingUserOverlay()
+    {
+        return false;
+    }
+
+    /// <summary>
+    /// Shows the platform's profile page of the user; only called where IsSupportingUserOverlay is
+    /// true.
+    /// </summary>
+    public virtual void ShowUserOverlay(GamePlatformUser user)
+    {
+    }
+
+    public virtual bool IsSupportingVirtualKeyboard()
+    {
+        return false;
+    }
+
+    /// <summary>
+    /// onComplete gets the entered text, or null when the keyboard was cancelled or there is none.
+    /// </summary>
+    public virtual void ShowVirtualKeyboard(string description, string existingText, int maxLength, System.Action<string> onComplete)
+    {
+        onComplete?.Invoke(null);
+    }
+
     public virtual bool IsDlcAvailable(DlcConfig dlc)
     {
         return false;

@@ -1,5 +1,4 @@
 using Godot;
-using InputManager = GameManagers.InputManager;
 
 [GlobalClass]
 public partial class GameStartProgressionUIController : UIViewControllerBase
@@ -183,9 +182,9 @@ public partial class GameStartProgressionUIController : UIViewControllerBase
 				var button = StartGameButtons[i];
 				var unlocked = IsDifficultyUnlocked(level);
 
-				// VeryEasy and Peaceful are always selectable whatever anyone's progress is. They
+				// Easy and Peaceful are always selectable whatever anyone's progress is. They
 				// keep whatever icon the scene gives them.
-				if (level == DifficultyLevel.VeryEasy || level == DifficultyLevel.Peaceful)
+				if (level == DifficultyLevel.Easy || level == DifficultyLevel.Peaceful)
 				{
 					SetButtonState(button, DifficultyButtonState.Available, false);
 				}

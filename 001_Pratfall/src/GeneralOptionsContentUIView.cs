@@ -118,9 +118,8 @@ public partial class GeneralOptionsContentUIView : OptionsContentUIViewBase
                 GameController.Instance.ShowAnalyticsDialog((response) =>
                 {
                     SettingsManager.Current.General.IsAnalyticsEnabled = response;
-                    // Apply is told not to write, because SaveSettings below saves once for the
-                    // whole change.
-                    SettingsManager.Current.General.Apply(writeSettings: false);
+                    // Apply only applies; SaveSettings below writes the change once.
+                    SettingsManager.Current.General.Apply();
                     SettingsManager.SaveSettings();
                     
                     // Moves the carousel to the dialog's answer, so declining puts it back to

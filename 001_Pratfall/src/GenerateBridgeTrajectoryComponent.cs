@@ -3,23 +3,6 @@ using Godot;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using TDD.Helpers;
-using TDD.Extensions;
-using TDD.Managers.Network;
-using TDD.Database;
-using TDD.Database.Entries;
-using TDD.Config;
-using TDD.Override;
-using TDD;
-using TDD.Helpers;
-using TDD.Config;
-using TDD.Database.Entries;
-using TDD.Extensions;
-using TDD.Managers;
-using TDD.Managers.Network;
-using TDD.Configuration;
-using TDD.States;
-using TDD.Override;
 #pragma warning restore CS0105
 
 

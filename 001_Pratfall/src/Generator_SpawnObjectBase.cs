@@ -64,7 +64,7 @@ public abstract partial class Generator_SpawnObjectBase : ProceduralGenerator
                 var currentMode = GameModeManager.Instance.GetCurrentMode();
                 if (currentMode.IsValid())
                 {
-                    if (currentMode.ModeType == GameModeType.Standard || currentMode.ModeType == GameModeType.Progression)
+                    if (currentMode.ModeType == GameModeType.Default || currentMode.ModeType == GameModeType.Progression)
                         _isDisabled = false;
                 }
             }

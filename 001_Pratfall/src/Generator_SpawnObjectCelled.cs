@@ -36,7 +36,7 @@ public partial class Generator_SpawnObjectCelled : ProceduralGenerator
 		}
 
 		//spawn special entities only
-		if(spawnType == ChunkSpawnType.EntitiesOnly || spawnType == ChunkSpawnType.EntitiesAndTerrain)
+		if(spawnType == ChunkSpawnType.EntitiesOnly || spawnType == ChunkSpawnType.Spawn)
 		{
 			// only generate the object once per object
 			if (getCellResult && objectPos == pos)

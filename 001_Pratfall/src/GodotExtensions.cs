@@ -127,4 +127,56 @@ public static class GodotExtensions
             Z = Mathf.RoundToInt(pos.Z)
         };
     }
+    /// <summary>
+    /// Depth-first; returns the first node (the start node included) that is a T.
+    /// </summary>
+    public static T FindChildRecursive<T>(this Node node) where T : class
+    {
+        if (node is T match)
+        {
+            return match;
+        }
+
+        foreach (var child in node.GetChildren())
+        {
+            var result = FindChildRecursive<T>(child);
+            if (result != null)
+            {
+                return result;
+            }
+        }
+
+        return null;
+    }
+
+    /// <summary>
+    /// Invokes callback for every descendant that is a T, and for the node itself when withSelf is set.
+    /// </summary>
+    public static void FindChildrenRecursive<T>(this Node node, Action<T> callback, bool withSelf = false) where T : class
+    {
+        if (withSelf && node is T match)
+        {
+            callback(match);
+        }
+
+        foreach (var child in node.GetChildren())
+        {
+            FindChildrenRecursive(child, callback, true);
+        }
+    }
+
+    public static void IterateChildrenRecursively(this Node node, Func<Node, bool> enter, Action<Node> onChild)
+    {
+        Helper.IterateChildrenRecursively(node, enter, onChild);
+    }
+
+    public static void IterateParentsRecursively(this Node node, Func<Node, bool> enter, Action<Node> onParent)
+    {
+        Helper.IterateParentsRecursively(node, enter, onParent);
+    }
+
+    public static string AsString(this StringName name)
+    {
+        return name.ToString();
+    }
 }

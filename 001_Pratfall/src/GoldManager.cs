@@ -195,7 +195,7 @@ public partial class GoldManager : Node, IEntity, ILifecycleHandler
             var gameMode = GameModeManager.Instance.GetCurrentMode();
             if (gameMode.IsValid())
             {
-	            visible = gameMode.ModeType == GameModeType.Standard || gameMode.ModeType == GameModeType.Progression;
+	            visible = gameMode.ModeType == GameModeType.Default || gameMode.ModeType == GameModeType.Progression;
             }
             
             if (WorldEntity.Instance.IsValid() && WorldEntity.Instance.IsHub)

@@ -25,7 +25,7 @@ public static class Helper
         return new StringName("savegame_readable");
     }
 
-	public static T GetChildOfType<T>(Node node, Func<T, bool> predicate = null) where T : Node
+	public static T GetChildOfType<T>(this Node node, Func<T, bool> predicate = null) where T : Node
 	{
 		foreach (Node child in node.GetChildren())
 		{
@@ -45,7 +45,7 @@ public static class Helper
 	/// Depth-first: a child's whole subtree is searched before its next sibling. A deep match under
 	/// an early child beats a shallow one later.
 	/// </summary>
-	public static T GetChildOfTypeRecursive<T>(Node node, Func<T, bool> predicate = null) where T : Node
+	public static T GetChildOfTypeRecursive<T>(this Node node, Func<T, bool> predicate = null) where T : Node
 	{
 		foreach (Node child in node.GetChildren())
 		{
@@ -72,7 +72,7 @@ public static class Helper
 	/// onChild runs on every T child whatever enter returns; enter only decides whether to descend.
 	/// The start node itself is never visited.
 	/// </summary>
-	public static void IterateChildrenRecursively<T>(Node node, Func<Node, bool> enter, Action<T> onChild) where T : Node
+	public static void IterateChildrenRecursively<T>(this Node node, Func<Node, bool> enter, Action<T> onChild) where T : Node
 	{
 		foreach (Node child in node.GetChildren())
 		{
@@ -87,7 +87,7 @@ public static class Helper
 		}
 	}
 
-	public static T GetParentOfType<T>(Node node) where T : Node
+	public static T GetParentOfType<T>(this Node node) where T : Node
 	{
 		if (!node.IsValid())
 		{
@@ -127,7 +127,7 @@ public static class Helper
 		return null;
 	}
 
-	public static void IterateParentsRecursively<T>(Node node, Func<Node, bool> enter, Action<T> onParent) where T : Node
+	public static void IterateParentsRecursively<T>(this Node node, Func<Node, bool> enter, Action<T> onParent) where T : Node
 	{
 		Node parent = node.GetParent();
 
@@ -170,7 +170,7 @@ public static class Helper
     /// <summary>
     /// A node counts as its own parent here: IsParentOf(x, x) is true.
     /// </summary>
-    public static bool IsParentOf(Node node, Node parent)
+    public static bool IsParentOf(this Node node, Node parent)
     {
         if (!node.IsValid())
         {
@@ -192,7 +192,7 @@ public static class Helper
     /// Words are lowercased first because ToTitleCase leaves all-caps words as they are.
     /// "MAIN_menu" gives "Main Menu", and doubled underscores leave doubled spaces.
     /// </summary>
-    public static string SnakeToTitle(string snakeCase)
+    public static string SnakeToTitle(this string snakeCase)
     {
         if (string.IsNullOrEmpty(snakeCase))
             return snakeCase;
@@ -215,7 +215,7 @@ public static class Helper
     {
         try
         {
-            string appDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), pathInAppdata);
+            string appDataPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), pathInAppdata);
 
             if (File.Exists(appDataPath))
             {

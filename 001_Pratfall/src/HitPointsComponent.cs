@@ -1,6 +1,5 @@
 using System;
 using Godot;
-using Host.Network;
 
 [GlobalClass]
 [Icon("res://addons/tdd_shared_code/editor/icons/component.svg")]
@@ -99,7 +98,7 @@ public partial class HitPointsComponent : Node, IComponent, ILifecycleHandler
         }
     }
 
-    public void MarkInvincibleAfterRevive(float durationOffset)
+    public void MarkInvincibleAfterRevive(float durationOffset = 0)
     {
         // The offset is added directly to the millisecond tick count, so it shifts the
         // invincibility window in milliseconds. Invincibility still applies only when

@@ -167,6 +167,7 @@ public class InputSettings
     public float GamepadCameraSensitivity { get; set; } = 1.0f;
     public bool InvertXAxis { get; set; } = false;
     public bool InvertYAxis { get; set; } = false;
+    public DoubleTapMode DoubleTapMode { get; set; } = DoubleTapMode.None;
 
     public void Apply(bool isInitialApply = false)
     {
@@ -222,7 +223,7 @@ public class InputSettings
 
         // Input types other than Keyboard and Gamepad still add an empty entry but change no
         // binding.
-        if (inputType == InputType.Keyboard)
+        if (inputType == InputType.KeyboardAndMouse)
         {
             remapping.HasKeyOverride = true;
             remapping.Key = inputEvent != null ? new InputSettingsKeyRemapping_Key(inputEvent) : null;
@@ -244,7 +245,7 @@ public class InputSettings
         {
             if (ira.ActionName == actionName)
             {
-                if (inputType == InputType.Keyboard)
+                if (inputType == InputType.KeyboardAndMouse)
                 {
                     ira.HasKeyOverride = false;
                     ira.Key = null;

@@ -15,7 +15,7 @@ public static class InputSettingsHelper
         {
             foreach (var e in InputMap.ActionGetEvents(ia.ActionName))
             {
-                if (inputType == InputType.Keyboard && e.IsKeyboardEvent() == false) continue;
+                if (inputType == InputType.KeyboardAndMouse && e.IsKeyboardEvent() == false) continue;
                 if (inputType == InputType.Gamepad && e.IsGamepadEvent() == false) continue;
 
                 if (iEvent.IsEqualsToEvent(e))
@@ -51,14 +51,14 @@ public static class InputSettingsHelper
         {
             if (remapping.ActionName == action)
             {
-                if (remapping.HasKeyOverride && inputType == InputType.Keyboard) isCustom = true;
+                if (remapping.HasKeyOverride && inputType == InputType.KeyboardAndMouse) isCustom = true;
                 if (remapping.HasGamepadButtonOverride && inputType == InputType.Gamepad) isCustom = true;
             }
         }
 
         foreach (var ev in InputMap.ActionGetEvents(action))
         {
-            if (inputType == InputType.Keyboard && ev.IsKeyboardEvent())
+            if (inputType == InputType.KeyboardAndMouse && ev.IsKeyboardEvent())
             {
                 iEvent = ev;
                 return true;

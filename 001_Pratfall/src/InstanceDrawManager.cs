@@ -1,10 +1,9 @@
 using System.Collections.Generic;
-using Zenrorio.Extensions;
 using Godot;
 
 [GlobalClass]
 [Icon("res://addons/tdd_shared_code/editor/icons/entity.svg")]
-public partial class InstanceDrawManager : Node3D, IEntity
+public partial class InstanceDrawManager : Node3D, IEntity, ILifecycleHandler
 {
     public static InstanceDrawManager Instance;
 
@@ -27,7 +26,7 @@ public partial class InstanceDrawManager : Node3D, IEntity
             multiMesh.Mesh = mesh;
             var multiMeshInstance = new MultiMeshInstance3D();
             multiMeshInstance.Multimesh = multiMesh;
-            AddChild(multiMeshInstance, internalMode: InternalMode.Disabled);
+            AddChild(multiMeshInstance, @internal: InternalMode.Disabled);
             MultiMeshes.Add(mesh, multiMesh);
         }
 

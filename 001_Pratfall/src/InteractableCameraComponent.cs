@@ -1,4 +1,3 @@
-using ECS;
 using Godot;
 using System.Runtime.CompilerServices;
 
@@ -87,7 +86,7 @@ public partial class InteractableCameraComponent : Node, IComponent, ILifecycleH
                 return;
             }
             WhiteFlash.Color = Colors.Transparent.Lerp(TargetFadeColor, p);
-        }, duration: FlashFadeDuration);
+        }, null, FlashFadeDuration);
 
         WaitJob.Create((_) =>
         {

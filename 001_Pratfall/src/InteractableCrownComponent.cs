@@ -1,4 +1,3 @@
-using ECS;
 using Godot;
 using System.Runtime.CompilerServices;
 

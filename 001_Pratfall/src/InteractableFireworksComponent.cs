@@ -1,5 +1,4 @@
 using Godot;
-using Network;
 
 [GlobalClass, Icon("res://addons/tdd_shared_code/editor/icons/component.svg")]
 public partial class InteractableFireworksComponent : Node3D, IComponent, ILifecycleHandler {

@@ -1,7 +1,7 @@
 using Godot;
 
 [RequireComponent<NetworkComponent>]
-public partial class InteractableLaserGunComponent : Node
+public partial class InteractableLaserGunComponent : Node, IComponent, ILifecycleHandler
 {
 	// --- Exportáveis ---
 	[Export] public InteractableComponent Interactable;
@@ -140,7 +140,7 @@ public partial class InteractableLaserGunComponent : Node
 		if (PhysicsHelper.RaycastGround(
 			rigidBody.GetWorld3D().DirectSpaceState, from, to,
 			out var hitPoint, out var hitNormal, out var _,
-			onlyStaticObjects: false, onlyValidTarget: true))
+			collideEverything: false, collidePlayers: true))
 		{
 			// primeira posição do laser, segue a posição do cano
 			if (firstBeam)

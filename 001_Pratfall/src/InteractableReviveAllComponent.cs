@@ -1,4 +1,3 @@
-using Game.Enum;
 using Godot;
 
 [GlobalClass, Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
@@ -47,7 +46,7 @@ public partial class InteractableReviveAllComponent : Node, IComponent {
             
             // Each client revives only its own player, at the revive point.
             if (Player.LocalPlayer.DeathComponent.IsDead()) {
-                Player.LocalPlayer.PlayerReviveComponent.RequestRevive(RevivePoint.GlobalPosition);
+                Player.LocalPlayer.PlayerReviveComponent.RequestRevive(RevivePoint.GlobalPosition, 150);
             }
         };
     }

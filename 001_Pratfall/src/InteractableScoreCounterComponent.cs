@@ -1,5 +1,4 @@
 using Godot;
-using Runtime.Network;
 
 /// <summary>
 /// This class handles the networking side of the score counter

@@ -1,5 +1,4 @@
 using Godot;
-using Network;
 
 public partial class InteractableTreasureChestComponent : Node, IComponent, ILifecycleHandler
 {

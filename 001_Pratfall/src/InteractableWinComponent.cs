@@ -27,7 +27,7 @@ public partial class InteractableWinComponent : Node, IComponent, ILifecycleHand
             DialogUIViewController.Instance.Show(options, (result) =>
             {
                 // The answer can arrive after this node has been freed.
-                if (IsValid(this))
+                if (this.IsValid())
                 {
                     _isShowingPopup = false;
                     if (result)
@@ -50,7 +50,7 @@ public partial class InteractableWinComponent : Node, IComponent, ILifecycleHand
 
     private void CheckForBallInInventories()
     {
-        if (!IsValid(PlayerManager.Instance))
+        if (!PlayerManager.Instance.IsValid())
         {
             return;
         }
@@ -58,7 +58,7 @@ public partial class InteractableWinComponent : Node, IComponent, ILifecycleHand
         var players = PlayerManager.Instance.GetAllPlayer();
         foreach (var player in players)
         {
-            if(!IsValid(player) || !IsValid(player.InventoryComponent))
+            if(!player.IsValid() || !player.InventoryComponent.IsValid())
             {
                 continue;
             }
@@ -71,7 +71,7 @@ public partial class InteractableWinComponent : Node, IComponent, ILifecycleHand
                 var item = inventoryComponent.GetInteractable(i) as IEntity;
 
                 if(!item.IsEntityValid() ||
-                   !IsValid(item.InteractableUnlockDogBallAchievementComponent))
+                   !item.InteractableUnlockDogBallAchievementComponent.IsValid())
                 {
                     continue;
                 }

@@ -508,7 +508,7 @@ public partial class InventoryComponent : Node, IComponent, ILifecycleHandler
     }
 
 
-    private void DropSlot(int slot)
+    public void DropSlot(int slot)
     {
         // DropSlot works through the holder, so it selects the slot briefly to make that slot's
         // item the one held, then restores the earlier selection.
@@ -645,7 +645,7 @@ public partial class InventoryComponent : Node, IComponent, ILifecycleHandler
     /// <summary>
     /// This returns the first slot holding the node, or -1 if none holds it.
     /// </summary>
-    private int GetSlotIndex(Node3D interactable)
+    public int GetSlotIndex(Node3D interactable)
     {
         for (int i = 0; i < _slotCount; i++)
         {

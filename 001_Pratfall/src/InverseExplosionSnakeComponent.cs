@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Godot;
-using SwarmCore;
 
 [GlobalClass, Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class InverseExplosionSnakeComponent : Node, IComponent, ILifecycleHandler
@@ -74,7 +73,7 @@ public partial class InverseExplosionSnakeComponent : Node, IComponent, ILifecyc
         if (_isActivated && !_isGenerating)
         {
             _isGenerating = true;
-            JobManager.WaitJob.Create((j) =>
+            WaitJob.Create((j) =>
             {
                 // The wait may outlast this node; skip if it has been freed.
                 if (this.IsValid()) 
@@ -186,7 +185,7 @@ public partial class InverseExplosionSnakeComponent : Node, IComponent, ILifecyc
                     var branchNormal = normal;
                     // Step j fires after BranchSpawnDelay * (j+1); with 0.1 and 10 steps the
                     // spheres appear from 0.1s to 1.0s.
-                    JobManager.WaitJob.Create((job) =>
+                    WaitJob.Create((job) =>
                     {
                         if(Entity.IsEntityValid())
                         {
@@ -228,9 +227,9 @@ public partial class InverseExplosionSnakeComponent : Node, IComponent, ILifecyc
                         // The light starts moving one step earlier than the sphere at the end of
                         // that move, at BranchSpawnDelay * j, and takes BranchSpawnDelay to get
                         // there.
-                        JobManager.WaitJob.Create((job) =>
+                        WaitJob.Create((job) =>
                         {
-                            JobManager.LerpJob.Create((j2,p) =>
+                            LerpJob.Create((j2,p) =>
                             {
                                 if (lightNode.IsValid())
                                 {
@@ -249,7 +248,7 @@ public partial class InverseExplosionSnakeComponent : Node, IComponent, ILifecyc
                 {
                     // Remove the light once the last step has run: with length 10 and delay 0.1
                     // that is 1.1s.
-                    JobManager.WaitJob.Create((j) =>
+                    WaitJob.Create((j) =>
                     {
                         if(lightNode.IsValid())
                             lightNode.QueueFree();
@@ -259,7 +258,7 @@ public partial class InverseExplosionSnakeComponent : Node, IComponent, ILifecyc
 
             // The thrown body is freed one delay after the lights, at (BranchLength + 2) *
             // BranchSpawnDelay, so it outlives every scheduled step.
-            JobManager.WaitJob.Create((j) =>
+            WaitJob.Create((j) =>
             {
                 if(root.IsValid())
                     root.QueueFree();
@@ -295,9 +294,9 @@ public partial class InverseExplosionSnakeComponent : Node, IComponent, ILifecyc
         Vector3 v = Vector3.Zero;
         // Each axis is drawn in [-1, 1] and the result is normalized; an all-zero draw stays zero
         // after Normalized, so that step keeps its direction.
-        v.X = random.Next(-1,1,displayDecimalPrecision: 100);
-        v.Y = random.Next(-1,1,displayDecimalPrecision: 100);
-        v.Z = random.Next(-1,1,displayDecimalPrecision: 100);
+        v.X = random.Next(-1,1,resolution: 100);
+        v.Y = random.Next(-1,1,resolution: 100);
+        v.Z = random.Next(-1,1,resolution: 100);
         v = v.Normalized();
         return v;
     }

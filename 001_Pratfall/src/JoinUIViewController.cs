@@ -51,7 +51,7 @@ public partial class JoinUIViewController : UIViewControllerBase, ILifecycleHand
         var isCursorVisible = InputManager.IsCursorVisible;
         // Input is ignored while the cursor is hidden, which keeps cancel and accept from acting
         // on this screen then.
-        if (!isCursorVisible || !IsValid(this)) return;
+        if (!isCursorVisible || !this.IsValid()) return;
         
         // prevent closing the UI if the Steam overlay is open
         if (Input.IsActionJustPressed(InputActions.UiCancel) && !_isOverlayOpen)
@@ -60,7 +60,7 @@ public partial class JoinUIViewController : UIViewControllerBase, ILifecycleHand
             // before the job runs.
             WaitFrameJob.Create(_ =>
             {
-                if (!IsValid(this)) return;
+                if (!this.IsValid()) return;
                 GetViewport().SetInputAsHandled();
                 Hide();
             });
@@ -74,7 +74,7 @@ public partial class JoinUIViewController : UIViewControllerBase, ILifecycleHand
             // keyboard returns.
             Game.Platform.ShowVirtualKeyboard(Localization.JoinUITextFieldText, RoomNameLineEdit.Text, 125, text =>
             {
-                if (text != null && IsValid(this))
+                if (text != null && this.IsValid())
                 {
                     RoomNameLineEdit.SetText(text);
                 }
@@ -89,7 +89,7 @@ public partial class JoinUIViewController : UIViewControllerBase, ILifecycleHand
     
     private void OnJoinButtonClicked()
     {
-        if (IsValid(MainMenuUIViewController.Instance) && IsValid(RoomNameLineEdit))
+        if (MainMenuUIViewController.Instance.IsValid() && RoomNameLineEdit.IsValid())
         {
             var roomCode = RoomNameLineEdit.Text;
             // An empty code never reaches the session join.

@@ -318,7 +318,7 @@ public partial class LateJoinManager : Node, ILifecycleHandler
                     IsWaitingForPlayersMarked = false;
                     // After this, IsLateSpawning stays true across the reload, which makes
                     // OnPostLevelLoad approve the queued joins.
-                    LevelManager.Instance.RequestLevelLoad((int)LevelManager.LevelType.Game);
+                    LevelManager.Instance.RequestLevelLoad(1);
                 }
             }
             // wait until all clients are finished late spawning

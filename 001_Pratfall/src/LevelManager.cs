@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Chickensoft.GodotTestDriver.Util;
 using Godot;
-using Network;
-using LanbeTix;
 
 [Icon("res://addons/tdd_shared_code/editor/icons/entity.svg")]
 public partial class LevelManager : Node, IEntity
@@ -60,7 +57,7 @@ public partial class LevelManager : Node, IEntity
         Instance = this;
 
         // track when game-scene becomes ready
-        Analytics.Track(nameof(AnalyticsEvent.GameSceneLoaded));
+        Analytics.Track("GameSceneLoaded");
 
         // setup instance roots for levels
         SetupNetworkRoots();

@@ -11,7 +11,7 @@ public static class LifecycleHelper
 		ProcessNotification(handler, (Node)handler, what);
 	}
 
-	public static void ProcessNotification(ILifecycleHandler handler, Node node, int what)
+	public static void ProcessNotification(this ILifecycleHandler handler, Node node, int what)
 	{
 		if (BlockAllNotifications)
 			return;
@@ -20,7 +20,7 @@ public static class LifecycleHelper
 		// reach the notifying node.
 		try
 		{
-			switch (what)
+			switch ((long)what)
 			{
 				case Node.NotificationEnterTree:
 					if (handler is IComponent component)

@@ -55,7 +55,7 @@ public partial class ListenInputUIViewController : UIViewControllerBase
         // cleared further events are ignored.
         if (_onComplete != null && !inputEvent.IsAction(InputActions.UiListenCancel))
         {
-            if (_inputType == InputType.Keyboard && InputSettingsHelper.IsKeyboardEvent(inputEvent))
+            if (_inputType == InputType.KeyboardAndMouse && InputSettingsHelper.IsKeyboardEvent(inputEvent))
             {
                 Hide();
                 _onComplete?.Invoke(true, inputEvent);

@@ -105,7 +105,7 @@ public partial class LoadingScreenManager : Node
 		}
 	}
 
-	public void HideLoadingScreen(bool animated)
+	public void HideLoadingScreen(bool animated = true)
 	{
 		if (!IsVisible)
 		{

@@ -436,4 +436,9 @@ public static class Localization
 	/// </summary>
 	public static string MidGameJoinPopupCancel => TranslationServer.Translate("Cancel");
 	public static string GoldSingleplayerBonusText => TranslationServer.Translate("Singleplayer Bonus");
+	public static string BlockTitleText => TranslationServer.Translate("Block Player");
+	public static string BlockPlayerText => TranslationServer.Translate("Do you really want to block this player?");
+	public static string UnblockTitleText => TranslationServer.Translate("Unblock Player");
+	public static string UnblockPlayerText => TranslationServer.Translate("Do you really want to unblock this player?");
+	public static string JoinUITextFieldText => TranslationServer.Translate("Enter Room Code");
 }

@@ -69,7 +69,7 @@ public static class Log
         if (ShouldPrintException != null && !ShouldPrintException(e.Exception)) return;
         // Cancellations thrown from within a call stack mentioning Analytics are dropped here, so
         // cancelling that work adds no error entry.
-        if (e.Exception is OperationCanceledException && Environment.StackTrace.Contains("Analytics")) return;
+        if (e.Exception is OperationCanceledException && System.Environment.StackTrace.Contains("Analytics")) return;
         GD.PushError(e.Exception.ToString());
     }
 

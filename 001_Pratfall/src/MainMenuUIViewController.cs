@@ -6,6 +6,8 @@ using System;
 [GlobalClass]
 public partial class MainMenuUIViewController : UIViewControllerBase
 {
+    public static MainMenuUIViewController Instance;
+
     /// <summary>
     /// These statics outlive the menu instance, so they count per process rather than per visit to
     /// the menu scene.
@@ -50,6 +52,8 @@ public partial class MainMenuUIViewController : UIViewControllerBase
     public override void _EnterTree()
     {
         base._EnterTree();
+
+        Instance = this;
 
         HostButton.FocusEntered += HostButtonOnFocusEntered;
         HostButton.FocusExited += HostButtonOnFocusExited;
@@ -406,6 +410,41 @@ public partial class MainMenuUIViewController : UIViewControllerBase
         });
     }
 
+    /// <summary>
+    /// Hosts on the backend picked in the network select screen. The current managers are kept
+    /// when they already belong to it; otherwise that backend's managers are set up first.
+    /// </summary>
+    public void HostSession(NetworkBackendType backendType)
+    {
+        if (backendType == NetworkBackendType.Eos && Network.ConnectionManager is not EosNetworkConnectionManager)
+        {
+            Network.SetupPlatform(new EosNetworkConnectionManager(), new EosNetworkLobbyManager());
+        }
+        else if (backendType == NetworkBackendType.Native && Network.ConnectionManager is not SteamNetworkConnectionManager)
+        {
+            Network.SetupPlatform(new SteamNetworkConnectionManager(), new SteamNetworkLobbyManager());
+        }
+
+        HostSession();
+    }
+
+    /// <summary>
+    /// Joins with a room code typed in the join screen rather than in this menu's own field.
+    /// </summary>
+    public void JoinSession(string roomCode)
+    {
+        if (roomCode.IsNullOrEmpty()) return;
+        var sceneSettings = new SceneLoadSettings { ShowLoadingScreen = true, AutoHideLoadingScreen = false };
+
+        SceneManager.Instance.LoadScene("res://scenes/game.tscn", sceneSettings, callback =>
+        {
+            UIViewControllerManager.Instance.ClearStack();
+            LoadingScreenManager.Instance.SetLoadingScreenText(Localization.JoinGameText, true);
+
+            Network.LobbyManager.JoinLobby(roomCode.ToUpper());
+        });
+    }
+
     private void JoinSession()
     {
         // Joining needs a non-empty room code, otherwise the click does nothing.
@@ -461,9 +500,9 @@ public partial class MainMenuUIViewController : UIViewControllerBase
         {
             _isCheckingNatType = false;
 
-            // NotChecked clears the in-flight flag without setting _hasNatType, so the next frame
+            // Unknown clears the in-flight flag without setting _hasNatType, so the next frame
             // asks again.
-            if (natType == NetworkNatType.NotChecked) return;
+            if (natType == NetworkNatType.Unknown) return;
 
             _hasNatType = true;
 

@@ -5,12 +5,15 @@ using Godot;
 public partial class MainThreadDispatcher : Node {
 	public static MainThreadDispatcher Instance;
 	private readonly ConcurrentQueue<Action> _actions = new();
+	// Actions that must run inside the physics step (raycasts, space queries).
+	private readonly ConcurrentQueue<Action> _physicsActions = new();
 	public override void _Ready() {
 		base._Ready();
 		// The last node to become ready replaces Instance.
 		Instance = this;
 		// Stays idle until Enqueue turns processing on.
 		SetProcess(false);
+		SetPhysicsProcess(false);
 	}
 
 	public override void _Process(double delta) {
@@ -25,12 +28,28 @@ public partial class MainThreadDispatcher : Node {
 		if (_actions.IsEmpty) SetProcess(false);
 	}
 
+	public override void _PhysicsProcess(double delta) {
+		base._PhysicsProcess(delta);
+		try {
+			while (_physicsActions.TryDequeue(out Action act))
+				act();
+		} catch { }
+
+		if (_physicsActions.IsEmpty) SetPhysicsProcess(false);
+	}
+
 	public void Enqueue(Action action) {
 		_actions.Enqueue(action);
 		SetProcess(true);
 	}
 
+	public void EnqueuePhysics(Action action) {
+		_physicsActions.Enqueue(action);
+		SetPhysicsProcess(true);
+	}
+
 	public void Clear() {
 		_actions.Clear();
+		_physicsActions.Clear();
 	}
 }

@@ -1,3 +1,4 @@
+using Godot;
 using Epic.OnlineServices;
 using System.Collections.Generic;
 
@@ -5,7 +6,7 @@ using System.Collections.Generic;
 /// UI controller that shows the list of players the local player has blocked and
 /// lets them unblock individual players.
 /// </summary>
-public partial class ManageBlockedPlayersUIViewController : UIViewControllerBase
+public partial class ManageBlockedPlayersUIViewController : UIViewControllerBase, ILifecycleHandler
 {
     public static ManageBlockedPlayersUIViewController Instance;
 
@@ -35,7 +36,7 @@ public partial class ManageBlockedPlayersUIViewController : UIViewControllerBase
         // never pause twice, request the cursor twice or rebuild the list.
         if (!IsVisible())
         {
-            if (IsValid(Player.LocalPlayer))
+            if (Player.LocalPlayer.IsValid())
             {
                 Player.LocalPlayer.SetPauseMode(true);
             }
@@ -54,7 +55,7 @@ public partial class ManageBlockedPlayersUIViewController : UIViewControllerBase
         // keeping requests and releases paired.
         if (IsVisible())
         {
-            if (IsValid(Player.LocalPlayer))
+            if (Player.LocalPlayer.IsValid())
             {
                 Player.LocalPlayer.SetPauseMode(false);
             }
@@ -155,7 +156,7 @@ public partial class ManageBlockedPlayersUIViewController : UIViewControllerBase
         EosManager.ResolveUserNames(productUserIds, (success, usernames) =>
         {
             // The controller was freed or the list was rebuilt while the request was in flight.
-            if (!IsValid(this) || generation != _listGeneration)
+            if (!this.IsValid() || generation != _listGeneration)
             {
                 return;
             }
@@ -202,7 +203,7 @@ public partial class ManageBlockedPlayersUIViewController : UIViewControllerBase
             // the job runs.
             WaitFrameJob.Create(_ =>
             {
-                if (!IsValid(this))
+                if (!this.IsValid())
                 {
                     return;
                 }

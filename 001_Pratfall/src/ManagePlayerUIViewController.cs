@@ -46,7 +46,7 @@ public partial class ManagePlayerUIViewController : UIViewControllerBase
             // checks that the node still exists, since it may be freed during the wait.
             WaitFrameJob.Create(_ =>
             {
-                if (!IsValid(this)) return;
+                if (!this.IsValid()) return;
                 GetViewport().SetInputAsHandled();
                 Hide();
             }, 1);
@@ -75,7 +75,7 @@ public partial class ManagePlayerUIViewController : UIViewControllerBase
     private void UpdateButtons()
     {
         // OpenProfileButton
-        if (IsValid(_player))
+        if (_player.IsValid())
         {
             // The profile button appears only when the platform offers a user overlay and the
             // member's user is valid and on the same platform. ShowUserOverlay relies on this.
@@ -125,9 +125,9 @@ public partial class ManagePlayerUIViewController : UIViewControllerBase
         DialogUIViewController.Instance.Show(options, response =>
         {
             // The player may have left while the prompt was open. In that case nothing is blocked.
-            if (response && IsValid(_player))
+            if (response && _player.IsValid())
             {
-                LocalBlockListManager.BlockPlayer(_player.GetGamePlatformType(), _player.LobbyMember, _player.GetPlayerName());
+                LocalBlockListManager.BlockPlayer(_lobbyMember.User.Platform, _lobbyMember, _player.GetPlayerName());
                 // The buttons are refreshed so that Unblock replaces Block while the dialog stays
                 // open.
                 UpdateButtons();
@@ -146,7 +146,7 @@ public partial class ManagePlayerUIViewController : UIViewControllerBase
         };
         DialogUIViewController.Instance.Show(options, response =>
         {
-            if (response && IsValid(_player) && _lobbyMember != null)
+            if (response && _player.IsValid() && _lobbyMember != null)
             {
                 LocalBlockListManager.UnblockPlayer(_lobbyMember.GetLobbyMemberId());
                 UpdateButtons();

@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using Godot;
 
 [GlobalClass]
-[Icon(ResourceHelper.IconComponent)]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class MeshRandomizerComponent : Node3D, IComponent, ILifecycleHandler
 {
     private IEntity __internalEntity;

@@ -6,6 +6,7 @@ using System.Runtime.Loader;
 using System.Text.Json;
 using Godot;
 using Steamworks;
+using FileAccess = Godot.FileAccess;
 
 /// <summary>
 /// Finds mod manifests in the local mods folder and in subscribed Workshop items, loads the enabled

@@ -111,6 +111,17 @@ public partial class Network : Node, ILifecycleHandler
 		LobbyManager = lobbyManager;
 	}
 
+	/// <summary>
+	/// Native is the platform's own backend (Steam); it and EOS are available once their client
+	/// is running.
+	/// </summary>
+	public static bool IsConnectionBackendAvailable(NetworkBackendType backendType) => backendType switch
+	{
+		NetworkBackendType.Native => Steamworks.SteamClient.IsValid,
+		NetworkBackendType.Eos => EosManager.IsInitialized,
+		_ => false,
+	};
+
 
 	public void OnUpdate(double delta)
 	{

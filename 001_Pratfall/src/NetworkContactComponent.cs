@@ -2,7 +2,7 @@ using Godot;
 
 [RequireComponent<ContactListenerComponent>]
 [GlobalClass]
-[Icon(ResourceHelper.IconComponent)]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class NetworkContactComponent : Node, IComponent, ILifecycleHandler
 {
     private NetworkVarBool _networkedEnabled = new(false);

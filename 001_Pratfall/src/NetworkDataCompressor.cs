@@ -1,3 +1,4 @@
+using System;
 using K4os.Compression.LZ4;
 
 public static class NetworkDataCompressor

@@ -2,7 +2,7 @@ using Godot;
 
 [RequireComponent<NetworkComponent>]
 [GlobalClass]
-[Icon(ResourceHelper.IconComponent)]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class NetworkEntitySpawnComponent : Node3D, IComponent, ILifecycleHandler
 {
     private NetworkVarNetworkComponent _networkComponent = new(null);

@@ -1,3 +1,5 @@
+using System;
+
 public struct NetworkFrameEvent
 {
     private static readonly ByteBufferReader _reader = new(512);

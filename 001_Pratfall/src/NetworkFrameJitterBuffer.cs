@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 public class NetworkFrameJitterBuffer
 {
     private readonly Queue<NetworkFrameJitterBufferItem> _frames = new();

@@ -1,7 +1,7 @@
 using Godot;
 
 [GlobalClass]
-[Icon(ResourceHelper.IconComponent)]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class NetworkGroupComponent : Node3D, IComponent, ILifecycleHandler
 {
     public int Id;

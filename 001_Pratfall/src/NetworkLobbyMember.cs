@@ -105,7 +105,7 @@ public class NetworkLobbyMember
         }
 
         // Members of a backend other than Steam or EOS are equal whenever their types match.
-        bool isEqualSteam = member.MemberType != NetworkBackendType.Steam ||
+        bool isEqualSteam = member.MemberType != NetworkBackendType.Native ||
                             (ulong)SteamUserId == (ulong)member.SteamUserId;
         return isEqualSteam;
     }

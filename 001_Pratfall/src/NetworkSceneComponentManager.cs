@@ -30,9 +30,9 @@ public class NetworkSceneComponentManager
 
             networkComponent.Configure(
                 networkId: networkId,
-                authorityNetworkIndex: owner != null ? owner.Index : (byte)255,
-                parentIndex: 255,
-                type: NetworkComponentType.Scene);
+                ownerIndex: owner != null ? owner.Index : (byte)255,
+                prefabIndex: 255,
+                objectType: NetworkComponentType.Scene);
             networkComponent.ChangeAuthorityToServerPlayer(Network.LobbyManager.LobbyOwner);
             networkComponent.EnsureRootNode();
             // Appends the id to the root node name, e.g. "Crate" with id 17 becomes "Crate_17", so
@@ -85,8 +85,8 @@ public class NetworkSceneComponentManager
     {
         foreach (var networkId in _destroyedComponentIds)
         {
-            Network.EventManager.SendEvent(networkId, 1,
-                NetworkEvent.Empty, NetworkMessageSendOption.Reliable, "NetworkConstants.NETWORK_COMPONENT_DESTROYED_EVENT_ID");
+            Network.EventManager.SendEvent(NetworkConstants.NETWORK_COMPONENT_DESTROYED_EVENT_ID,
+                new NetworkComponentDestroyEvent(networkId.Id), NetworkMessageSendOption.Reliable, "NetworkConstants.NETWORK_COMPONENT_DESTROYED_EVENT_ID");
         }
     }
 

@@ -21,7 +21,7 @@ public partial class NetworkSelectUIViewController : UIViewControllerBase, ILife
     {
         base.OnUIUpdate(delta);
         var isCursorVisible = InputManager.IsCursorVisible;
-        if (!isCursorVisible || !IsValid(this)) return;
+        if (!isCursorVisible || !this.IsValid()) return;
         
         if (Input.IsActionJustPressed(InputActions.UiCancel))
         {
@@ -29,7 +29,7 @@ public partial class NetworkSelectUIViewController : UIViewControllerBase, ILife
             // runs.
             WaitFrameJob.Create(_ =>
             {
-                if (!IsValid(this)) return;
+                if (!this.IsValid()) return;
                 GetViewport().SetInputAsHandled();
                 Hide();
             });
@@ -48,7 +48,7 @@ public partial class NetworkSelectUIViewController : UIViewControllerBase, ILife
         // Set before hosting and cleared only on reappear, so repeated clicks start at most one
         // host attempt.
         if (_isLoading) return;
-        if (IsValid(MainMenuUIViewController.Instance))
+        if (MainMenuUIViewController.Instance.IsValid())
         {
             _isLoading = true;
             MainMenuUIViewController.Instance.HostSession(NetworkBackendType.Native);
@@ -60,7 +60,7 @@ public partial class NetworkSelectUIViewController : UIViewControllerBase, ILife
         // Shares the loading flag with the native button, so only one backend can be started per
         // visit.
         if (_isLoading) return;
-        if (IsValid(MainMenuUIViewController.Instance))
+        if (MainMenuUIViewController.Instance.IsValid())
         {
             _isLoading = true;
             MainMenuUIViewController.Instance.HostSession(NetworkBackendType.Eos);

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System;
 public class NetworkSignalBus
 {
     private readonly Dictionary<Type, List<Delegate>> _subscribers = new();

@@ -5,7 +5,7 @@ using Godot;
 [GlobalClass]
 [RequireComponent<NetworkComponent>]
 [Icon("res://addons/tdd_shared_code/editor/icons/component.svg")]
-public partial class NetworkTransformComponent : Node, IComponent
+public partial class NetworkTransformComponent : Node, IComponent, ILifecycleHandler
 {
     /// <summary>
     /// Starting value for the synced enabled flag; only the authority applies it, in OnStart.

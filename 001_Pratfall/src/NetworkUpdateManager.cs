@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using Godot;
 public class NetworkUpdateManager
 {
     public static Action<bool> OnNetworkFrameBegin;

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 
 /// <summary>
-/// One-byte tag for each synchronized value kind; 0–27 run without gaps.
+/// One-byte tag for each synchronized value kind; 0–28 run without gaps.
 /// </summary>
 [SuppressMessage("ReSharper", "InconsistentNaming")]
 public enum NetworkVarType : byte {
@@ -33,9 +33,10 @@ public enum NetworkVarType : byte {
 	ULong                       = 25,
 	ByteArray                   = 26,
 	/// <summary>
-	/// Struct is the highest defined kind; new kinds would follow it.
+	/// Transform3D follows Struct and is the highest defined kind; new kinds would follow it.
 	/// </summary>
 	Struct                      = 27,
+	Transform3D                 = 28,
 	
 	/// <summary>
 	/// Unknown takes 255, the byte maximum, well clear of the defined kinds.

@@ -1,3 +1,4 @@
+using System;
 public class NetworkVoiceJitterBuffer
 {
     private const int BufferSize = 64;

@@ -31,7 +31,7 @@ public partial class NoFallDamageAreaComponent : Node, IComponent, ILifecycleHan
     {
         // Handlers are removed only while this node is valid, so no player keeps calling into a
         // freed component.
-        if (IsValid())
+        if (this.IsValid())
         {
             foreach (var player in _playersInBody)
             {
@@ -83,7 +83,7 @@ public partial class NoFallDamageAreaComponent : Node, IComponent, ILifecycleHan
     private float OnBeforeDamage(IEntity entity, Vector3 velocity, float damage)
     {
         // Once this component is gone, damage passes through unchanged.
-        if (IsValid() == false)
+        if (this.IsValid() == false)
         {
             return damage;
         }

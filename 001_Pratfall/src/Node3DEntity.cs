@@ -10,6 +10,8 @@ public partial class Node3DEntity : Node3D, IEntity
     /// EditorBrowsable only hides this member from IDE completion and has no effect at runtime.
     /// Godot calls this method when it saves the script instance's state.
     /// </summary>
+// Godot's own source generator writes these members; this hand-written copy would clash with it.
+#if false
     [EditorBrowsable(EditorBrowsableState.Never)]
     protected override void SaveGodotObjectData(Godot.Bridge.GodotSerializationInfo info)
     {
@@ -29,6 +31,7 @@ public partial class Node3DEntity : Node3D, IEntity
         // they must be read back here under the same names, or they are lost on restore.
         base.RestoreGodotObjectData(info);
     }
+#endif
 
 	/// <summary>
 	/// Each component type gets one private cache field and one read-only property, and the

@@ -79,7 +79,7 @@ public partial class NoiseNodeResource : Resource
     /// Every node reachable through inputs is re-cached with the same seed before sampling, so the
     /// whole subgraph agrees on one seed.
     /// </summary>
-    public void CacheNodesWithSeed(NoiseGraphResource noiseGraph, int seed)
+    public virtual void CacheNodesWithSeed(NoiseGraphResource noiseGraph, int seed)
     {
         var inputNodes = new List<NoiseNodeResource>();
         GetInputNodes(noiseGraph, inputNodes);
@@ -102,7 +102,7 @@ public partial class NoiseNodeResource : Resource
         Seed = seed;
     }
 
-    protected (float, float) GetValue3DOfInputIndex(NoiseGraphResource noiseGraph, int index, float x, float y, float z, float yBiomeOffset, float defaultValue = 0.0f)
+    protected (float, float) GetValue3DOfInputIndex(NoiseGraphResource noiseGraph, int index, float x, float y, float z, float yBiomeOffset = 0.0f, float defaultValue = 0.0f)
     {
         // Only valid after InternalCacheWithSeed has run; before that cachedNodes is null.
         var inputNode = cachedNodes[index];

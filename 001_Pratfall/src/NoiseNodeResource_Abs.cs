@@ -9,7 +9,7 @@ public partial class NoiseNodeResource_Abs : NoiseNodeResource_OneInputOneOutput
         TypeName = "Abs";
     }
 
-    public override (float value, float offset) GetValue2D(NoiseGraphResource noiseGraph, float x, float y, float z)
+    public override (float, float) GetValue2D(NoiseGraphResource noiseGraph, float x, float y, float z)
     {
         // In 2D the biome offset is fixed at 0. Only the value is made absolute; the input's
         // offset passes through unchanged.
@@ -18,7 +18,7 @@ public partial class NoiseNodeResource_Abs : NoiseNodeResource_OneInputOneOutput
         return (Mathf.Abs(value), offset);
     }
 
-    public override (float value, float offset) GetValue3D(NoiseGraphResource noiseGraph, float x, float y, float z, float yBiomeOffset)
+    public override (float, float) GetValue3D(NoiseGraphResource noiseGraph, float x, float y, float z, float yBiomeOffset)
     {
         var (value, offset) = GetValue3DOfInputIndex(noiseGraph, 0, x, y, z, yBiomeOffset, 0.0f);
         

@@ -19,12 +19,12 @@ public partial class NoiseNodeResource_Coordinate : NoiseNodeResource
     /// The enabled axes are summed, so with X and Y enabled the point (2, 3, 5) gives 5. With no
     /// axis enabled the value is 0. The input strength is always 0.
     /// </summary>
-    public override (float value, float inputStrength) GetValue2D(NoiseGraphResource noiseGraph, float x, float y, float z) 
+    public override (float, float) GetValue2D(NoiseGraphResource noiseGraph, float x, float y, float z) 
     {
         return (0f + (CoordinateX ? x : 0) + (CoordinateY ? y : 0) + (CoordinateZ ? z : 0), 0f);
     }
 
-    public override (float value, float inputStrength) GetValue3D(NoiseGraphResource noiseGraph, float x, float y, float z, float yBiomeOffset)
+    public override (float, float) GetValue3D(NoiseGraphResource noiseGraph, float x, float y, float z, float yBiomeOffset)
     {
         return (0f + (CoordinateX ? x : 0) + (CoordinateY ? y : 0) + (CoordinateZ ? z : 0), 0f);
     }

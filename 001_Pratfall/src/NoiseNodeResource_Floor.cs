@@ -18,12 +18,12 @@ public partial class NoiseNodeResource_Floor : NoiseNodeResource
     /// <summary>
     /// The band only applies in 3D. In 2D it always yields 0.
     /// </summary>
-    public override (float value, float inputStrength) GetValue2D(NoiseGraphResource noiseGraph, float x, float y, float z) 
+    public override (float, float) GetValue2D(NoiseGraphResource noiseGraph, float x, float y, float z) 
     {
         return (0f, 0f);
     }
 
-    public override (float value, float inputStrength) GetValue3D(NoiseGraphResource noiseGraph, float x, float y, float z, float yBiomeOffset)
+    public override (float, float) GetValue3D(NoiseGraphResource noiseGraph, float x, float y, float z, float yBiomeOffset)
     {
         // Y is negated and shifted by the biome offset before the test. With y = -10 and offset 2,
         // the tested depth is 8.

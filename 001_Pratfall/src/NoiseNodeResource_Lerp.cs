@@ -14,7 +14,7 @@ public partial class NoiseNodeResource_Lerp : NoiseNodeResource_TwoInputOneOutpu
         TypeName = "Lerp";
     }
 
-    public override (float value, float inputStrength) GetValue2D(NoiseGraphResource noiseGraph, float x, float y, float z)
+    public override (float, float) GetValue2D(NoiseGraphResource noiseGraph, float x, float y, float z)
     {
         var (valueA, inputStrengthA) = GetValue3DOfInputIndex(noiseGraph, 0, x, y, z);
         var (valueB, inputStrengthB) = GetValue3DOfInputIndex(noiseGraph, 1, x, y, z);
@@ -34,7 +34,7 @@ public partial class NoiseNodeResource_Lerp : NoiseNodeResource_TwoInputOneOutpu
         return (valueA, inputStrengthA);
     }
 
-    public override (float value, float inputStrength) GetValue3D(NoiseGraphResource noiseGraph, float x, float y, float z, float yBiomeOffset)
+    public override (float, float) GetValue3D(NoiseGraphResource noiseGraph, float x, float y, float z, float yBiomeOffset)
     {
         var (valueA, inputStrengthA) = GetValue3DOfInputIndex(noiseGraph, 0, x, y, z, yBiomeOffset);
         var (valueB, inputStrengthB) = GetValue3DOfInputIndex(noiseGraph, 1, x, y, z, yBiomeOffset);

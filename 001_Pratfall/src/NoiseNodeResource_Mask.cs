@@ -15,7 +15,7 @@ public partial class NoiseNodeResource_Mask : NoiseNodeResource_OneInputOneOutpu
         TypeName = "Mask";
     }
 
-    public override (float value, float inputStrength) GetValue2D(NoiseGraphResource noiseGraph, float x, float y, float z) 
+    public override (float, float) GetValue2D(NoiseGraphResource noiseGraph, float x, float y, float z) 
     {
         var (value, inputStrength) = GetValue3DOfInputIndex(noiseGraph, 0, x, y, z);
         // Both bounds are exclusive, so a value exactly equal to Min or Max gives 0. The input
@@ -23,7 +23,7 @@ public partial class NoiseNodeResource_Mask : NoiseNodeResource_OneInputOneOutpu
         return ((value > Min && value < Max) ? Value : 0f, inputStrength);
     }
 
-    public override (float value, float inputStrength) GetValue3D(NoiseGraphResource noiseGraph, float x, float y, float z, float yBiomeOffset)
+    public override (float, float) GetValue3D(NoiseGraphResource noiseGraph, float x, float y, float z, float yBiomeOffset)
     {
         var (value, inputStrength) = GetValue3DOfInputIndex(noiseGraph, 0, x, y, z, yBiomeOffset);
         return ((value > Min && value < Max) ? Value : 0f, inputStrength);

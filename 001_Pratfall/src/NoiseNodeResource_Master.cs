@@ -18,7 +18,7 @@ public partial class NoiseNodeResource_Master : NoiseNodeResource
         TypeName = "Master";
     }
 
-    public override (float value, float inputStrength) GetValue2D(NoiseGraphResource noiseGraph, float x, float y, float z) 
+    public override (float, float) GetValue2D(NoiseGraphResource noiseGraph, float x, float y, float z) 
     {
         var (value, inputStrength) = GetValue3DOfInputIndex(noiseGraph, 0, x, y, z);
         if (SmoothValue)
@@ -34,7 +34,7 @@ public partial class NoiseNodeResource_Master : NoiseNodeResource
         return (value, inputStrength);
     }
 
-    public override (float value, float inputStrength) GetValue3D(NoiseGraphResource noiseGraph, float x, float y, float z, float yBiomeOffset)
+    public override (float, float) GetValue3D(NoiseGraphResource noiseGraph, float x, float y, float z, float yBiomeOffset)
     {
         var (value, inputStrength) = GetValue3DOfInputIndex(noiseGraph, 0, x, y, z, yBiomeOffset);
         if (SmoothValue)

@@ -37,6 +37,7 @@ public class OfflineNetworkLobbyManager : NetworkLobbyManagerBase
         Network.PrefabManager.EnsureDataIsLoaded();
 
         onComplete?.Invoke(true, _lobby);
+        SetReady();
     }
 
     public override void JoinLobby(string roomCode, Action<bool, INetworkLobby> onComplete = null)
@@ -46,6 +47,7 @@ public class OfflineNetworkLobbyManager : NetworkLobbyManagerBase
         Network.PrefabManager.EnsureDataIsLoaded();
 
         onComplete?.Invoke(true, _lobby);
+        SetReady();
     }
 
     /// <summary>
@@ -58,6 +60,7 @@ public class OfflineNetworkLobbyManager : NetworkLobbyManagerBase
         Network.PrefabManager.EnsureDataIsLoaded();
 
         onComplete?.Invoke(true, _lobby);
+        SetReady();
     }
 
     public override void LeaveLobby()
@@ -85,5 +88,29 @@ public class OfflineNetworkLobbyManager : NetworkLobbyManagerBase
     public override INetworkLobbyMember GetMemberByUserId(string userId)
     {
         return _localUser;
+    }
+
+    /// <summary>
+    /// The local member is the lobby owner of its own session, so like a host it is ready at once
+    /// and needs no state from anyone else.
+    /// </summary>
+    private static void SetReady()
+    {
+        Network.ConnectionManager?.SetReady();
+        Network.UpdateManager.HasReceivedFullState = true;
+    }
+
+    /// <summary>
+    /// The base forgets the members; the fixed offline lobby is set up again so the manager can be
+    /// used for the next session.
+    /// </summary>
+    public override void Cleanup()
+    {
+        base.Cleanup();
+        IsLobbyOwner = true;
+        LobbyOwner = _localUser;
+        LocalLobbyMember = _localUser;
+        LobbyMembers.Add(_localUser);
+        CurrentLobby = _lobby;
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Steamworks;
 using Godot;
-using GodotUtilities;
 
 [GlobalClass]
 public partial class PauseMenuUIViewController : UIViewControllerBase, ILifecycleHandler {    

@@ -214,7 +214,7 @@ public static class PhysicsHelperExtension
         }
     }
 
-    public static void LookAtSafe(this Node3D node, Vector3 target, Vector3 up)
+    public static void LookAtSafe(this Node3D node, Vector3 target, Vector3 up = default)
     {
 	    // A zero up vector cannot orient anything, so world up is used in its place.
 	    if (up.IsZeroApprox())

@@ -36,6 +36,7 @@ public partial class Player : RigidBody3DEntity, ILifecycleHandler
     private readonly NetworkVarString _name = new NetworkVarString();
     private readonly NetworkVarBool _isPaused = new NetworkVarBool(false);
     private readonly NetworkVarBool _isUsingMods = new NetworkVarBool(false);
+    private readonly NetworkVarString _flagRegion = new NetworkVarString();
 
     private Color _currentColor;
     private Node3D _originalLightParent;
@@ -76,6 +77,7 @@ public partial class Player : RigidBody3DEntity, ILifecycleHandler
             LocalPlayer = this;
             _name.Value = Game.Platform.GetUserName();
             _isUsingMods.Value = ModManager.EnabledModCount > 0;
+            _flagRegion.Value = System.Globalization.RegionInfo.CurrentRegion.TwoLetterISORegionName;
 
             UpdateInputJoyLight();
         }
@@ -163,6 +165,7 @@ public partial class Player : RigidBody3DEntity, ILifecycleHandler
         NetworkComponent.RegisterVar(_name, NetworkMessageSendOption.Reliable);
         NetworkComponent.RegisterVar(_isPaused, NetworkMessageSendOption.Reliable);
         NetworkComponent.RegisterVar(_isUsingMods, NetworkMessageSendOption.Reliable);
+        NetworkComponent.RegisterVar(_flagRegion, NetworkMessageSendOption.Reliable);
 
         _position.OnRemoteValueChanged += (newValue) =>
         {
@@ -404,6 +407,7 @@ public partial class Player : RigidBody3DEntity, ILifecycleHandler
 
     public string GetPlayerName() { return _name.Value; }
     public bool IsUsingMods() { return _isUsingMods != null && _isUsingMods.Value; }
+    public string GetFlagRegion() { return _flagRegion.Value; }
 
 
     public void Teleport(Vector3 position)

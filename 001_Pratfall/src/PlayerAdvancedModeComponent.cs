@@ -1,9 +1,5 @@
 using System.Runtime.CompilerServices;
 using Godot;
-using LANDAVEL.Network;
-using LANDAVEL.Network.Managers;
-using LANDAVEL.Network.Managers.Item;
-using LANDAVEL.Network.Models;
 
 [RequireComponent<NetworkComponent>]
 [GlobalClass]

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Godot;
-using Version_830.scripts.gameplay;
 
 [GlobalClass]
 [Icon("res://addons/tdd_shared_code/editor/icons/component.svg")]

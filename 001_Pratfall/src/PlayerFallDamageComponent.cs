@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using Godot;
-using network.godot.scripts.utils;
 
 [GlobalClass]
 [Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]

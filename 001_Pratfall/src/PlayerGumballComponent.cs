@@ -1,8 +1,7 @@
 using Godot;
-using GodotUtilities;
 
 [GlobalClass]
-[Icon(Paths.SharedCodeAddonFolder + "editor/icons/component.svg")]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class PlayerGumballComponent : Node3D, IComponent
 {
 	[Export] public AudioClip BlowClip;
@@ -54,11 +53,11 @@ public partial class PlayerGumballComponent : Node3D, IComponent
 			
 			_scaleJob = LerpJob.Create((j, d) =>
 			{
-				if (IsValid(this))
+				if (this.IsValid())
 				{
 					GumBubble.Scale = fromScale.Lerp(Vector3.One * ScaleStates[i], ScaleCurve.Sample(d));
 				}
-			}, duration: ScaleDuration);
+			}, null, ScaleDuration);
 
 			_oldScale = i;
 		};
@@ -125,7 +124,7 @@ public partial class PlayerGumballComponent : Node3D, IComponent
 
 		PopClip.Play(GumballPosition.GlobalPosition);
 
-		if (IsValid(PopParticles))
+		if (PopParticles.IsValid())
 		{
 			PopParticles.Restart();
 		}

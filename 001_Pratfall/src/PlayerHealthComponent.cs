@@ -15,6 +15,7 @@ public partial class PlayerHealthComponent : Node, IComponent, ILifecycleHandler
     private float _foodConsumptionPerSecondFraction;
     private ushort _lastFoodValue;
     private bool _enablePlayHungrySound;
+    private ushort _armorValue;
 
     /// <summary>
     /// If MaxFoodValue is 0, this divides by zero.
@@ -148,11 +149,27 @@ public partial class PlayerHealthComponent : Node, IComponent, ILifecycleHandler
         }
     }
 
+    /// <summary>
+    /// Armor soaks up damage before food and health until it is used up. Only the authority applies
+    /// damage, so only it keeps the value.
+    /// </summary>
+    public void SetArmor(ushort armor)
+    {
+        if (Entity.NetworkComponent.HasAuthority())
+        {
+            _armorValue = armor;
+        }
+    }
+
     private ushort OnBeforeTakeDamage(ushort damage, NetworkComponent origin)
     {
         if (Entity.NetworkComponent.HasAuthority())
         {
-            // Food soaks up damage first; only the part that food cannot cover reaches health. For
+            var absorbedByArmor = (ushort)Mathf.Min(_armorValue, damage);
+            _armorValue -= absorbedByArmor;
+            damage -= absorbedByArmor;
+
+            // Food soaks up what armor left; only the part that food cannot cover reaches health. For
             // example, 30 food and 50 damage leaves 0 food and passes on 20 damage.
             if (_foodValue.Value > 0)
             {

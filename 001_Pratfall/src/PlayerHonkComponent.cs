@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using Godot;
-using GodotUtilities;
 
 [Icon("res://addons/tdd_shared_code/editor/icons/component.svg")]
 [GlobalClass]

@@ -1,6 +1,5 @@
 using System;
 using Godot;
-using Network;
 
 public partial class PlayerHudController : Node
 {
@@ -154,7 +153,7 @@ public partial class PlayerHudController : Node
 
 		GameModeManager.OnGameModeChanged += OnGameModeChanged;
 
-		VoiceManager.OnHasVoiceData += OnHasVoiceData;
+		Network.VoiceManager.OnHasVoiceData += OnHasVoiceData;
 	}
 
 	public override void _Ready()
@@ -180,7 +179,7 @@ public partial class PlayerHudController : Node
 
 		GameModeManager.OnGameModeChanged -= OnGameModeChanged;
 
-		VoiceManager.OnHasVoiceData -= OnHasVoiceData;
+		Network.VoiceManager.OnHasVoiceData -= OnHasVoiceData;
 
 		// Queued fades and the pulse job are stopped so they do not run against controls after
 		// exit.
@@ -224,7 +223,7 @@ public partial class PlayerHudController : Node
 			{
 				ModeIcon.Texture = CustomIcon;
 			}
-			else if (currentMode.ModeType == GameModeType.Standard)
+			else if (currentMode.ModeType == GameModeType.Default)
 			{
 				ModeIcon.Texture = StandardIcon;
 			}

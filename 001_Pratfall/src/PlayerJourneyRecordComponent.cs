@@ -5,7 +5,7 @@ using Godot;
 using Godot.Collections;
 
 [GlobalClass]
-[Icon(ComponentPaths.EditorComponentIcon)]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class PlayerJourneyRecordComponent : Node, IComponent, ILifecycleHandler
 {
     /// <summary>
@@ -129,6 +129,8 @@ public partial class PlayerJourneyRecordComponent : Node, IComponent, ILifecycle
     public override void _Notification(int what) => ProcessNotification(what);
 
 
+// Godot's own source generator writes these members; this hand-written copy would clash with it.
+#if false
     [EditorBrowsable(EditorBrowsableState.Never)]
     internal static new System.Collections.Generic.List<Godot.Bridge.MethodInfo> GetGodotMethodList()
     {
@@ -190,6 +192,7 @@ public partial class PlayerJourneyRecordComponent : Node, IComponent, ILifecycle
         if (info.TryGetProperty(PropertyName._totalTime, out var _value__totalTime))
             this._totalTime = _value__totalTime.As<float>();
     }
+#endif
 
     /// <summary>
     /// Cached nullable entity reference
@@ -217,6 +220,8 @@ public partial class PlayerJourneyRecordComponent : Node, IComponent, ILifecycle
 
     #endregion
 
+// Godot's own source generator writes these members; this hand-written copy would clash with it.
+#if false
     public new class MethodName : Node.MethodName
     {
         public new static readonly Godot.StringName GetTotalTime = "GetTotalTime";
@@ -246,6 +251,7 @@ public partial class PlayerJourneyRecordComponent : Node, IComponent, ILifecycle
     public new class SignalName : Node.SignalName
     {
     }
+#endif
 
     #endregion
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 [GlobalClass]
-[Icon(ComponentPaths.EditorComponentIcon)]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class PlayerLateJoinComponent : Node, IComponent, ILifecycleHandler
 {
     public NetworkVarBool IsLateJoining = new(false);
@@ -121,6 +121,8 @@ public partial class PlayerLateJoinComponent : Node, IComponent, ILifecycleHandl
 	public override void _Notification(int what) => ProcessNotification(what);
 
 
+// Godot's own source generator writes these members; this hand-written copy would clash with it.
+#if false
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	internal static new System.Collections.Generic.List<Godot.Bridge.MethodInfo> GetGodotMethodList()
 	{
@@ -161,6 +163,7 @@ public partial class PlayerLateJoinComponent : Node, IComponent, ILifecycleHandl
 	{
 		base.RestoreGodotObjectData(info);
 	}
+#endif
 
 	/// <summary>
 	/// Cached nullable entity reference
@@ -188,6 +191,8 @@ public partial class PlayerLateJoinComponent : Node, IComponent, ILifecycleHandl
 
 	#endregion
 
+// Godot's own source generator writes these members; this hand-written copy would clash with it.
+#if false
 	public new class MethodName : Node.MethodName
 	{
 		public new static readonly Godot.StringName OnReady = "OnReady";
@@ -212,6 +217,7 @@ public partial class PlayerLateJoinComponent : Node, IComponent, ILifecycleHandl
 	public new class SignalName : Node.SignalName
 	{
 	}
+#endif
 
 	#endregion
 }

@@ -1,10 +1,11 @@
+using Godot;
 using Godot.Collections;
 
 /// <summary>
 /// While enabled, changes the voxel material in a sphere around the player as it moves on the ground.
 /// </summary>
 [GlobalClass]
-[Icon(ResourceConstants.ICON_COMPONENT)]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class PlayerMaterialBootComponent : Node3D, IComponent, ILifecycleHandler
 {
     [Export]

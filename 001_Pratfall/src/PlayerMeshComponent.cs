@@ -1,8 +1,9 @@
+using Godot;
 /// <summary>
 /// Component for the player mesh.
 /// </summary>
 [GlobalClass]
-[Icon(ResourceConstants.ICON_COMPONENT)]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class PlayerMeshComponent : Node, IComponent
 {
     [Export]

@@ -42,7 +42,7 @@ public partial class PlayerMovementSoundComponent : Node, IComponent, ILifecycle
         Entity.FirstPersonMovementComponent.OnJump -= OnJump;
     }
 
-    private void OnJump()
+    private void OnJump(bool isCayoteTime)
     {
         var node = this.GetEntity<Node3D>();
         JumpSoundClip.Play(node.GlobalPosition);

@@ -35,8 +35,8 @@ public partial class PlayerPingingComponent : Node3D, IComponent
             out Vector3 position,
             out Vector3 normal,
             out _,
-            ignoreLocalPlayer: false,
-            ignoreAlly: false);
+            collideEverything: false,
+            collidePlayers: true);
         // A hit can still report a non-finite position, which must not be used to place the
         // marker.
         if (result && position.IsFinite())

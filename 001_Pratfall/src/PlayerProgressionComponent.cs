@@ -18,8 +18,8 @@ public partial class PlayerProgressionComponent : Node, IComponent
 
     public bool IsModeUnlocked(ProgressionMode mode)
     {
-        // Endless mode needs no stat and is always available.
-        if (mode == ProgressionMode.Endless)
+        // Standard mode needs no stat and is always available.
+        if (mode == ProgressionMode.Standard)
         {
             return true;
         }
@@ -38,8 +38,8 @@ public partial class PlayerProgressionComponent : Node, IComponent
 
     public bool IsDifficultyUnlocked(DifficultyLevel level)
     {
-        // Test, Peaceful and Normal are always unlocked without checking stats.
-        if (level == DifficultyLevel.Test)
+        // Easy, Peaceful and Normal are always unlocked without checking stats.
+        if (level == DifficultyLevel.Easy)
         {
             return true;
         }

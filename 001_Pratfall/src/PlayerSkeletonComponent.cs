@@ -55,7 +55,7 @@ public partial class PlayerSkeletonComponent : Node3D, IComponent, ILifecycleHan
                 out var position, 
                 out var normal, 
                 out _, 
-                showDebug: false))
+                collideEverything: false))
         {
             foot.GlobalPosition = position + FootOffset;
             // Faces along the foot marker's forward direction (-Z) with the ground normal as up,

@@ -3,7 +3,7 @@ using Godot;
 /// <summary>
 /// 玩家传送特效组件
 /// </summary>
-[GlobalClass, Icon(IconUtil.Component), ScriptPath]
+[GlobalClass, Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class PlayerTeleportEffectComponent : Node3D, IComponent
 {
 	/// <summary>

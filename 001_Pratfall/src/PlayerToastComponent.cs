@@ -1,6 +1,6 @@
 using Godot;
 
-[GlobalClass, Icon(IconUtil.Component), ScriptPath]
+[GlobalClass, Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class PlayerToastComponent : Node, IComponent
 {
 	private IEntity __internalEntity;

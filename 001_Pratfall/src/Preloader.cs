@@ -1,6 +1,5 @@
 using System;
 using Godot;
-using Network;
 
 // ReSharper disable once CheckNamespace
 
@@ -46,7 +45,7 @@ public partial class Preloader : Node
         if (SkipPreload())
         {
             // Gameplay data is still loaded when the visual warm-up is skipped.
-            PrefabManager.EnsureDataIsLoaded();
+            Network.PrefabManager.EnsureDataIsLoaded();
             IsPreloadTriggered = true;
             IsPreloadCompleted = true;
             return;
@@ -73,15 +72,14 @@ public partial class Preloader : Node
         {
             Log.Always($"Start preloading at frame: {Engine.GetFramesDrawn()}");
 
-            // GC stays blocked from here until completion or failure, for between 1 and 30000
-            // frames.
-            GcManager.Instance.RequestCollectBlock(this, minFrames: 1, maxFrames: 30000);
+            // GC stays blocked from here until completion or failure, for at most 30000 ms.
+            GcManager.Instance.RequestCollectBlock(this, 1, maxBlockTime: 30000);
 
             // Preload Script Dependencies
             FrameBudgetTaskRunner.AssetLoader.Add(GameplayTags.PreloadAll); // We preload all the gameplay tags to avoid allocs at runtime
             // The steps chain through callbacks: data, then prefabs, then audio. Each step starts
             // only after the previous one reports done.
-            PrefabManager.PreloadData(includePrefabs: true, onComplete: () =>
+            Network.PrefabManager.PreloadData(prespawnPrefabs: true, onComplete: () =>
             {
                 // Prespawn Prefabs
                 PrespawnAllPrefabs(onComplete: () =>

@@ -1,9 +1,8 @@
 using System;
 using Godot;
-using GodotUtilities;
 
 [GlobalClass]
-[Icon(Paths.SharedCodeAddonFolder + "editor/icons/component.svg")]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 public partial class RagdollPoseInterpolator : SkeletonModifier3D, IComponent
 {
 	private Transform3D[] _prev;

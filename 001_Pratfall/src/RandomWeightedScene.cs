@@ -49,7 +49,7 @@ public partial class RandomWeightedScene : Resource
         if (OnlyInStandardAndProgression == true && GameModeManager.Instance.IsValid())
         {
             GameModeBaseConfig gameMode = GameModeManager.Instance.GetCurrentMode();
-            if (gameMode.IsValid() && gameMode.ModeType != GameModeType.Standard && gameMode.ModeType != GameModeType.Progression)
+            if (gameMode.IsValid() && gameMode.ModeType != GameModeType.Default && gameMode.ModeType != GameModeType.Progression)
             {
                 return 0;
             }

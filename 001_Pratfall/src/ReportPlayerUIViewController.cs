@@ -1,4 +1,4 @@
-using Network;
+using Godot;
 
 /// <summary>
 /// Controller for the "Report Player" UI screen, which allows players to submit
@@ -6,7 +6,7 @@ using Network;
 /// visibility, report submission, and input routing.
 /// </summary>
 [GlobalClass]
-public partial class ReportPlayerUIViewController : UIViewControllerBase
+public partial class ReportPlayerUIViewController : UIViewControllerBase, ILifecycleHandler
 {
     public static ReportPlayerUIViewController Instance;
 
@@ -27,7 +27,7 @@ public partial class ReportPlayerUIViewController : UIViewControllerBase
 
         // Runs only while the cursor is shown, so closing and the send-button state react only
         // when this screen has the cursor.
-        if (!InputManager.IsCursorVisible || !IsValid(this))
+        if (!InputManager.IsCursorVisible || !this.IsValid())
         {
             return;
         }
@@ -40,7 +40,7 @@ public partial class ReportPlayerUIViewController : UIViewControllerBase
         {
             WaitFrameJob.Create(_ =>
             {
-                if (!IsValid(this))
+                if (!this.IsValid())
                 {
                     return;
                 }
@@ -56,7 +56,7 @@ public partial class ReportPlayerUIViewController : UIViewControllerBase
             {
                 // A null result is ignored so the current text is kept, and the screen may already
                 // have been freed by the time the keyboard returns.
-                if (text != null && IsValid(this))
+                if (text != null && this.IsValid())
                 {
                     Text.SetText(text);
                 }
@@ -75,7 +75,7 @@ public partial class ReportPlayerUIViewController : UIViewControllerBase
 
         if (!IsVisible())
         {
-            if (IsValid(Player.LocalPlayer))
+            if (Player.LocalPlayer.IsValid())
             {
                 Player.LocalPlayer.SetPauseMode(true);
             }
@@ -90,7 +90,7 @@ public partial class ReportPlayerUIViewController : UIViewControllerBase
     {
         if (IsVisible())
         {
-            if (IsValid(Player.LocalPlayer))
+            if (Player.LocalPlayer.IsValid())
             {
                 Player.LocalPlayer.SetPauseMode(false);
             }
@@ -108,7 +108,7 @@ public partial class ReportPlayerUIViewController : UIViewControllerBase
 
     void OnSendButtonClicked()
     {
-        LobbyManager.ReportPlayer(_member, Text.Text.Trim(), null);
+        EosLobbyManager.ReportPlayer(_member, Text.Text.Trim(), null);
         Hide();
     }
 

@@ -1,4 +1,3 @@
-using ChunkPhysics;
 using Godot;
 using System.Collections.Generic;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 /// <summary>
 /// Runs save requests strictly one at a time; the next item starts only after the current one calls
 /// its completion callback.

@@ -1,3 +1,4 @@
+using System;
 /// <summary>
 /// Subclasses must call Complete exactly once when done, or the save queue stalls for good.
 /// </summary>

@@ -40,7 +40,7 @@ public static class SavegameManager
 	{
 		LoadData(_savegameName, (result, savegame) =>
 		{
-			if (result == SaveDataLoadResult.Ok && savegame != null)
+			if (result == SaveDataLoadResult.Success && savegame != null)
 			{
 				CurrentSavegame = savegame;
 				CurrentSavegame.ValidateSavegame();
@@ -54,7 +54,7 @@ public static class SavegameManager
 				// then gets the backup's result, even when a fresh save replaces it.
 				LoadData(_savegameBackupName, (backupResult, backupSavegame) =>
 				{
-					if (backupResult == SaveDataLoadResult.Ok && backupSavegame != null)
+					if (backupResult == SaveDataLoadResult.Success && backupSavegame != null)
 					{
 						CurrentSavegame = backupSavegame;
 					}
@@ -164,7 +164,7 @@ public static class SavegameManager
 
 				try
 				{
-					if (result == SaveDataLoadResult.Ok)
+					if (result == SaveDataLoadResult.Success)
 					{
 						// An Ok result with empty data still yields null, which Load treats as a
 						// failure.

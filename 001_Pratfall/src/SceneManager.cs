@@ -129,7 +129,7 @@ public partial class SceneManager : Node
 
         // Blocks garbage collection for up to 30 * 1000 = 30000 ms while loading, released on
         // success, failure or cancel.
-        GcManager.Instance.RequestCollectBlock(this, GcManager.CollectBlockType.GCAndLoh, 30 * 1000);
+        GcManager.Instance.RequestCollectBlock(this, 2, 30 * 1000);
         
         _currentLoadingScenePath = scenePath;
         _currentLoadingSceneSettings = settings;

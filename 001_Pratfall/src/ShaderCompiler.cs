@@ -30,7 +30,7 @@ public partial class ShaderCompiler : Node
 
 			// Block garbage collection while shaders compile so a collection pause doesn't add
 			// stutter. Both the completion callback and the catch release it.
-			GcManager.Instance.RequestCollectBlock(this, timeout: 300_000L);
+			GcManager.Instance.RequestCollectBlock(this, 3, maxBlockTime: 300_000L);
 
 			ShaderPreloader.PreloadMaterials(
 				PrefabParent,

@@ -123,6 +123,18 @@ public partial class SliderUIControl : UIControlBase
 
         UpdateInputChange();
     }
+
+    /// <summary>
+    /// A held left or right repeats here: one step in the given direction (-1 or 1), as a single
+    /// press does in OnUIUpdate.
+    /// </summary>
+    public void InjectInput(float direction)
+    {
+        if (!IsEnabled) return;
+
+        Slider.SetValue(_currentValue + Step * direction);
+        UISoundManager.Instance.Play(UISoundType.Click);
+    }
     
     public void UpdateInputChange()
     {

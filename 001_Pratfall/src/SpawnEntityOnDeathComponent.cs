@@ -1,6 +1,5 @@
 using Godot;
 using System.Diagnostics.CodeAnalysis;
-using Network;
 
 [GlobalClass]
 [Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
@@ -21,7 +20,7 @@ public partial class SpawnEntityOnDeathComponent : Node3D, IComponent, ILifecycl
 				// One object is spawned per SpawnTransform entry.
 				for (int i = 0; i < SpawnTransform.Length; i++)
 				{
-					var spawned = ComponentManager.SpawnNetworkPrefab(EntityScene).RootNode as RigidBody3D;
+					var spawned = Network.ComponentManager.SpawnNetworkPrefab(EntityScene).RootNode as RigidBody3D;
 
 					// Position is copied only when finite; rotation is always copied.
 					if (SpawnTransform[i].GlobalPosition.IsFinite())

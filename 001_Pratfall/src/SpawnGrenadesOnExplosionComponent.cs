@@ -1,7 +1,6 @@
 using Godot;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Network;
 
 [GlobalClass, Icon("res://addons/tdd_shared_code/editor/icons/component.svg")]
 public partial class SpawnGrenadesOnExplosionComponent : Node, IComponent, ILifecycleHandler
@@ -61,7 +60,7 @@ public partial class SpawnGrenadesOnExplosionComponent : Node, IComponent, ILife
 	private void SpawnGrenade(Vector3 direction)
 	{
 		var entity = this.GetEntity<RigidBody3DEntity>();
-		var result = ComponentManager.SpawnNetworkPrefab(GrenadeScene, null);
+		var result = Network.ComponentManager.SpawnNetworkPrefab(GrenadeScene, null);
 		var body = result.RootNode as RigidBody3D;
 		// Offsetting by 0.2 along the direction keeps the new grenades from starting at the same
 		// point.

@@ -1,6 +1,5 @@
 using Godot;
 using System;
-using schema.friendlies;
 using System.Linq;
 using System.Net.Sockets;
 

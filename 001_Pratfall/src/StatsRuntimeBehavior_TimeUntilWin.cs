@@ -1,5 +1,4 @@
 using Godot;
-using SharedKernel;
 
 [GlobalClass, Tool, ScriptPath("res://scripts/stats/StatsRuntimeBehavior_TimeUntilWin.cs")]
 public partial class StatsRuntimeBehavior_TimeUntilWin : StatsRuntimeBehavior_Bool

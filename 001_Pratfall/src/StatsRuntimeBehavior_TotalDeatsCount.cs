@@ -1,5 +1,4 @@
 using Godot;
-using SharedKernel;
 
 [GlobalClass, Tool, ScriptPath("res://scripts/stats/StatsRuntimeBehavior_TotalDeatsCount.cs")]
 public partial class StatsRuntimeBehavior_TotalDeatsCount : StatsRuntimeBehavior_BoolAccumulation

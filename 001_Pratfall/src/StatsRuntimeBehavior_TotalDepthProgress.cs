@@ -1,5 +1,4 @@
 using Godot;
-using SharedKernel;
 
 [GlobalClass, Tool, ScriptPath("res://scripts/stats/StatsRuntimeBehavior_TotalDepthProgress.cs")]
 public partial class StatsRuntimeBehavior_TotalDepthProgress : StatsRuntimeBehavior_IntAccumulation

@@ -1,5 +1,4 @@
 using Godot;
-using SharedKernel;
 
 [GlobalClass, Tool, ScriptPath("res://scripts/stats/StatsRuntimeBehavior_TotalWins.cs")]
 public partial class StatsRuntimeBehavior_TotalWins : StatsRuntimeBehavior_BoolAccumulation

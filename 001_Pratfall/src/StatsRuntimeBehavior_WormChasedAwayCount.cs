@@ -1,5 +1,4 @@
 using Godot;
-using SharedKernel;
 
 [GlobalClass, Tool, ScriptPath("res://scripts/stats/StatsRuntimeBehavior_WormChasedAwayCount.cs")]
 public partial class StatsRuntimeBehavior_WormChasedAwayCount : StatsRuntimeBehavior_BoolAccumulation

@@ -149,6 +149,17 @@ public static class Steam
         return true;
     }
 
+    public static bool OpenSteamFriendsListOverlay()
+    {
+        if (!SteamClient.IsValid || IsOverlayOpen)
+        {
+            return false;
+        }
+
+        SteamFriends.OpenOverlay("friends");
+        return true;
+    }
+
     public static bool OpenSteamWebOverlay(string url)
     {
         if (!SteamClient.IsValid || IsOverlayOpen)

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Steamworks.Data;
 using Steamworks;
 
-using Log = PratfallLog;
 
 /// <summary>
 /// One relay connection to a single peer; Server is the lobby member on the other end.

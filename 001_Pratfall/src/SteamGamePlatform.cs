@@ -167,6 +167,35 @@ public class SteamGamePlatform : DesktopGamePlatform
 
     #endregion
 
+    public override bool IsSupportingFriendsList() => true;
+
+    /// <summary>
+    /// Steam's gamepad keyboard, offered on the Steam Deck only.
+    /// </summary>
+    public override bool IsSupportingVirtualKeyboard()
+    {
+        return Steam.IsRunningOnSteamDeck();
+    }
+
+    public override void ShowVirtualKeyboard(string description, string existingText, int maxLength, Action<string> onComplete)
+    {
+        void OnDismissed(bool submitted)
+        {
+            SteamUtils.OnGamepadTextInputDismissed -= OnDismissed;
+            onComplete?.Invoke(submitted ? SteamUtils.GetEnteredGamepadText() : null);
+        }
+
+        SteamUtils.OnGamepadTextInputDismissed += OnDismissed;
+
+        // Without a shown keyboard no dismiss event comes, so the caller is answered here.
+        if (!SteamUtils.ShowGamepadTextInput(GamepadTextInputMode.Normal, GamepadTextInputLineMode.SingleLine,
+                description, maxLength, existingText))
+        {
+            SteamUtils.OnGamepadTextInputDismissed -= OnDismissed;
+            onComplete?.Invoke(null);
+        }
+    }
+
     public override string GetUserName()
     {
         if (!SteamClient.IsValid)

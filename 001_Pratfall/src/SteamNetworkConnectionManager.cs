@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Steamworks;
 
-using Log = PratfallLog;
 using Epic.OnlineServices.P2P;
 
 /// <summary>

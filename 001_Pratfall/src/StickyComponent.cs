@@ -1,5 +1,4 @@
 using Godot;
-using Godot.Sharp.Extras;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

@@ -1,5 +1,4 @@
 using Godot;
-using Pratfall.Networking;
 
 [GlobalClass, Icon("res://addons/tdd_shared_code/editor/icons/entity.svg")]
 public partial class StoryPanelManager : Node, IEntity

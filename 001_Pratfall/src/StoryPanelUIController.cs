@@ -1,5 +1,4 @@
 using Godot;
-using Pratfall.UI;
 using System.Runtime.CompilerServices;
 
 [GlobalClass]

@@ -1,5 +1,4 @@
 using Godot;
-using Godot.Sharp.Extras;
 
 [GlobalClass]
 [Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]

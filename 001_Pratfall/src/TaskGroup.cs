@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 /// <summary>
 /// Pooled group of tasks; OnReturn resets it so a reused group starts empty and sequential.
 /// </summary>

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 /// <summary>
 /// Runs task groups in order; each task is ticked with a delta and returns true when finished.
 /// </summary>

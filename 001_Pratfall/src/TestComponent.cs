@@ -1,9 +1,7 @@
 using Godot;
 
 using Vector2 = System.Numerics.Vector2;
-using Facepunch.Steamworks;
 using ImGuiNET;
-using Pratfall.Entity;
 
 [Icon("res://addons/tdd_shared_code/editor/icons/component.svg")]
 public partial class TestComponent : Godot.Node, IComponent

@@ -1,6 +1,5 @@
 using Godot;
 using System.Runtime.CompilerServices;
-using Pratfall.Entity;
 
 public partial class TestNode : Godot.Node, ILifecycleHandler
 {

@@ -26,8 +26,8 @@ public partial class TouchControlsController : Node
     public override void _EnterTree()
     {
         base._EnterTree();
-        PauseMenuUIViewController.OnShow += OnPauseMenuShow;
-        PauseMenuUIViewController.OnHide += OnPauseMenuHide;
+        PauseMenuUIViewController.Instance.OnShow += OnPauseMenuShow;
+        PauseMenuUIViewController.Instance.OnHide += OnPauseMenuHide;
         // Subscribed in _EnterTree and removed in _ExitTree so a re-added node never holds
         // duplicate handlers.
         CameraLook.OnDoubleTapped += OnDoubleTapped;
@@ -47,8 +47,8 @@ public partial class TouchControlsController : Node
     public override void _ExitTree()
     {
         base._ExitTree();
-        PauseMenuUIViewController.OnShow -= OnPauseMenuShow;
-        PauseMenuUIViewController.OnHide -= OnPauseMenuHide;
+        PauseMenuUIViewController.Instance.OnShow -= OnPauseMenuShow;
+        PauseMenuUIViewController.Instance.OnHide -= OnPauseMenuHide;
         CameraLook.OnDoubleTapped -= OnDoubleTapped;
     }
 

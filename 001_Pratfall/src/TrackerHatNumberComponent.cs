@@ -6,7 +6,7 @@ using Godot.Collections;
 
 [GlobalClass, Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
 [ScriptPath("res://scripts/gameplay/components/TrackerHatNumberComponent.cs")]
-public partial class TrackerHatNumberComponent : Node, IComponent
+public partial class TrackerHatNumberComponent : Node, IComponent, ILifecycleHandler
 {
     [Export]
     public Label3D Label;

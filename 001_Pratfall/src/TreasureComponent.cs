@@ -1,8 +1,8 @@
 using Godot;
 
 [GlobalClass]
-[Icon(GodotPaths.Icon_Component)]
-[ScriptPath(GodotPaths.TreasureComponent)]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
+[ScriptPath("res://src/TreasureComponent.cs")]
 public partial class TreasureComponent : Node, IComponent, ILifecycleHandler {
 
     #region Properties

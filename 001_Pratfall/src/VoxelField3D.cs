@@ -1,11 +1,8 @@
 using Godot;
-using Facepunch.Steamworks;
 using System;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
-using Helpers;
 using System.Linq;
-using Tracy;
 
 public class VoxelField3D
 {
@@ -71,7 +68,7 @@ public class VoxelField3D
 
         // One core is left for the main thread, with at least one worker. For example, 8 logical
         // cores give 7 workers and 1 core gives 1.
-        _threadCount = Mathf.Max(1, Environment.ProcessorCount - 1);
+        _threadCount = Mathf.Max(1, System.Environment.ProcessorCount - 1);
         for(int i = 0; i < _threadCount; i++)
         {
             // Both factories return a new queue, so thread i always starts with an empty queue.
@@ -346,7 +343,7 @@ public class VoxelField3D
         if (_updateActions.Count > 0 && !_hasWriteLock && _threadWriteLock == 0)
         {
             _hasWriteLock = true;
-            Helpers.WorldEntity.LogOperation("[Voxel Update] START");
+            WorldEntity.LogOperation("[Voxel Update] START");
             ulong startTime = Time.GetTicksMsec();
             // The budget is checked after each action runs, so at least one action runs per frame
             // even if it alone is over budget. Unrun actions stay in order for the next frame.
@@ -364,7 +361,7 @@ public class VoxelField3D
                     break;
                 }
             }
-            Helpers.WorldEntity.LogOperation("[Voxel Update] END");
+            WorldEntity.LogOperation("[Voxel Update] END");
             _hasWriteLock = false;
         }
     }
@@ -476,7 +473,7 @@ public class VoxelField3D
         // The chunk is visible in ChunksInLoading at once, so chunk loaders and load requests made
         // before generation finishes attach to it instead of creating a second chunk.
         ChunksInLoading[pos] = chunk;
-        Helpers.WorldEntity.LogOperation($"[LoadChunk] START {pos}");
+        WorldEntity.LogOperation($"[LoadChunk] START {pos}");
 
         Action loadChunkAction = () =>
         {
@@ -545,7 +542,7 @@ public class VoxelField3D
                         SetChunkShouldRender(chunk, false);
                     }
 
-                    Helpers.WorldEntity.LogOperation($"[LoadChunk] END {pos}");
+                    WorldEntity.LogOperation($"[LoadChunk] END {pos}");
                 });
             });
         };

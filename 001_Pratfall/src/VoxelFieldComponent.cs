@@ -2,8 +2,8 @@ using Godot;
 
 
 [GlobalClass]
-[Icon(GodotPaths.Icon_Component)]
-[ScriptPath(GodotPaths.VoxelFieldComponent)]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
+[ScriptPath("res://src/VoxelFieldComponent.cs")]
 public partial class VoxelFieldComponent : Node3D, IComponent, ILifecycleHandler {
     #region Properties
     [Export] public int ChunkSize = 10;

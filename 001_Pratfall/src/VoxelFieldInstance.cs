@@ -141,6 +141,7 @@ public partial class VoxelFieldInstance : Node3D, IComponent, ILifecycleHandler
             
         DualContour3D.DualContour3DUpdateMesh_Finish(vertArray, vertIndices, indices, materials, (mesh, shape) =>
         {
+            MeshInstance.Mesh = _mesh = (ArrayMesh)mesh;
             // With an empty field there may be no surface, and SurfaceSetMaterial(0) needs one.
             if (_mesh.GetSurfaceCount() > 0)
             {

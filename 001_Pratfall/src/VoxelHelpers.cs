@@ -1,14 +1,5 @@
 using Godot;
 
-// The custom voxel data structure (4 bytes per voxel)
-public struct VoxelData
-{
-    /// <summary>
-    /// Zero or below means solid and positive means air; float.MaxValue marks empty space.
-    /// </summary>
-    public float density; // Used for Marching Cubes sample
-    public byte materialId; // 0-255 texture ID
-}
 public struct SpeedrunLeaderboardUpdate
 {
     public int Score;

@@ -9,10 +9,10 @@ public class WaitFrameJob : Job
 	private static readonly ObjectPool<WaitFrameJob> JobPool = new(16);
 
 
-	public static new JobHandle Create( JobComplete complete, ulong frameCount, JobCancel cancel = null)
+	public static new JobHandle Create( JobComplete onComplete, ulong frameCount = 1, JobCancel cancel = null)
 	{
 		WaitFrameJob job = JobPool.Get();
-		job.JobCompleteCallback = complete;
+		job.JobCompleteCallback = onComplete;
 		job._frameCount = frameCount;
 		job.JobCancelCallback = cancel;
 		job.JobUpdateCallback = job.Wait;

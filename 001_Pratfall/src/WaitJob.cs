@@ -8,7 +8,7 @@ public class WaitJob : Job
 	private static readonly ObjectPool<WaitJob> JobPool = new(32);
 
 
-	public static new JobHandle Create( JobComplete complete, double waitTime, JobCancel cancel = null)
+	public static new JobHandle Create( JobComplete complete, double waitTime = 0, JobCancel cancel = null)
 	{
 		WaitJob job = JobPool.Get();
 		job.JobCompleteCallback = complete;

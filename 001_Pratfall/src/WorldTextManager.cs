@@ -29,13 +29,11 @@ public partial class WorldTextManager : Node, IEntity
     /// </summary>
     public void ShowText(Vector3 position, string text, Color color, float duration = 2f, float upSpeed = 0.3f)
     {
+        // With no active world root there is nowhere to parent the label, so the method
+        // returns before creating any node or job.
+        if (LevelManager.GetActiveWorldRoot(out var parent) == false)
         {
-            // With no active world root there is nowhere to parent the label, so the method
-            // returns before creating any node or job.
-            if (LevelManager.GetActiveWorldRoot(out var parent) == false)
-            {
-                return;
-            }
+            return;
         }
 
         var label = new Label3D();

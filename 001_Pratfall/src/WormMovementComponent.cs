@@ -1,7 +1,6 @@
 using Godot;
 using System;
 using System.Collections.Generic;
-using Item;
 using static Constants;
 
 
@@ -137,7 +136,7 @@ public partial class WormMovementComponent : Node, IComponent, ILifecycleHandler
 		if(GodotExtensions.IsValid(GameModeManager.Instance))
 		{
 			GameModeType gameMode = GameModeManager.Instance.GetCurrentModeType();
-			if(gameMode == GameModeType.EndlessRun || gameMode == GameModeType.Progression)
+			if(gameMode == GameModeType.Default || gameMode == GameModeType.Progression)
 				modeCheck = true;
 		}
 		
@@ -508,7 +507,7 @@ public partial class WormMovementComponent : Node, IComponent, ILifecycleHandler
 			}
 
 			// Every peer carves the tunnel locally from the head position it sees.
-			ProceduralCaveComponent.Instance.VoxelField.AddSphere(newPos, DigRadius, applyCollider: true, instantiateMeshes: false, applyInstancedMeshes: true);
+			ProceduralCaveComponent.Instance.VoxelField.AddSphere(newPos, DigRadius, null, true);
 			ProceduralCaveComponent.Instance.VoxelField.ClearInstancedMeshesAtPosition(newPos, DigRadius + 1);
 			_lastDigPosition = newPos;
 		}

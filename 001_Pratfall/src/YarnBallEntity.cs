@@ -1,5 +1,4 @@
 using Godot;
-using Viridian.Lifecycle;
 
 [GlobalClass]
 public partial class YarnBallEntity : StaticBody3DEntity, ILifecycleHandler

@@ -1,6 +1,5 @@
 using Godot;
 using Godot.Collections;
-using Viridian.Lifecycle;
 
 [RequireComponent<NetworkComponent>]
 [GlobalClass, Icon("res://addons/tdd_shared_code/editor/icons/component.svg")]

@@ -31,9 +31,8 @@ namespace SharedCode
                 {
                     jsonData = File.ReadAllText(filePath);
 
-                    // Read with default options but written with the shared ones, so both must
-                    // agree on naming.
-                    result = JsonSerializer.Deserialize<T>(jsonData, (JsonSerializerOptions)null);
+                    // Read with the same shared options it is written with.
+                    result = JsonSerializer.Deserialize<T>(jsonData, JsonHelper.DefaultJsonSerializerOptions);
                 }
                 else
                 {

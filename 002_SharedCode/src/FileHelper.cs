@@ -10,7 +10,7 @@ namespace SharedCode
 
         public static string GetProjectName()
         {
-            return Assembly.GetExecutingAssembly().GetName().Name;
+            return Assembly.GetEntryAssembly()?.GetName().Name;
         }
 
         /// <summary>

@@ -15,9 +15,9 @@ public class ComponentGenerator : IIncrementalGenerator
     public void Initialize(IncrementalGeneratorInitializationContext context)
     {
         var classes = context.SyntaxProvider.CreateSyntaxProvider(
-                static (node, _) => node is ClassDeclarationSyntax c && c.BaseList != null,
+                static (node, _) => node is ClassDeclarationSyntax c && (c.BaseList != null || c.AttributeLists.Count > 0),
                 static (ctx, _) => ctx.SemanticModel.GetDeclaredSymbol((ClassDeclarationSyntax)ctx.Node) as INamedTypeSymbol)
-            .Where(static s => s != null && s.Interfaces.Any(i => i.Name is "IComponent" or "ILifecycleHandler" or "IEntity"))
+            .Where(static s => s != null && (IsMetaComponent(s) || s.Interfaces.Any(i => i.Name is "IComponent" or "ILifecycleHandler" or "IEntity")))
             .Collect();
 
         context.RegisterSourceOutput(classes, static (spc, symbols) =>
@@ -42,9 +42,11 @@ public class ComponentGenerator : IIncrementalGenerator
 
         bool Has(string name) => type.GetMembers(name).Length > 0;
         string name = type.Name;
+        // [Meta(typeof(IComponent))] makes a plain node a component and lifecycle handler.
+        bool meta = IsMetaComponent(type);
         var body = new StringBuilder();
 
-        if (type.Interfaces.Any(i => i.Name == "IComponent"))
+        if (meta || type.Interfaces.Any(i => i.Name == "IComponent"))
         {
             if (!Has("Entity"))
             {
@@ -84,7 +86,12 @@ public class ComponentGenerator : IIncrementalGenerator
             }
         }
 
-        if (type.Interfaces.Any(i => i.Name == "ILifecycleHandler"))
+        // Components register on their entity through the lifecycle notifications, so every
+        // component is a lifecycle handler; so is a node that forwards its notifications.
+        bool declaredHandler = type.Interfaces.Any(i => i.Name == "ILifecycleHandler");
+        bool addHandler = !meta && !declaredHandler
+            && (type.Interfaces.Any(i => i.Name == "IComponent") || (Has("_Notification") && !Has("ProcessNotification")));
+        if (meta || declaredHandler || addHandler)
         {
             if (!Has("GetUpdateType"))
             {
@@ -118,11 +125,17 @@ public class ComponentGenerator : IIncrementalGenerator
         {
             text.AppendLine($"namespace {ns};");
         }
-        text.AppendLine($"partial class {type.ToDisplayString(SymbolDisplayFormat.MinimallyQualifiedFormat)}");
+        text.AppendLine($"partial class {type.ToDisplayString(SymbolDisplayFormat.MinimallyQualifiedFormat)}{(meta ? " : IComponent, ILifecycleHandler" : addHandler ? " : ILifecycleHandler" : "")}");
         text.AppendLine("{");
         text.Append(body);
         text.AppendLine("}");
         return text.ToString();
+    }
+
+    private static bool IsMetaComponent(INamedTypeSymbol type)
+    {
+        return type.GetAttributes().Any(a => a.AttributeClass?.Name == "MetaAttribute"
+            && a.ConstructorArguments.Length == 1 && a.ConstructorArguments[0].Value is INamedTypeSymbol { Name: "IComponent" });
     }
 
     private static bool IsNode(INamedTypeSymbol type)

@@ -32,19 +32,27 @@ namespace Tests.SharedCode
         {
             public string Name { get; set; } = "default";
             public int Retries { get; set; } = 1;
+            public PlatformName Platform { get; set; } = PlatformName.Win64;
         }
 
-        private static T WithConsoleInput<T>(string input, Func<T> action)
+        /// <summary>
+        /// Runs the action with the given console input and returns its result and console output.
+        /// </summary>
+        private static (T Result, string Output) WithConsole<T>(string input, Func<T> action)
         {
-            TextReader original = Console.In;
+            TextReader originalIn = Console.In;
+            TextWriter originalOut = Console.Out;
+            var output = new StringWriter();
             Console.SetIn(new StringReader(input));
+            Console.SetOut(output);
             try
             {
-                return action();
+                return (action(), output.ToString());
             }
             finally
             {
-                Console.SetIn(original);
+                Console.SetIn(originalIn);
+                Console.SetOut(originalOut);
             }
         }
 
@@ -58,7 +66,7 @@ namespace Tests.SharedCode
             temp.WriteFile("nightly.json", "{ \"Target\": \"game\", \"Configuration\": \"Release\", \"FileName\": \"other\" }");
 
             // Empty line, out of range, a line with one bad entry, then a valid line.
-            var configs = WithConsoleInput("\n2\n1 x\n1 1\n", () => ConfigLoader.GetConfigsFromArguments<ToolConfig>(temp.Path));
+            var (configs, _) = WithConsole("\n2\n1 x\n1 1\n", () => ConfigLoader.GetConfigsFromArguments<ToolConfig>(temp.Path));
 
             Assert.Equal(2, configs.Length);
             Assert.Equal("nightly", configs[0].FileName);
@@ -85,9 +93,11 @@ namespace Tests.SharedCode
             temp.WriteFile(Path.Combine("Win64", "tools", "createdump.exe"), "");
 
             // "2" is out of range once the helpers are skipped, so the loader asks again.
-            string build = WithConsoleInput("2\n1\n", () => BuildLoader.GetBuild(temp.Path));
+            var (build, output) = WithConsole("2\n1\n", () => BuildLoader.GetBuild(temp.Path));
 
             Assert.Equal(game, build);
+            Assert.DoesNotContain("crashpad_handler", output);
+            Assert.DoesNotContain("createdump", output);
         }
 
         [Fact]
@@ -96,7 +106,8 @@ namespace Tests.SharedCode
             using var temp = new TempDirectory();
             temp.WriteFile("crashpad_handler.exe", "");
 
-            Assert.Null(BuildLoader.GetBuild(temp.Path));
+            // Input is given so that a loader offering the helper returns it instead of waiting.
+            Assert.Null(WithConsole("1\n", () => BuildLoader.GetBuild(temp.Path)).Result);
         }
 
         [Fact]
@@ -112,10 +123,11 @@ namespace Tests.SharedCode
                 Assert.Equal("default", defaults.Name);
                 Assert.True(File.Exists(filePath));
 
-                AppConfigLoader.WriteToJson(new AppSettings { Name = "nightly", Retries = 3 }, configName);
+                AppConfigLoader.WriteToJson(new AppSettings { Name = "nightly", Retries = 3, Platform = PlatformName.Linux64 }, configName);
                 var loaded = AppConfigLoader.LoadConfigFromJson<AppSettings>(configName, forceWriteToDisk: false);
                 Assert.Equal("nightly", loaded.Name);
                 Assert.Equal(3, loaded.Retries);
+                Assert.Equal(PlatformName.Linux64, loaded.Platform);
 
                 File.WriteAllText(filePath, "{ not json");
                 var fallback = AppConfigLoader.LoadConfigFromJson<AppSettings>(configName);

@@ -1,5 +1,6 @@
 #pragma warning disable 8102
 
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using static Pratfall.ComponentExtensions;
 
@@ -143,6 +144,7 @@ public interface IEntity
     public PlayerEmoteComponent PlayerEmoteComponent { get; }
     public PlayerFallDamageComponent PlayerFallDamageComponent { get; }
     public PlayerGoldAttractorComponent PlayerGoldAttractorComponent { get; }
+    public PlayerGumballComponent PlayerGumballComponent { get; }
     public PlayerHandSlotComponent PlayerHandSlotComponent { get; }
     public PlayerHealthComponent PlayerHealthComponent { get; }
     public PlayerHealthDrainComponent PlayerHealthDrainComponent { get; }

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using Godot;
 using ImGuiGodot;
 using ImGuiNET;
+using static ImGuiGodot.Internal.Monitors;
 using Vector2 = System.Numerics.Vector2;
 
 namespace ImGuiGodot.Internal;

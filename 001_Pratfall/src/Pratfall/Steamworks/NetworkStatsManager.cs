@@ -55,8 +55,8 @@ public class NetworkStatsManager
         long num = 0;
         foreach (NetworkMessageSizeStat outboundPacketStat in this.OutboundPacketStats)
         {
-            // NetworkTrafficType.All matches every entry regardless of its own traffic type.
-            if (trafficType == NetworkTrafficType.All || outboundPacketStat.TrafficType == trafficType)
+            // NetworkTrafficType.Everything matches every entry regardless of its own traffic type.
+            if (trafficType == NetworkTrafficType.Everything || outboundPacketStat.TrafficType == trafficType)
             {
                 NetworkUpdateManager updateManager = Network.UpdateManager;
                 double? nullable = updateManager != null ? new double?(updateManager.NetworkTime) : new double?();
@@ -76,7 +76,7 @@ public class NetworkStatsManager
         long num = 0;
         foreach (NetworkMessageSizeStat inboundPacketStat in this.InboundPacketStats)
         {
-            if (trafficType == NetworkTrafficType.All || inboundPacketStat.TrafficType == trafficType)
+            if (trafficType == NetworkTrafficType.Everything || inboundPacketStat.TrafficType == trafficType)
             {
                 NetworkUpdateManager updateManager = Network.UpdateManager;
                 double? nullable = updateManager != null ? new double?(updateManager.NetworkTime) : new double?();

@@ -1,0 +1,7 @@
+using Godot;
+
+[GlobalClass]
+[Icon("res://addons/landavel_shared_code/editor/icons/component.svg")]
+public partial class WorldEnvironmentSettingsComponent : Node, IComponent
+{
+}
