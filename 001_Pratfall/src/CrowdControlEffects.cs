@@ -1,6 +1,17 @@
 using System;
 using Godot;
 
+// TimedEffectType is built once, from TimedEffectType.cs; this copy stays out of the build.
+#if false
+public enum TimedEffectType
+{
+    Start,
+    Stop,
+    Pause,
+    Resume
+}
+#endif
+
 [GlobalClass]
 public partial class CrowdControlEffects : Node
 {

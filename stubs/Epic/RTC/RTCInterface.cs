@@ -1,6 +1,5 @@
-// Stand-in for the Epic Online Services C# SDK (no package registry serves it): Epic.OnlineServices.RTC.RTCInterface, voice rooms: the room participants' status and the audio interface, with the options, callback info and callback of its notification.
-// No EOS runtime runs on this machine and no platform exists, so there is no room: notifications are never registered
-// (id 0) and never called.
+// Stand-in for the Epic Online Services C# SDK (no package registry serves it): Epic.OnlineServices.RTC.RTCInterface, voice rooms: their audio interface.
+// No EOS runtime runs on this machine and no platform exists, so there is no room.
 using Epic.OnlineServices.RTCAudio;
 
 namespace Epic.OnlineServices.RTC
@@ -17,26 +16,5 @@ namespace Epic.OnlineServices.RTC
         {
             return _audioInterface;
         }
-
-        public ulong AddNotifyParticipantStatusChanged(ref AddNotifyParticipantStatusChangedOptions options, object clientData, OnParticipantStatusChangedCallback completionDelegate)
-        {
-            return 0;
-        }
-
-        public void RemoveNotifyParticipantStatusChanged(ulong notificationId)
-        {
-        }
     }
-
-    public struct AddNotifyParticipantStatusChangedOptions
-    {
-        public ProductUserId LocalUserId { get; set; }
-        public Utf8String RoomName { get; set; }
-    }
-
-    public struct ParticipantStatusChangedCallbackInfo
-    {
-    }
-
-    public delegate void OnParticipantStatusChangedCallback(ref ParticipantStatusChangedCallbackInfo data);
 }

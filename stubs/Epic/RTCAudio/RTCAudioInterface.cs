@@ -1,7 +1,6 @@
-// Stand-in for the Epic Online Services C# SDK (no package registry serves it): Epic.OnlineServices.RTCAudio.RTCAudioInterface, the audio of voice rooms: input devices, the audio sent and heard, speaking state, volume and muting.
+// Stand-in for the Epic Online Services C# SDK (no package registry serves it): Epic.OnlineServices.RTCAudio.RTCAudioInterface, the audio of voice rooms: input devices.
 // No EOS runtime runs on this machine and no platform exists, so there is no device and no room: queries and settings
-// report NotConfigured through their callbacks, there are no devices to count or copy, the native handle is zero, and
-// notifications are never registered (id 0) and never called.
+// report NotConfigured through their callbacks, there are no devices to count or copy, and the native handle is zero.
 using System;
 
 namespace Epic.OnlineServices.RTCAudio
@@ -36,48 +35,6 @@ namespace Epic.OnlineServices.RTCAudio
         public void SetInputDeviceSettings(ref SetInputDeviceSettingsOptions options, object clientData, OnSetInputDeviceSettingsCallback completionDelegate)
         {
             completionDelegate?.Invoke(new SetInputDeviceSettingsCallbackInfo { ResultCode = Result.NotConfigured });
-        }
-
-        public ulong AddNotifyParticipantUpdated(ref AddNotifyParticipantUpdatedOptions options, object clientData, OnParticipantUpdatedCallback completionDelegate)
-        {
-            return 0;
-        }
-
-        public void RemoveNotifyParticipantUpdated(ulong notificationId)
-        {
-        }
-
-        public ulong AddNotifyAudioBeforeSend(ref AddNotifyAudioBeforeSendOptions options, object clientData, OnAudioBeforeSendCallback completionDelegate)
-        {
-            return 0;
-        }
-
-        public void RemoveNotifyAudioBeforeSend(ulong notificationId)
-        {
-        }
-
-        public ulong AddNotifyAudioBeforeRender(ref AddNotifyAudioBeforeRenderOptions options, object clientData, OnAudioBeforeRenderCallback completionDelegate)
-        {
-            return 0;
-        }
-
-        public void RemoveNotifyAudioBeforeRender(ulong notificationId)
-        {
-        }
-
-        public void UpdateParticipantVolume(ref UpdateParticipantVolumeOptions options, object clientData, OnUpdateParticipantVolumeCallback completionDelegate)
-        {
-            completionDelegate?.Invoke(new UpdateParticipantVolumeCallbackInfo { ResultCode = Result.NotConfigured });
-        }
-
-        public void UpdateSending(ref UpdateSendingOptions options, object clientData, OnUpdateSendingCallback completionDelegate)
-        {
-            completionDelegate?.Invoke(new UpdateSendingCallbackInfo { ResultCode = Result.NotConfigured });
-        }
-
-        public void UpdateReceiving(ref UpdateReceivingOptions options, object clientData, OnUpdateReceivingCallback completionDelegate)
-        {
-            completionDelegate?.Invoke(new UpdateReceivingCallbackInfo { ResultCode = Result.NotConfigured });
         }
     }
 }
