@@ -33,13 +33,23 @@ public static class Game
 
     /// <summary>
     /// Runs the platform's Init, PreSetup and Setup in that order and then onComplete. A failed
-    /// Init (the game restarting through its store client, or quitting) ends the start there, so
-    /// onComplete never runs.
+    /// Init (the game restarting through its store client, or quitting) ends the start there and
+    /// quits, so onComplete never runs.
     /// </summary>
     public static void Start(Node root, GameConfig config, Action onComplete)
     {
         RootNode = root;
         Config = config;
+
+        // IsMainThread compares against the thread that runs this, and the exception handler
+        // reports through the filter GameEntry set.
+        ThreadHelper.InitFromMainThread();
+        Log.Setup();
+
+        if (config.LaunchCrashReporter)
+        {
+            CrashReporter.Initialize();
+        }
 
         Log.Always($"{config} - Version: {Version} - Engine: {Version.GetEngineVersion()}");
 
@@ -52,11 +62,20 @@ public static class Game
         root.AddChild(new JobManager { Name = nameof(JobManager) });
         root.AddChild(new AudioManager { Name = nameof(AudioManager) });
         root.AddChild(new MainThreadDispatcher { Name = nameof(MainThreadDispatcher) });
+        // Reads --run-test from the command line; GameController starts that test.
+        TestRunner.Create(root);
 
         Platform = GamePlatformInit.GetPlatform();
 
         if (!Platform.Init())
         {
+            // A platform that fails without quitting itself (the store client restarts the game)
+            // still leaves this process, with the exit code of a normal quit.
+            if (!IsShuttingDown)
+            {
+                QuitImmediately(0);
+            }
+
             return;
         }
 

@@ -228,7 +228,7 @@ public partial class GeneralOptionsContentUIView : OptionsContentUIViewBase
             } else if (locale.StartsWith("zuser")) {
                 _languages.Add(LocalizationManager.Instance.GetUserLanguageName(locale));
             } else {
-                _languages.Add(Localization.LanguageName);
+                _languages.Add(Localization.GetLanguageName(locale));
             }
         }
         LanguageCarousel.SetValues(_languages);

@@ -1,4 +1,5 @@
 using Godot;
+using System;
 using System.Collections.Generic;
 
 /// <summary>
@@ -118,9 +119,19 @@ public partial class JobManager : Node
 		for (var i = 0; i < _jobs.Count; i++)
 		{
 			var job = _jobs[i];
-			// A job completed or cancelled earlier in this frame is not run again.
+			// A job completed or cancelled earlier in this frame is not run again. A callback that
+			// throws is logged, so the jobs after it still run and finished ones reach their pools.
 			if (job.IsInQueue)
-				job.JobUpdateCallback(job.Handle, delta);
+			{
+				try
+				{
+					job.JobUpdateCallback(job.Handle, delta);
+				}
+				catch (Exception e)
+				{
+					Log.Exception(e);
+				}
+			}
 		}
 
 		// Walks backwards so RemoveAt does not shift jobs still to be visited.

@@ -2,7 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using Godot;
+
+[JsonSourceGenerationOptions(WriteIndented = true)]
+[JsonSerializable(typeof(List<LocalBlockListEntry>))]
+internal partial class LocalBlockListSourceGenerationContext : JsonSerializerContext;
 
 /// <summary>
 /// The players the local player has blocked, kept in a JSON file in the user data folder so the
@@ -11,8 +16,6 @@ using Godot;
 public static class LocalBlockListManager
 {
     private const string BlockListFileName = "blocked_players.json";
-
-    private static readonly JsonSerializerOptions JsonOptions = new() { WriteIndented = true };
 
     private static string _filePath;
     private static List<LocalBlockListEntry> _blockedPlayers;
@@ -89,7 +92,7 @@ public static class LocalBlockListManager
         {
             try
             {
-                _blockedPlayers = JsonSerializer.Deserialize<List<LocalBlockListEntry>>(File.ReadAllText(FilePath), JsonOptions)
+                _blockedPlayers = JsonSerializer.Deserialize(File.ReadAllText(FilePath), LocalBlockListSourceGenerationContext.Default.ListLocalBlockListEntry)
                                   ?? new List<LocalBlockListEntry>();
             }
             catch (Exception e)
@@ -106,7 +109,7 @@ public static class LocalBlockListManager
         try
         {
             Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(_blockedPlayers, JsonOptions));
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(_blockedPlayers, LocalBlockListSourceGenerationContext.Default.ListLocalBlockListEntry));
         }
         catch (Exception e)
         {

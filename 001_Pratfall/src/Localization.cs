@@ -150,6 +150,10 @@ public static class Localization
 	/// to map it to the name of its own language. Without an entry, the raw key is what appears.
 	/// </summary>
 	public static string LanguageName => TranslationServer.Translate("LanguageName");
+	/// <summary>
+	/// The name a loaded locale's own translation gives "LanguageName", whatever the current locale.
+	/// </summary>
+	public static string GetLanguageName(string locale) => TranslationServer.GetTranslationObject(locale).GetMessage("LanguageName");
 	public static string FovText => TranslationServer.Translate("Field of View");
 	public static string ScreenshakeIntensityText => TranslationServer.Translate("Screenshake Intensity");
 	public static string ShowPlayerNamesText => TranslationServer.Translate("Name Tag Size");

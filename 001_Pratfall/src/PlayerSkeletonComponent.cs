@@ -54,8 +54,7 @@ public partial class PlayerSkeletonComponent : Node3D, IComponent, ILifecycleHan
                 footPosition.GlobalPosition + Vector3.Down * GroundCastDistance, 
                 out var position, 
                 out var normal, 
-                out _, 
-                collideEverything: false))
+                out _))
         {
             foot.GlobalPosition = position + FootOffset;
             // Faces along the foot marker's forward direction (-Z) with the ground normal as up,

@@ -1,7 +1,12 @@
 using System;
 using System.IO;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using Godot;
+
+[JsonSourceGenerationOptions(WriteIndented = true)]
+[JsonSerializable(typeof(GameSettings))]
+internal partial class SettingsSourceGenerationContext : JsonSerializerContext;
 
 /// <summary>
 /// Keeps the player's settings in one JSON file in the user data folder: LoadSettings reads it (or
@@ -10,8 +15,6 @@ using Godot;
 public static class SettingsManager
 {
     private const string SettingsFileName = "settings.json";
-
-    private static readonly JsonSerializerOptions JsonOptions = new() { WriteIndented = true };
 
     private static JobHandle _saveJob;
     private static bool _isSaveScheduled;
@@ -66,7 +69,7 @@ public static class SettingsManager
         {
             try
             {
-                Current = JsonSerializer.Deserialize<GameSettings>(File.ReadAllText(SettingsFilePath), JsonOptions);
+                Current = JsonSerializer.Deserialize(File.ReadAllText(SettingsFilePath), SettingsSourceGenerationContext.Default.GameSettings);
             }
             catch (Exception e)
             {
@@ -133,7 +136,7 @@ public static class SettingsManager
         try
         {
             Directory.CreateDirectory(Path.GetDirectoryName(SettingsFilePath));
-            File.WriteAllText(SettingsFilePath, JsonSerializer.Serialize(Current, JsonOptions));
+            File.WriteAllText(SettingsFilePath, JsonSerializer.Serialize(Current, SettingsSourceGenerationContext.Default.GameSettings));
         }
         catch (Exception e)
         {

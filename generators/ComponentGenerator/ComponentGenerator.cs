@@ -113,7 +113,8 @@ public class ComponentGenerator : IIncrementalGenerator
             }
         }
 
-        if (body.Length == 0)
+        // A class that declares every member itself still needs the interfaces it is given here.
+        if (body.Length == 0 && !meta && !addHandler)
         {
             return null;
         }
