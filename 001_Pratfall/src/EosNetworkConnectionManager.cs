@@ -66,10 +66,12 @@ public class EosNetworkConnectionManager : NetworkConnectionManagerBase
 		// The packet is kept for ApplyCachedPackets, which sends it on once the sender shows up in
 		// the lobby; a sender who never appears stays cached until Cleanup.
 		if (lobbyMember == null) {
-			// Add the raw packet to our cache - we haven't received the lobby attributes yet
+			// Add the raw packet to our cache - we haven't received the lobby attributes yet. data
+			// is a view of the P2P manager's receive buffer, which the next packet overwrites, so
+			// the cache keeps a copy.
 			_cachedPackets.Add(new CachedPacket() {
 				SenderId = senderId.ToString(),
-				Data = data
+				Data = data.ToArray()
 			});
 			return;
 		}

@@ -16,6 +16,16 @@ public partial class MainMenuUIViewController : UIViewControllerBase
     private static bool _hasShownAnalyticsPopup;
     private static bool _hasRandomizedPlayerColors;
 
+    /// <summary>
+    /// The managers HostSession made for a backend other than the initial one, kept for every
+    /// later visit: they stay subscribed to their backend's static events, so a second pair would
+    /// handle every packet again.
+    /// </summary>
+    private static EosNetworkConnectionManager _eosConnectionManager;
+    private static EosNetworkLobbyManager _eosLobbyManager;
+    private static SteamNetworkConnectionManager _steamConnectionManager;
+    private static SteamNetworkLobbyManager _steamLobbyManager;
+
     [ExportGroup("Mappings")]
     [Export] public PackedScene OptionsUiPrefab;
     [Export] public PackedScene CreditsUiPrefab;
@@ -418,11 +428,11 @@ public partial class MainMenuUIViewController : UIViewControllerBase
     {
         if (backendType == NetworkBackendType.Eos && Network.ConnectionManager is not EosNetworkConnectionManager)
         {
-            Network.SetupPlatform(new EosNetworkConnectionManager(), new EosNetworkLobbyManager());
+            Network.SetupPlatform(_eosConnectionManager ??= new EosNetworkConnectionManager(), _eosLobbyManager ??= new EosNetworkLobbyManager());
         }
         else if (backendType == NetworkBackendType.Native && Network.ConnectionManager is not SteamNetworkConnectionManager)
         {
-            Network.SetupPlatform(new SteamNetworkConnectionManager(), new SteamNetworkLobbyManager());
+            Network.SetupPlatform(_steamConnectionManager ??= new SteamNetworkConnectionManager(), _steamLobbyManager ??= new SteamNetworkLobbyManager());
         }
 
         HostSession();

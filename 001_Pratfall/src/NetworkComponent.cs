@@ -53,7 +53,9 @@ public partial class NetworkComponent : Node, IComponent, ILifecycleHandler
     {
         EnsureRootNode();
 
-        if (ObjectType == NetworkComponentType.Scene)
+        // Prefabs are configured before they enter the tree; anything else was placed in the scene
+        // and is configured as a scene component by this registration.
+        if (ObjectType != NetworkComponentType.Prefab)
         {
             Network.SceneComponentManager.RegisterNetworkComponent(this);
         }

@@ -106,9 +106,7 @@ public class NetworkMessageManager
                 return;
             }
         }
-        else if (receiverIndex != NetworkConstants.SEND_TO_ALL_MESSAGE_RECEIVER_ID &&
-                 receiverIndex != NetworkConstants.SERVER_MESSAGE_RECEIVER_ID &&
-                 receiverIndex != localIndex)
+        else if (!IsAddressedToLocalMember(messageId, receiverIndex, localIndex))
         {
             return;
         }
@@ -123,10 +121,23 @@ public class NetworkMessageManager
         ProcessMessage(messageId, originalSender);
     }
 
+    /// <summary>
+    /// A member handles what goes to every member, to the host or to its own index. The host's
+    /// handshake answer is addressed to the index it hands out, which the joiner takes from it.
+    /// </summary>
+    public static bool IsAddressedToLocalMember(NetworkMessageId messageId, byte receiverIndex, byte localIndex)
+    {
+        return receiverIndex == NetworkConstants.SEND_TO_ALL_MESSAGE_RECEIVER_ID ||
+               receiverIndex == NetworkConstants.SERVER_MESSAGE_RECEIVER_ID ||
+               receiverIndex == localIndex ||
+               messageId == NetworkMessageId.HandshakeResponse;
+    }
+
     private void Forward(INetworkLobbyMember sender, byte receiverIndex, NetworkMessageId messageId, ReadOnlyMemory<byte> data)
     {
         var trafficType = messageId == NetworkMessageId.VoiceData ? NetworkTrafficType.VoiceData : NetworkTrafficType.GameData;
-        var sendOption = messageId is NetworkMessageId.UnreliableFrame or NetworkMessageId.UnreliableFrameCompressed or NetworkMessageId.VoiceData
+        // Pings go out unreliable and are passed on the same way.
+        var sendOption = messageId is NetworkMessageId.UnreliableFrame or NetworkMessageId.UnreliableFrameCompressed or NetworkMessageId.VoiceData or NetworkMessageId.Ping
             ? NetworkMessageSendOption.Unreliable
             : NetworkMessageSendOption.Reliable;
 

@@ -49,8 +49,6 @@ public class NetworkSceneComponentManager
         if (index >= 0)
         {
             _networkComponents.RemoveAt(index);
-            // Also drops its destroyed id so the removed component is no longer reported.
-            _destroyedComponentIds.Remove(networkComponent.NetworkId);
         }
     }
 

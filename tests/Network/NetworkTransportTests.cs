@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.Networking
 {
-    // Frame compression, the voice jitter buffer and EOS chunk reassembly. The frame jitter buffer
+    // Frame compression, the voice jitter buffer, EOS chunk reassembly and the receive check. The frame jitter buffer
     // is not covered: ApplyFrames and Clear hand every frame to Network.UpdateManager, and
     // Network's static setup asks the engine for its physics tick rate.
     public class NetworkTransportTests
@@ -186,6 +186,19 @@ namespace Tests.Networking
             // A new fragment count for the same id restarts the packet.
             Assert.True(reassembler.TryAddChunk("peer", Chunk(9, 0, 1, 8), out message));
             Assert.Equal(new byte[] { 8 }, message);
+        }
+
+        [Fact]
+        public void ReceiveCheck_LetsAJoinerWithoutIndexTakeTheHandshakeAnswer_AndDropsOthersMessages()
+        {
+            // The host addresses its approval to the index it just gave the joiner, who still has 0.
+            Assert.True(NetworkMessageManager.IsAddressedToLocalMember(NetworkMessageId.HandshakeResponse, 2, 0));
+            Assert.False(NetworkMessageManager.IsAddressedToLocalMember(NetworkMessageId.MemberJoined, 2, 0));
+            Assert.False(NetworkMessageManager.IsAddressedToLocalMember(NetworkMessageId.Ping, 2, 3));
+
+            Assert.True(NetworkMessageManager.IsAddressedToLocalMember(NetworkMessageId.Ping, 3, 3));
+            Assert.True(NetworkMessageManager.IsAddressedToLocalMember(NetworkMessageId.Ping, NetworkConstants.SERVER_MESSAGE_RECEIVER_ID, 3));
+            Assert.True(NetworkMessageManager.IsAddressedToLocalMember(NetworkMessageId.Ping, NetworkConstants.SEND_TO_ALL_MESSAGE_RECEIVER_ID, 3));
         }
     }
 }
