@@ -87,6 +87,7 @@ public interface IEntity
     public ExplosionComponent ExplosionComponent { get; }
     public ExplosionInstanceComponent ExplosionInstanceComponent { get; }
     public ExplosionReceiverComponent ExplosionReceiverComponent { get; }
+    public ExtractableComponent ExtractableComponent { get; }
     public FirstPersonMovementComponent FirstPersonMovementComponent { get; }
     public FlagPoleItemSpawnComponent FlagPoleItemSpawnComponent { get; }
     public FlickerLightSizeComponent FlickerLightSizeComponent { get; }
