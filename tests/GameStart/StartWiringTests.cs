@@ -33,7 +33,7 @@ namespace Tests.GameStart
                 .Select(m => m.Groups[1].Value).ToHashSet();
 
             Assert.Contains("jump", actions);
-            Assert.Empty(actions.Where(a => !EngineActions.Contains(a) && !declared.Contains(a)));
+            Assert.DoesNotContain(actions, a => !EngineActions.Contains(a) && !declared.Contains(a));
         }
 
         [Fact]
