@@ -132,9 +132,9 @@ public record struct AnalyticsCustomGameStart
 		foreach (var setting in settings)
 		{
 			// Each step folds the running hash with the next value, so position matters and the
-			// same values in other slots give a different hash. HashCode is seeded per process, so
-			// results only compare with hashes computed in the same process.
-			hash = HashCode.Combine(hash, setting);
+			// same values in other slots give a different hash. The fold is deterministic, so
+			// results compare across processes and sessions.
+			hash = unchecked(hash * 31 + setting);
 		}
 		return hash;
 	}
