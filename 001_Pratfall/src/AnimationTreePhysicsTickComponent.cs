@@ -24,8 +24,8 @@ public partial class AnimationTreePhysicsTickComponent : Node, IComponent
     {
         base._PhysicsProcess(delta);
 
-        // Steps the tree by a fraction of the physics delta, so its pace follows the physics rate.
-        AnimationTree.Advance(delta / 33d);
+        // Steps the tree by the physics delta, so its pace follows the physics rate.
+        AnimationTree.Advance(delta);
     }
 
     public ComponentType GetComponentType() => ComponentType.AnimationTreePhysicsTickComponent;
