@@ -404,9 +404,9 @@ public partial class BatFlyingMovementComponent : Node, IComponent, ILifecycleHa
 			}
 		}
 		
-		Vector3 randomDirection = new Vector3((float)GD.RandRange(-1, 1) * RandomMovementAxisMultiplier.X,
-			(float)GD.RandRange(-1, 1) * RandomMovementAxisMultiplier.Y,
-			(float)GD.RandRange(-1, 1) * RandomMovementAxisMultiplier.Z).Normalized();
+		Vector3 randomDirection = new Vector3((float)GD.RandRange(-1.0, 1.0) * RandomMovementAxisMultiplier.X,
+			(float)GD.RandRange(-1.0, 1.0) * RandomMovementAxisMultiplier.Y,
+			(float)GD.RandRange(-1.0, 1.0) * RandomMovementAxisMultiplier.Z).Normalized();
 		// The current velocity direction is the base, which keeps motion smooth; random and target
 		// pulls are added to it before normalizing.
 		Vector3 finalDirection = body.LinearVelocity.Normalized();
