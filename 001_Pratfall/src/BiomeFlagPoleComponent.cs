@@ -152,11 +152,13 @@ public partial class BiomeFlagPoleComponent : Node3D, IComponent, ILifecycleHand
     }
     
     /// <summary>
-    /// Only hides the marker; it is turned on only by activation.
+    /// Hides the marker off this biome band; on the band it is shown only once activated.
     /// </summary>
     void SetFlagPoleVisible(bool visible) {
         if (!visible) {
             FlagPoleMarker.Enabled = false;
+        } else if (IsActivated) {
+            FlagPoleMarker.Enabled = true;
         }
     }
 }
