@@ -69,7 +69,12 @@ public partial class BudgetWorker : Node, ILifecycleHandler
 			// were added.
 			foreach (var item in _threadActions.GetConsumingEnumerable())
 			{
-				item.Invoke();
+				try
+				{
+					item.Invoke();
+				}
+				catch (ObjectDisposedException e) { GD.PushError(e.ToString()); }
+				catch (OperationCanceledException e) { GD.PushError(e.ToString()); }
 			}
 		}
 		catch (ObjectDisposedException){}
