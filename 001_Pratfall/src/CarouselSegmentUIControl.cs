@@ -114,6 +114,8 @@ public partial class CarouselSegmentUIControl : UIControlBase
         {
             return;
         }
+
+        _lastInputSource = source;
         
         if (InputManager.IsInputSourceGamepad(source))
         {
@@ -133,6 +135,13 @@ public partial class CarouselSegmentUIControl : UIControlBase
     public void SetValues(Godot.Collections.Array<string> values)
     {
         Values = values;
+
+        foreach (var segment in _segments)
+        {
+            SegmentParent.RemoveChild(segment);
+            segment.QueueFree();
+        }
+        _segments.Clear();
 
         foreach (var value in Values)
         {
