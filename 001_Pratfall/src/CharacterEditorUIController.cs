@@ -189,7 +189,10 @@ public partial class CharacterEditorUIController : UIViewControllerBase, ILifecy
 			return;
 		}
 
-		HandleTabBar(CharacterEditorTabBar);
+		if (inputEvent.IsActionPressed(InputActions.UiTabNext) || inputEvent.IsActionPressed(InputActions.UiTabPrev))
+		{
+			HandleTabBar(CharacterEditorTabBar);
+		}
 
 		if (inputEvent.IsActionReleased(InputActions.UiCancel)) 
 		{
