@@ -8,6 +8,7 @@ public partial class ChunkPhysicsObjectComponent : Node3D, IComponent, ILifecycl
   public bool IsCurrentlyWaitingForLoad = false;
 
   private bool _isOutOfBounds;
+  private bool _timedOut;
   private Vector3 _lastLinearVelocity;
   private Vector3 _lastAngularVelocity;
   private JobHandle _backInBoundsJob;
@@ -35,18 +36,21 @@ public partial class ChunkPhysicsObjectComponent : Node3D, IComponent, ILifecycl
       // unfreezes anyway if that chunk never loads.
       if (_lastChunkPos != chunkPos) {
         _lastChunkPos = chunkPos;
+        _timedOut = false;
         Job.Cancel(ref _boundsTimeoutJob);
         _boundsTimeoutJob = WaitJob.Create((job) => {
+          _timedOut = true;
           Unfreeze();
           _boundsTimeoutJob = JobHandle.Invalid;
         }, 5);
       }
 
       Job.Cancel(ref _backInBoundsJob);
-      // Freeze every tick while unloaded, but store velocity only on the first tick so the stored
+      // Freeze every tick while unloaded until the timeout fires, but store velocity only on the first tick so the stored
       // value is the motion from before the freeze.
-      _root.Freeze = true;
-      if (_isOutOfBounds == false) {
+      if (_timedOut == false)
+        _root.Freeze = true;
+      if (_isOutOfBounds == false && _timedOut == false) {
         _isOutOfBounds = true;
         IsCurrentlyWaitingForLoad = true;
         _lastLinearVelocity = _root.LinearVelocity;
@@ -54,6 +58,7 @@ public partial class ChunkPhysicsObjectComponent : Node3D, IComponent, ILifecycl
       }
     } else {
       Job.Cancel(ref _boundsTimeoutJob);
+      _timedOut = false;
 
       if (_isOutOfBounds) {
         _isOutOfBounds = false;
