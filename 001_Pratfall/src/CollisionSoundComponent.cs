@@ -39,7 +39,7 @@ public partial class CollisionSoundComponent : Node, IComponent, ILifecycleHandl
 
 		// Material tags are looked up for this body and, when present, the other body; an untagged
 		// or non-entity body counts as Material_None.
-		var materialTag = GetMaterialTag(Entity.GameplayTagComponent);
+		var materialTag = Entity.GameplayTagComponent.IsValid() ? GetMaterialTag(Entity.GameplayTagComponent) : GameplayTags.Material_None;
 		var otherMaterialTag = GameplayTags.Material_None;
 
 		if (body != null && body.GameplayTagComponent.IsValid())
