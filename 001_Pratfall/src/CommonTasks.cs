@@ -29,7 +29,7 @@ public static class CommonTasks
                         action();
                     }
                 }
-                else if (target != null) {
+                else {
                     action();
                 }
             }
