@@ -54,12 +54,13 @@ public partial class CrowdControlManager : Node, ILifecycleHandler
 		
 		// StopSession runs first; the node is freed one second later by a WaitJob, so the session
 		// gets time to close before the connection node leaves the tree.
+		var stoppedConn = _ccConn;
 		var waitToFreeJob = WaitJob.Create((@ref) =>
 		{
-			// Re-checked because the connection may already be freed or replaced during the delay.
-			if (_ccConn.IsValid())
+			// Re-checked because the connection may already be freed during the delay.
+			if (stoppedConn.IsValid())
 			{
-				_ccConn.QueueFree();
+				stoppedConn.QueueFree();
 			}
 		}, 1d, null);
 	}
