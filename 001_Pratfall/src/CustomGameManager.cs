@@ -59,8 +59,7 @@ public partial class CustomGameManager : Node
     /// Each setting's selected int is an index into Multipiers, and the bounds limit that index.
     /// Several bounds don't match the array length: EnemySpawnMaxXPerRoom has 27 entries with
     /// bounds 1..27, so index 27 would be past the end; MagnetGunForceMultiplier has 12 entries but
-    /// stops at 7; AbilityCooldown, DashCooldown and DashDuration have 22 entries with an upper
-    /// bound of 22. Check both bounds and the array when changing either.
+    /// stops at 7. Check both bounds and the array when changing either.
     /// </summary>
     public static readonly IReadOnlyDictionary<CustomGameSettings, ALPSensibleNonBoolRange> NormalSensibleRanges =
         new Dictionary<CustomGameSettings, ALPSensibleNonBoolRange>()
@@ -411,7 +410,7 @@ public partial class CustomGameManager : Node
 				new()
 				{
 					LowerScaleBound = 0,
-					UpperScaleBound = 22,
+					UpperScaleBound = 21,
 					UISteppingBy = 1,
 					Multipiers =
 					[
@@ -445,7 +444,7 @@ public partial class CustomGameManager : Node
 				new()
 				{
 					LowerScaleBound = 0,
-					UpperScaleBound = 22,
+					UpperScaleBound = 21,
 					UISteppingBy = 1,
 					Multipiers =
 					[
@@ -514,7 +513,7 @@ public partial class CustomGameManager : Node
 				new()
 				{
 					LowerScaleBound = 0,
-					UpperScaleBound = 22,
+					UpperScaleBound = 21,
 					UISteppingBy = 1,
 					Multipiers =
 					[
@@ -548,7 +547,7 @@ public partial class CustomGameManager : Node
 				new()
 				{
 					LowerScaleBound = 0,
-					UpperScaleBound = 22,
+					UpperScaleBound = 21,
 					UISteppingBy = 1,
 					Multipiers =
 					[
