@@ -29,12 +29,12 @@ public partial class DestroyConditionalComponent : Node, ILifecycleHandler
     {
         base._Ready();
 
-        if (DestroyInBuild)
+        if (DestroyInBuild && !OS.HasFeature("editor"))
         {
             DestroyTarget();
         }
 
-        if (DestroyInRelease)
+        if (DestroyInRelease && !OS.IsDebugBuild())
         {
             DestroyTarget();
         }
