@@ -69,8 +69,11 @@ public partial class DiggingMineComponent : Node, IComponent, ILifecycleHandler
         {
             Entity.DeathComponent.OnDeath += () =>
             {
-                _isActivated = true;
-                TriggerBranch();
+                if (!_isActivated)
+                {
+                    _isActivated = true;
+                    TriggerBranch();
+                }
             };
         }
 
