@@ -84,7 +84,11 @@ public static class DualContouringQEF
             for (int r = 0; r < A.GetLength(0); r++)
             {
                 float d = 0f;
-                for (int c = 0; c < 3; c++) d += A[r, c] * v[c];
+                for (int c = 0, k = 0; c < 3; c++)
+                {
+                    if (fixedValues[c] != null) continue;
+                    d += A[r, k++] * v[c];
+                }
                 y += (d - b[r]) * (d - b[r]);
             }
             // Returns the root of the summed squared residuals, not the squared error itself.
@@ -92,8 +96,8 @@ public static class DualContouringQEF
         }
       
         /// <summary>
-        /// Builds the normal equations AtA*x = Atb and solves them directly; this assumes A still
-        /// has three columns.
+        /// Builds the normal equations AtA*x = Atb and solves them directly; the columns of A map
+        /// to the axes not pinned by FixAxis.
         /// </summary>
         public (float, Vector3) Solve()
         {
@@ -102,12 +106,21 @@ public static class DualContouringQEF
             int rows = A.GetLength(0);
             for (int r = 0; r < rows; r++)
             {
-                for (int c = 0; c < 3; c++)
+                for (int c = 0, k = 0; c < 3; c++)
                 {
-                    atb[c] += A[r, c] * b[r];
-                    for (int c2 = 0; c2 < 3; c2++)
-                        ata[c, c2] += A[r, c] * A[r, c2];
+                    if (fixedValues[c] != null) continue;
+                    atb[c] += A[r, k] * b[r];
+                    for (int c2 = 0, k2 = 0; c2 < 3; c2++)
+                    {
+                        if (fixedValues[c2] != null) continue;
+                        ata[c, c2] += A[r, k] * A[r, k2++];
+                    }
+                    k++;
                 }
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                if (fixedValues[i] != null) { ata[i, i] = 1f; atb[i] = fixedValues[i].Value; }
             }
             Vector3 x = Solve3x3(ata, atb);
             for (int i = 0; i < 3; i++)
