@@ -21,7 +21,11 @@ public partial class DynamicMultiMesh : MultiMesh
         }
         else
         {
+            float[] oldBuffer = Buffer;
             InstanceCount += 1;
+            float[] newBuffer = Buffer;
+            System.Array.Copy(oldBuffer, newBuffer, Math.Min(oldBuffer.Length, newBuffer.Length));
+            Buffer = newBuffer;
         }
         SetInstanceTransform(index, transform);
         // Resetting interpolation stops a reused slot from visibly sliding from its old transform.
