@@ -77,7 +77,7 @@ public partial class EnableInteractableOnDugOut : Node, IComponent, ILifecycleHa
 			return;
 		}
 			
-		Entity.NetworkTransformComponent.IsStatic = true;
+		Entity.NetworkTransformComponent.IsStatic = !_isDugOut;
 		var ore = this.GetEntity<RigidBody3D>();
 		// Passing false skips the authority check, so the hit handler carves locally on every peer
 		// that sees the hit.
