@@ -159,9 +159,15 @@ public static class EosLobbyManager
             LocalUserId = EosManager.LocalUser,
         };
 
-        // The result here is not checked, and the modification handle is not released after the
-        // update.
-        EosManager.Platform.GetLobbyInterface().UpdateLobbyModification(ref options, out var lobbyModification);
+        // The modification handle is not released after the update.
+        var result = EosManager.Platform.GetLobbyInterface().UpdateLobbyModification(ref options, out var lobbyModification);
+
+        if (result != Result.Success || lobbyModification == null)
+        {
+            Log.Error($"Creating lobby modification failed: {result}", "[color=brown]EOS[/color]");
+            onComplete?.Invoke(false);
+            return;
+        }
         
         foreach (var attribute in attributes)
         {
@@ -197,7 +203,7 @@ public static class EosLobbyManager
             LocalUserId = EosManager.LocalUser,
         };
 
-        // Unlike AddAttributesToLobby, this path checks the handle and releases it on every exit.
+        // Unlike AddAttributesToLobby, this path releases the handle on every exit.
         var result = EosManager.Platform.GetLobbyInterface().UpdateLobbyModification(ref options, out var lobbyModification);
 
         if (result != Result.Success || lobbyModification == null)
