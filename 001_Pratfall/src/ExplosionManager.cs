@@ -612,7 +612,7 @@ public partial class ExplosionManager : Node3D, IEntity, ILifecycleHandler
 			var rigidEntity = entity as RigidBody3DEntity;
 			if (rigidEntity != null && !savedByInvulnerability)
 			{
-				var impulse = Mathf.Lerp(knockback, 0, distanceToExplosion);
+				var impulse = Mathf.Lerp(knockback, 0, Mathf.Clamp(distanceToExplosion / radius, 0, 1f));
 				var dir = position - hittablePos.GlobalPosition;
 				dir.Y = 0.5f; // Always knock them up a little
 				
