@@ -69,6 +69,9 @@ public class FrameBudgetTaskRunner
         // An empty queue stops the job; Add starts it again.
         if (_tasks.Count == 0) {
             StopUpdate();
+            if (_tasks.Count > 0) {
+                StartUpdateJob();
+            }
             return;
         }
         
