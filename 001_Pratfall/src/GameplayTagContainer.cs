@@ -52,7 +52,14 @@ public partial class GameplayTagContainer : Resource
 
     public void InternalRemoveTag(GameplayTag tag)
     {
-        Tags.Remove(tag);
+        for (var i = 0; i < Tags.Count; i++)
+        {
+            if (object.Equals(Tags[i], tag))
+            {
+                Tags.RemoveAt(i);
+                return;
+            }
+        }
     }
 
     public bool InternalHasTag(GameplayTag tag)
