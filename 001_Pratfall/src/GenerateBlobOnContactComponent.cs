@@ -47,12 +47,13 @@ public partial class GenerateBlobOnContactComponent : Node, IComponent, ILifecyc
             mat.AlbedoColor = surfInfo.ParticleColor;
             BlobMesh.SetSurfaceOverrideMaterial(0, mat);
 
-            var mesh = Particles3D.GetDrawPassMesh(0);
-            // The draw-pass mesh's material is duplicated for the same reason, so the particles
+            var mesh = (Mesh)Particles3D.GetDrawPassMesh(0)!.Duplicate(false);
+            // The draw-pass mesh and its material are duplicated for the same reason, so the particles
             // take this blob's colour alone.
             var mat2 = (StandardMaterial3D)mesh!.SurfaceGetMaterial(0)!.Duplicate(false);
             mat2.AlbedoColor = surfInfo.ParticleColor;
             mesh.SurfaceSetMaterial(0, mat2);
+            Particles3D.SetDrawPassMesh(0, mesh);
         }
     }
     
