@@ -124,8 +124,8 @@ public partial class GifRecorder : Node
                 using var frame = SixLabors.ImageSharp.Image.LoadPixelData<SixLabors.ImageSharp.PixelFormats.Rgba32>(_frames[i].Image.GetData(), w, h);
                 // AddFrame copies the frame's pixels into the animation, so the source image can
                 // be disposed at the end of each iteration.
-                gif.Frames.AddFrame(frame.Frames.RootFrame);
-                frame.Frames.RootFrame.Metadata.GetGifMetadata().FrameDelay = FrameDelay;
+                var addedFrame = gif.Frames.AddFrame(frame.Frames.RootFrame);
+                addedFrame.Metadata.GetGifMetadata().FrameDelay = FrameDelay;
             }
 
             var encoder = new SixLabors.ImageSharp.Formats.Gif.GifEncoder
