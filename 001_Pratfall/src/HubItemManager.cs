@@ -93,7 +93,7 @@ public partial class HubItemManager : Node, IEntity, ILifecycleHandler
                 {
                     _spawnMemory.Add((item.Scene, item.Instance.GlobalTransform, item.Instance));
                     // Every entry leaves the list: a still-valid item moves into spawn memory, and
-                    // post-load re-registers only what gets respawned. The i-- keeps the index on
+                    // post-load re-registers what survived or gets respawned. The i-- keeps the index on
                     // the element that shifted into this slot.
                     _hubItems.RemoveAt(i--);
                 }
@@ -118,7 +118,10 @@ public partial class HubItemManager : Node, IEntity, ILifecycleHandler
                 // An item that still exists was never freed by the unload, so spawning it again
                 // would duplicate it.
                 if (item.Node.IsValid())
+                {
+                    RegisterHubItem(item.Node, item.Scene);
                     continue;
+                }
 
                 // Only the authority respawns; spawning goes through the network so other peers
                 // receive the same item.
@@ -129,7 +132,7 @@ public partial class HubItemManager : Node, IEntity, ILifecycleHandler
                 }
             }
 
-            // Every entry is either still alive or was respawned and registered again, so the
+            // Every entry was either still alive or respawned, and registered again, so the
             // memory is spent.
             _spawnMemory.Clear();
         }
