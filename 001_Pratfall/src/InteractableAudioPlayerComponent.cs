@@ -34,6 +34,7 @@ public partial class InteractableAudioPlayerComponent : Node, IComponent, ILifec
 	public void OnDestroy()
 	{
 		// CleanupIfNotNull tolerates a null field, for example when OnReady never ran.
+		StartAudioPlayerActivation.CleanupIfNotNull();
 		StopAudioPlayerActivation.CleanupIfNotNull();
 	}
 	public T GetEntity<T>() where T : class => EcsHelper.CastEntityTo<T>(Entity);
