@@ -138,7 +138,7 @@ public partial class InteractableGunComponent : Node, IComponent, ILifecycleHand
             projectile.AddCollisionExceptionWith(entity);
             projectile.AddCollisionExceptionWith(holderEntity);
 
-            projectile.LookAtSafe(projectile.GlobalPosition - hitPosition);
+            projectile.LookAtSafe(projectile.GlobalPosition - (hitPosition - projectile.GlobalPosition).Normalized());
 
             var direction = (hitPosition - projectile.GlobalPosition).Normalized();
             projectile.LinearVelocity = direction * Power + holderEntity.LinearVelocity;
