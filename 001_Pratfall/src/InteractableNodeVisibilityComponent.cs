@@ -59,7 +59,7 @@ public partial class InteractableNodeVisibilityComponent : Node, IComponent, ILi
         {
             // While a job is held, repeat triggers are ignored, so the timer is never restarted
             // and the node is not moved twice.
-            if (_delayJob.IsValid())
+            if (_delayJob.IsValid() || !Node3D.IsValid())
             {
                 return;
             }
