@@ -39,6 +39,11 @@ public partial class IntroSceneManager : Node
 		// Panels start visible but transparent so their appearance depends only on the fade tasks.
 		foreach (Control panel in Panels)
 		{
+			if (!panel.IsValid())
+			{
+				continue;
+			}
+
 			panel.Visible = true;
 			panel.Modulate = Colors.Transparent;
 		}
