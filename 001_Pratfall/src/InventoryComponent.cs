@@ -416,15 +416,15 @@ public partial class InventoryComponent : Node, IComponent, ILifecycleHandler
 
         if (!Entity.DeathComponent.IsDead())
         {
-            if (Input.IsActionJustPressed(InputActions.ItemSelect1))
+            if (@event.IsActionPressed(InputActions.ItemSelect1))
             {
                 SetCurrentSelectedSlot(0);
             }
-            if (Input.IsActionJustPressed(InputActions.ItemSelect2))
+            if (@event.IsActionPressed(InputActions.ItemSelect2))
             {
                 SetCurrentSelectedSlot(1);
             }
-            if (Input.IsActionJustPressed(InputActions.ItemSelect3))
+            if (@event.IsActionPressed(InputActions.ItemSelect3))
             {
                 SetCurrentSelectedSlot(2);
             }
