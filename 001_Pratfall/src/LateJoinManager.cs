@@ -94,6 +94,10 @@ public partial class LateJoinManager : Node, ILifecycleHandler
     {
         // A level load always ends any running prompt, so a late reload cannot leave the toast
         // visible.
+        if (_joinRequestRunning && !IsLateSpawning)
+        {
+            AnswerJoinRequests(NetworkHandshakeResponseType.RejectedJoinNotAllowed);
+        }
         SetJoinRequestRunning(false);
 
         // outstanding late join popup when loaded a new level
