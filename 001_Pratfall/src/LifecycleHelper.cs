@@ -16,7 +16,7 @@ public static class LifecycleHelper
 		if (BlockAllNotifications)
 			return;
 		
-		// Every exception from a handler callback is swallowed, so a failing callback does not
+		// Every exception from a handler callback is caught and logged, so a failing callback does not
 		// reach the notifying node.
 		try
 		{
@@ -56,8 +56,9 @@ public static class LifecycleHelper
 					break;
 			}
 		}
-		catch
+		catch (System.Exception e)
 		{
+			GD.PushError($"Lifecycle notification {what} failed on {node?.Name}: {e}");
 			
 		}
 	}
