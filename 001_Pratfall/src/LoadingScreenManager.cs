@@ -101,6 +101,8 @@ public partial class LoadingScreenManager : Node
 		else
 		{
 			Root.Modulate = Colors.White;
+			TextLabel.Modulate = Colors.White;
+			TextLabel.Scale = Vector2.One;
 			onComplete?.Invoke();
 		}
 	}
@@ -126,7 +128,7 @@ public partial class LoadingScreenManager : Node
 			// next show isn't left with hidden text.
 			_tasks.Add(CommonTasks.Execute(() =>
 			{
-				if (CanvasLayer.IsValid())
+				if (!IsVisible && CanvasLayer.IsValid())
 				{
 					CanvasLayer.Visible = false;
 				}
