@@ -264,7 +264,7 @@ public partial class MainMenuUIViewController : UIViewControllerBase
     {
         if (!_isInputEnabled) return;
 
-        _isInputEnabled = true;
+        _isInputEnabled = false;
         Network.SetupPlatform(new OfflineNetworkConnectionManager(), new OfflineNetworkLobbyManager());
 
         var settings = new SceneLoadSettings { ShowLoadingScreen = true, AutoHideLoadingScreen = false };
@@ -279,7 +279,7 @@ public partial class MainMenuUIViewController : UIViewControllerBase
     {
         if (!_isInputEnabled) return;
 
-        _isInputEnabled = true;
+        _isInputEnabled = false;
         Network.SetupPlatform(GameController.Instance.InitialConnectionManager, GameController.Instance.InitialLobbyManager);
 
         HostSession();
@@ -289,7 +289,7 @@ public partial class MainMenuUIViewController : UIViewControllerBase
     {
         if (!_isInputEnabled) return;
 
-        _isInputEnabled = true;
+        _isInputEnabled = !RoomNameTextField.IsValid() || RoomNameTextField.Text.IsNullOrEmpty();
         Network.SetupPlatform(GameController.Instance.InitialConnectionManager, GameController.Instance.InitialLobbyManager);
 
         JoinSession();
