@@ -25,7 +25,11 @@ public partial class MainThreadDispatcher : Node {
 				act();
 		} catch { }
 
-		if (_actions.IsEmpty) SetProcess(false);
+		if (_actions.IsEmpty) {
+			SetProcess(false);
+			// An action enqueued after the first check must still be drained.
+			if (!_actions.IsEmpty) SetProcess(true);
+		}
 	}
 
 	public override void _PhysicsProcess(double delta) {
