@@ -312,22 +312,35 @@ public static class ModManager {
 	}
 
 	/// <summary>
-	/// Mods is cleared and refilled here, so ModManifest objects from earlier scans, including
-	/// their RootNode and LoadedAssembly, are no longer reachable through Mods.
+	/// Mods is cleared and refilled here. The RootNode and LoadedAssembly of manifests from earlier
+	/// scans are copied to the new manifests with the same Directory.
 	/// </summary>
 	public static void LoadAllModManifests(bool isInitialLoad, Action onComplete = null) {
 		Log.Always("Loading all mod manifests");
 		IsLoading = true;
+		var previousMods = new List<ModManifest>(Mods);
 		Mods.Clear();
 		LoadAllModManifestsFromBuild(Mods);
 		// IsLoading stays true until the Workshop query calls back. Local manifests are already in
 		// Mods by then.
 		LoadAllModManifestsFromSteamWorkshop(isInitialLoad, Mods, () =>
 		{
+			CarryOverLoadedState(previousMods);
 			IsLoading = false;
 			OnModsLoaded?.Invoke();
 			onComplete?.Invoke();
 		});
+	}
+
+	private static void CarryOverLoadedState(List<ModManifest> previousMods) {
+		foreach (var previous in previousMods) {
+			if (previous == null) continue;
+			var current = GetModManifestFromDirectory(previous.Directory);
+			if (current == null || current == previous) continue;
+			current.RootNode = previous.RootNode;
+			current.LoadedAssembly = previous.LoadedAssembly;
+			current.LoadedAssemblyLoadContext = previous.LoadedAssemblyLoadContext;
+		}
 	}
 
 	private static void LoadAllModManifestsFromBuild(List<ModManifest> manifests) {
