@@ -180,12 +180,15 @@ public partial class ModUIViewController : UIViewControllerBase
 
         if(inputEvent.IsActionPressed(InputActions.UiCancel, allowEcho: false, exactMatch: false))
         {
-            // Handling and hiding are deferred one frame, so the input is marked handled on that
-            // later frame rather than during this event.
+            // The input is marked handled during this event; hiding is deferred one frame, and the
+            // node is checked again because it may be freed by then.
+            GetViewport().SetInputAsHandled();
             WaitFrameJob.Create((_) =>
             {
-                GetViewport().SetInputAsHandled();
-                Hide();
+                if (this.IsValid())
+                {
+                    Hide();
+                }
             }, 1);
         }
     }
