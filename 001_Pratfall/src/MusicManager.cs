@@ -49,6 +49,7 @@ public partial class MusicManager : Node
         {
             // A stopped track starts silent at -80 dB and fades up from there.
             _musicPlayer[type].VolumeDb = -80f;
+            volumes[type] = -80f;
             _musicPlayer[type].Play();
         }
         _fadeJob = LerpJob.Create((j, p) => {
