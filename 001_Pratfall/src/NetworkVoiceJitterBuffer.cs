@@ -54,6 +54,7 @@ public class NetworkVoiceJitterBuffer
         if (_slots[slotIndex].HasValue)
         {
             _pool.Return(_slots[slotIndex].Value.Data, false);
+            _bufferedCount--;
         }
 
         _slots[slotIndex] = item;
