@@ -551,7 +551,12 @@ public partial class NetworkVoicePlayerComponent
                         // stereo frames.
                         _ringBuffer[_writePos] = new Vector2(sample, sample);
                         _writePos = (_writePos + 1) % RingBufferSize;
-                        _available++;
+                        // When the ring is full the oldest frame is overwritten, so the read
+                        // position moves on with it.
+                        if (_available >= RingBufferSize)
+                            _readPos = (_readPos + 1) % RingBufferSize;
+                        else
+                            _available++;
                     }
                 }
 
