@@ -35,8 +35,8 @@ public partial class NodeCounter<T> : Node where T : Node {
 		if (Current > Peak)
 			Peak = Current;
 
-		node.TreeExiting += () => {
+		node.Connect(Node.SignalName.TreeExiting, Callable.From(() => {
 			Current--;
-		};
+		}), (uint)ConnectFlags.OneShot);
 	}
 }
