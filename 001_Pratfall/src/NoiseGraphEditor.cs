@@ -314,7 +314,12 @@ public partial class NoiseGraphEditor : Control
         if (currentResource == null) return;
         // Saves to the resource's existing path, so a resource that has no path is not written to
         // a file.
-        ResourceSaver.Save(currentResource, currentResource.ResourcePath);
+        var err = ResourceSaver.Save(currentResource, currentResource.ResourcePath);
+        if (err != Error.Ok)
+        {
+            GD.PrintErr("Failed to save resource: " + currentResource.ResourcePath + " (" + err + ")");
+            return;
+        }
         GD.Print("Saved resource: " + currentResource.ResourcePath);
     }
 
@@ -333,7 +338,8 @@ public partial class NoiseGraphEditor : Control
         foreach (var c in currentResource.Connections)
         {
             var dc = (Godot.Collections.Dictionary)c;
-            if ((string)dc["from"] == fromNode && (string)dc["to"] == toNode)
+            if ((string)dc["from"] == fromNode && (string)dc["to"] == toNode
+                && (int)dc["from_slot"] == fromSlot && (int)dc["to_slot"] == toSlot)
             {
                 conn = dc;
                 break;
