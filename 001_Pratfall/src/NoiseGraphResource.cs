@@ -30,14 +30,14 @@ public partial class NoiseGraphResource : Resource
         // 2. Clear default nodes (Duplicate copies property references, not deep)
         dup.Nodes = new Array<NoiseNodeResource>();
         
-        // 3. Share Connections (same array reference)
-        dup.Connections = Connections; 
+        // 3. Copy Connections (separate deep-copied array)
+        dup.Connections = Connections.Duplicate(true); 
         
         // 4. Deep Copy each node
         foreach (var node in Nodes)
         {
-            // Each node is deep-copied, but the connection list stays shared with the source
-            // graph, so editing links on either graph changes both. Links refer to nodes by Id, so
+            // Each node is deep-copied, and the connection list is copied separately, so editing
+            // links on one graph leaves the other untouched. Links refer to nodes by Id, so
             // they only resolve in the copy while the copied nodes carry the same Ids.
             NoiseNodeResource newNode = (NoiseNodeResource)node.Duplicate(true);
             dup.Nodes.Add(newNode);
