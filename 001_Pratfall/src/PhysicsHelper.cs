@@ -308,12 +308,12 @@ public static class PhysicsHelperExtension
                 right = up.Cross(toTarget.Cross(Vector3.Forward));
             }
 
-            return Basis.LookingAt(target, right);
+            return Basis.LookingAt(target - from, right);
         }
         
         if (from.DistanceSquaredTo(target) > 0.0001f)
         {
-            return Basis.LookingAt(target, up);
+            return Basis.LookingAt(target - from, up);
         }
         return node;
     }
