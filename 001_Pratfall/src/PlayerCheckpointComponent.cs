@@ -31,9 +31,10 @@ public partial class PlayerCheckpointComponent : Node, IComponent, ILifecycleHan
     {
         if (tag == GameplayTags.Game_Restart && this.IsValid())
         {
-            // A restart drops any pending revive. _isReviving is not reset here, so a cancelled
-            // job leaves it set.
+            // A restart drops any pending revive and clears _isReviving so a new one can be
+            // scheduled.
             Job.Cancel(ref _reviveJob);
+            _isReviving = false;
         }
     }
 
