@@ -373,7 +373,7 @@ public partial class PlayerCosmeticsComponent : Node3D, IComponent, ILifecycleHa
 
 					// The material is duplicated so colour and texture changes on this player do
 					// not affect the config scene or other players.
-					mesh.SetSurfaceOverrideMaterial(0, meshMaterial.Duplicate(false) as StandardMaterial3D);
+					mesh.SetSurfaceOverrideMaterial(0, meshMaterial.Duplicate(false) as Material);
 				}
 				else if (config.IsDefault)
 				{
