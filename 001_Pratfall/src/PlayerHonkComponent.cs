@@ -35,6 +35,7 @@ public partial class PlayerHonkComponent : Node3D, IComponent, ILifecycleHandler
     {
         Entity.NetworkComponent.OnNetworkEventReceived -= OnNetworkEventReceived;
         Job.Cancel(ref _barkJob);
+        Job.Cancel(ref _showMarkerJob);
     }
 
     private void OnNetworkEventReceived(ushort eventId, NetworkFrameEvent eventData)
@@ -139,6 +140,7 @@ public partial class PlayerHonkComponent : Node3D, IComponent, ILifecycleHandler
             PlayerHonkMarker.Enabled = true;
             _showMarkerJob = WaitJob.Create(j =>
             {
+                if (!this.IsValid()) return;
                 PlayerHonkMarker.Enabled = false;
             }, PlayerMarkerDuration);
         }
