@@ -562,7 +562,7 @@ public partial class PlayerJourneyGraph : Control
 		DepthMeterControl.Position = ConvertPlayerPositionToCanvasPositionWithOffset(DepthMeterControl.Position.X, maxDepth, -DepthMeterControl.PivotOffset.Y);
 
 		// Update Depth Bar Height
-		DepthBarControl.Size = new Vector2(DepthBarControl.Size.X, maxDepth * DepthToPixel + GrassTexture.Size.Y);
+		DepthBarControl.Size = new Vector2(DepthBarControl.Size.X, ConvertPlayerPositionToCanvasPositionWithOffset(0f, maxDepth, 0f).Y);
 
 		// Update Depth text
 		var depthValue = Helper.ConvertMetersToUserUnits(maxDepth);
