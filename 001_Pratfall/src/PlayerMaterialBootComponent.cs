@@ -85,6 +85,7 @@ public partial class PlayerMaterialBootComponent : Node3D, IComponent, ILifecycl
     {
         Entity.NetworkComponent.OnNetworkEventReceived -= OnNetworkEventReceived;
         GameEventBus.OnGameEventReceived -= OnGameEventReceived;
+        Job.Cancel(ref _jobHandle);
     }
 
     private void OnGameEventReceived(GameplayTag tag, IGameEvent eventData)
