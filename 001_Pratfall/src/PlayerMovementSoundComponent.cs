@@ -127,9 +127,9 @@ public partial class PlayerMovementSoundComponent : Node, IComponent, ILifecycle
     {
         var rigidBodyEntity = this.GetEntity<RigidBody3DEntity>();
 
-        // The footstep check also runs whenever the movement component is invalid, regardless of
-        // grounded state or input.
-        if (!Entity.FirstPersonMovementComponent.IsValid() || Entity.FirstPersonMovementComponent.IsGrounded && Entity.FirstPersonMovementComponent.HasMovementInput())
+        // The footstep check runs only while the movement component is valid, grounded and has
+        // movement input.
+        if (Entity.FirstPersonMovementComponent.IsValid() && Entity.FirstPersonMovementComponent.IsGrounded && Entity.FirstPersonMovementComponent.HasMovementInput())
         {
             // Squared distance avoids a square root per frame; the threshold below is squared to
             // match. With FootStepDistance 0.1 the trigger is 0.01.
