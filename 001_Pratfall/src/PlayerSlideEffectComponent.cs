@@ -141,7 +141,7 @@ public partial class PlayerSlideEffectComponent : Node, IComponent, ILifecycleHa
                 return;
             }
 
-            _currentSlidingEffect = GetCurrentSlidingEffectDependingOnGround();
+            _currentSlidingEffect = _isSliding.Value ? GetCurrentSlidingEffectDependingOnGround() : null;
         }
     }
 
