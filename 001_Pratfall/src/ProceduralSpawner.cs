@@ -101,7 +101,7 @@ public partial class ProceduralSpawner : Node3D
 
         if (AlignWithGround)
         {
-            globalTrans.Basis.Y = up;
+            globalTrans.Basis = new Basis(new Quaternion(globalTrans.Basis.Y.Normalized(), up.Normalized())) * globalTrans.Basis;
             globalTrans.Basis = globalTrans.Basis.Orthonormalized();
         }
 
