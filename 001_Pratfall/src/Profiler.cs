@@ -273,7 +273,7 @@ public static class Profiler
 
 				var sample = new ProfilerSample
 				{
-					Name = _methodIds[sampleData.MethodId],
+					Name = _methodIds.GetValueOrDefault(sampleData.MethodId, sampleData.MethodId.ToString()),
 					IsMainThread = isMainThread
 				};
 
