@@ -84,10 +84,12 @@ public class ProfilerSample
 		if (_subSamples != null)
 		{
 			_selfDuration = new TimeSpan(_totalDuration.Ticks - GetSubSampleTicks());
+			_selfMemory = _totalMemory - GetSubSampleMemory();
 		}
 		else
 		{
 			_selfDuration = _totalDuration;
+			_selfMemory = _totalMemory;
 		}
 	}
 
