@@ -40,12 +40,14 @@ public static class SaveDataManager
 				if (data != null)
 				{
 					using var f = FileAccess.Open(GetDataPath(name), FileAccess.ModeFlags.Write);
-					if (f != null) f.StoreBuffer(data);
+					if (f == null) return SaveDataSaveResult.GenericError;
+					f.StoreBuffer(data);
 				}
 				if (meta != null)
 				{
 					using var f = FileAccess.Open(GetMetaDataPath(name), FileAccess.ModeFlags.Write);
-					if (f != null) f.StoreBuffer(meta);
+					if (f == null) return SaveDataSaveResult.GenericError;
+					f.StoreBuffer(meta);
 				}
 				return SaveDataSaveResult.Success;
 			});
@@ -201,9 +203,9 @@ public static class SaveDataManager
 					{
 						// Metadata files also end in the save extension, so they are excluded
 						// here.
-						if (fileName.EndsWith(SaveDataExtension) && !fileName.EndsWith(MetaDataExtension))
+						if (fileName.EndsWith("." + SaveDataExtension) && !fileName.EndsWith("." + MetaDataExtension))
 						{
-							names.Add(System.IO.Path.GetFileNameWithoutExtension(fileName));
+							names.Add(fileName.Substring(0, fileName.Length - SaveDataExtension.Length - 1));
 						}
 					}
 
