@@ -83,6 +83,7 @@ public partial class SceneManager : Node
             case ResourceLoader.ThreadLoadStatus.Failed:
                 // A failed load clears state and reports false, but leaves the loading screen as
                 // it is.
+                SetProcess(false);
                 GcManager.Instance.ReleaseCollectBlock(this);
                 _currentLoadingScenePath = null;
                 _preSceneActivationCallback = null;
