@@ -47,10 +47,10 @@ public partial class ShaderPreloader : Resource, IPreBuildCallback
 			onComplete?.Invoke();
 			return;
 		}
-		// When the cache is already compiled, onComplete is never invoked, so callers must not
-		// rely on it firing in that case.
+		// When the cache is already compiled, onComplete is invoked at once.
 		if (!ShaderCache.NeedsPrecompile())
 		{
+			onComplete?.Invoke();
 			return;
 		}
 		var shaderPreloader = GD.Load<ShaderPreloader>("res://data/shader_preloader.tres");
@@ -265,7 +265,10 @@ public partial class ShaderPreloader : Resource, IPreBuildCallback
 						{
 							var mesh = particles3D.GetDrawPassMesh(i);
 							// Only surface 0 of each draw-pass mesh is collected.
-							onMaterial(path, mesh.SurfaceGetMaterial(0));
+							if (mesh.IsValid())
+							{
+								onMaterial(path, mesh.SurfaceGetMaterial(0));
+							}
 						}
 						onMaterial(path, particles3D.ProcessMaterial);
 						onMaterial(path, particles3D.MaterialOverlay);
