@@ -93,6 +93,7 @@ public partial class SliderUIControl : UIControlBase
         bool currentHasFocus = HasFocus();
         if (currentHasFocus)
         {
+            float valueBefore = _currentValue;
             if (Input.IsActionJustPressed(InputActions.UiLeft))
             {
                 // SetValue, unlike SetValueNoSignal, raises the slider's value_changed signal. The
@@ -104,6 +105,12 @@ public partial class SliderUIControl : UIControlBase
             {
                 Slider.SetValue(_currentValue + Step);
                 UISoundManager.Instance.Play(UISoundType.Click);
+            }
+
+            // Stepping has no drag end, so listeners are told here when they were held back.
+            if (!ApplyChangedValueImmediately && Math.Abs(valueBefore - _currentValue) > 0.000001f)
+            {
+                SetCurrentValue(_currentValue, true, true);
             }
         }
 
@@ -132,8 +139,14 @@ public partial class SliderUIControl : UIControlBase
     {
         if (!IsEnabled) return;
 
+        float valueBefore = _currentValue;
         Slider.SetValue(_currentValue + Step * direction);
         UISoundManager.Instance.Play(UISoundType.Click);
+
+        if (!ApplyChangedValueImmediately && Math.Abs(valueBefore - _currentValue) > 0.000001f)
+        {
+            SetCurrentValue(_currentValue, true, true);
+        }
     }
     
     public void UpdateInputChange()
