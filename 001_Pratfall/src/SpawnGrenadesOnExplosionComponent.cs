@@ -37,9 +37,9 @@ public partial class SpawnGrenadesOnExplosionComponent : Node, IComponent, ILife
 				Vector3 direction = Vector3.Zero;
 				// Each component is random in [-1, 1], and normalizing turns the result into a
 				// unit direction.
-				direction.X = GD.RandRange(-1, 1);
-				direction.Y = GD.RandRange(-1, 1);
-				direction.Z = GD.RandRange(-1, 1);
+				direction.X = (float)GD.RandRange(-1.0, 1.0);
+				direction.Y = (float)GD.RandRange(-1.0, 1.0);
+				direction.Z = (float)GD.RandRange(-1.0, 1.0);
 				direction = direction.Normalized();
 
 				// After a contact, directions are centred on the surface normal, and Spread scales
