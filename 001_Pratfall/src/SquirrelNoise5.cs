@@ -36,13 +36,15 @@ public static class SquirrelNoise5
         var noise = Get1DNoiseZeroToOne((int)seed);
         // The [0,1] noise is scaled then truncated toward zero; noise 0.5 with min 2, max 10 gives
         // 6.
-        return (int)(noise * (max - min) + min);
+        int result = (int)(noise * (max - min) + min);
+        return result >= max && max > min ? max - 1 : result;
     }
 
     public static int NextInt(int min, int max)
     {
         var noise = Get1DNoiseZeroToOne(CurrentPosition++, Seed);
-        return (int)(noise * (max - min) + min);
+        int result = (int)(noise * (max - min) + min);
+        return result >= max && max > min ? max - 1 : result;
     }
 
     public static double NextDouble(double min, double max)
