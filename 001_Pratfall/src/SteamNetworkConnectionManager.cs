@@ -185,6 +185,8 @@ public class SteamNetworkConnectionManager : NetworkConnectionManagerBase
                 var userId = (SteamId)steamMember.UserId;
                 steamMember.Connection = SteamNetworkingSockets.ConnectRelay<SteamConnectionManager>(userId);
                 steamMember.Connection.Server = steamMember;
+                SteamConnectionManager pendingConnection = steamMember.Connection;
+                bool connectFailed = false;
                 // Only these states change the member status; other states leave it as it was.
                 steamMember.Connection.OnConnectionChange += (lobbyMember, connection, connectionInfo) =>
                 {
@@ -201,6 +203,7 @@ public class SteamNetworkConnectionManager : NetworkConnectionManagerBase
                              connectionInfo.State == ConnectionState.ProblemDetectedLocally)
                     {
                         lobbyMember.Status = NetworkConnectionStatus.NotConnected;
+                        connectFailed = true;
                     }
                 };
 
@@ -208,6 +211,32 @@ public class SteamNetworkConnectionManager : NetworkConnectionManagerBase
                 // joins _connections only at that point.
                 _activeJobs.Add(Job.Create((job, dt) =>
                 {
+                    if (steamMember.Connection != pendingConnection)
+                    {
+                        _activeJobs.Remove(job);
+                        Job.Complete(ref job);
+                        return;
+                    }
+
+                    if (connectFailed)
+                    {
+                        _activeJobs.Remove(job);
+                        Job.Complete(ref job);
+
+                        steamMember.Connection = null;
+                        try
+                        {
+                            pendingConnection.Shutdown();
+                        }
+                        catch
+                        {
+                            //ignore already disconnected.
+                        }
+
+                        onComplete?.Invoke(false, steamMember);
+                        return;
+                    }
+
                     if (steamMember.Connection.Connected)
                     {
                         _activeJobs.Remove(job);
