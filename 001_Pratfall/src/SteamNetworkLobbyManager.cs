@@ -233,6 +233,7 @@ public partial class SteamNetworkLobbyManager : NetworkLobbyManagerBase {
         Status = NetworkLobbyManagerStatus.JoiningLobby;
         if (lobby is not SteamNetworkLobby steamLobby) {
             Log.Error("Join lobby failed, invalid lobby type", "[color=brown]Steam[/color]");
+            Status = NetworkLobbyManagerStatus.Ready;
             onComplete?.Invoke(false, null);
             Network.SignalBus.Publish(NetworkSignal.Create(NetworkSignalType.LobbyJoinFailed));
             return;
@@ -290,17 +291,20 @@ public partial class SteamNetworkLobbyManager : NetworkLobbyManagerBase {
                 // Fills LobbyMembers, which opens connections to the server (and to every peer
                 // when direct voice is on).
                 UpdateLobbyMembers();
+                onComplete?.Invoke(true, CurrentLobby);
                 Status = NetworkLobbyManagerStatus.InLobby;
                 Network.SignalBus.Publish(NetworkSignal.Create(NetworkSignalType.LobbyJoined));
             }
             else {
                 Log.Error("Lobby join failed", "[color=brown]Steam[/color]");
+                Status = NetworkLobbyManagerStatus.Ready;
                 onComplete?.Invoke(false, null);
                 Network.SignalBus.Publish(NetworkSignal.Create(NetworkSignalType.LobbyJoinFailed));
             }
         }
         catch (Exception ex) {
             Log.Error("Lobby join exception: " + ex.Message, "[color=brown]Steam[/color]");
+            Status = NetworkLobbyManagerStatus.Ready;
             onComplete?.Invoke(false, null);
             Network.SignalBus.Publish(NetworkSignal.Create(NetworkSignalType.LobbyJoinFailed));
         }
