@@ -116,6 +116,7 @@ public partial class StickyComponent : Node, IComponent, ILifecycleHandler
     {
         // Dropping the target stops OnUpdate from overriding the held pose.
         _stuckToObject = null;
+        _thrown = false;
 
         if (Entity.NetworkComponent.HasAuthority())
         {
