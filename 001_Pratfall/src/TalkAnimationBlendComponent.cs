@@ -48,6 +48,7 @@ public partial class TalkAnimationBlendComponent : Node, IComponent
         currentVolume = Mathf.Clamp(currentVolume, 0.0f, 1.0f);
 
         _currentBlend = Mathf.Lerp(_currentBlend, currentVolume, (float)delta * LerpSpeed);
+        currentVolume = _currentBlend;
         // Applied after the clamp, so the held-open floor of 0.3 survives silence.
         if(ShowMouthOpenABit)
             currentVolume = Mathf.Max(0.3f, currentVolume);
