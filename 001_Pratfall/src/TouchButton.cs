@@ -37,8 +37,8 @@ public partial class TouchButton : TouchControl
 
 	public override void _Input(InputEvent inputEvent)
 	{
-		// Disabling while a finger is held leaves IsPressed true, since releases are ignored too.
-		if (inputEvent is not InputEventScreenTouch touch || !IsEnabled)
+		// Releases are still handled while disabled, so a held finger is let go cleanly.
+		if (inputEvent is not InputEventScreenTouch touch)
 		{
 			return;
 		}
@@ -47,7 +47,7 @@ public partial class TouchButton : TouchControl
 		{
 			// Only one finger owns the button; a second press while held is ignored even inside
 			// the rect.
-			if (_touchIndex == -1 && GetGlobalRect().HasPoint(touch.Position))
+			if (IsEnabled && _touchIndex == -1 && GetGlobalRect().HasPoint(touch.Position))
 			{
 				_touchIndex = touch.Index;
 				IsPressed = true;
