@@ -56,10 +56,10 @@ public partial class TouchControlsController : Node
 
     private void OnPauseMenuShow() => RootLayer.Visible = false;
     /// <summary>
-    /// This shows the layer even if SetEnabled(false) hid it, since pausing only toggles
-    /// visibility.
+    /// This shows the layer again only if the controls are enabled, so SetEnabled(false)
+    /// keeps it hidden.
     /// </summary>
-    private void OnPauseMenuHide() => RootLayer.Visible = true;
+    private void OnPauseMenuHide() => RootLayer.Visible = IsEnabled;
 
     private void OnDoubleTapped()
     {
