@@ -85,7 +85,8 @@ public partial class TouchToggleButton : TouchControl
 
     private void ApplyVisualState()
     {
-        Modulate = IsActive ? ActiveModulate : InactiveModulate;
+        Color tint = IsActive ? ActiveModulate : InactiveModulate;
+        Modulate = new Color(tint.R, tint.G, tint.B, Modulate.A);
     }
 
     public enum Mode 
