@@ -16,6 +16,8 @@ public class VirtualFileSystem
     private bool _isSaving;
     [MemoryPackIgnore]
     private bool _isLoading;
+    [MemoryPackIgnore]
+    private bool _saveRequested;
     
     public VirtualFileSystem() : this("VirtualFileSystem") {
         
@@ -25,7 +27,7 @@ public class VirtualFileSystem
         _fileName = fileName;
         _data = new VirtualFileSystemData();
         // IsReady stays false until the first load finishes; files written before that are
-        // replaced if the slot holds data.
+        // merged into the loaded data.
         LoadFromDisk(() => {
             IsReady = true;
         });
@@ -69,9 +71,17 @@ public class VirtualFileSystem
             OnComplete = (result, data, meta) => {
                 // A failed, empty or missing load keeps the fresh empty data rather than throwing.
                 if (result == SaveDataLoadResult.Success && data != null && data.Length > 0) {
-                    _data = MemoryPackSerializer.Deserialize<VirtualFileSystemData>(data);
+                    var loaded = MemoryPackSerializer.Deserialize<VirtualFileSystemData>(data);
+                    foreach (var entry in _data.Data) {
+                        loaded.Data[entry.Key] = entry.Value;
+                    }
+                    _data = loaded;
                 }
                 _isLoading = false;
+                if (_saveRequested) {
+                    _saveRequested = false;
+                    WriteFilesToDisk();
+                }
                 
                 onComplete?.Invoke();
             }
@@ -79,9 +89,10 @@ public class VirtualFileSystem
     }
 
     private void WriteFilesToDisk(Action onComplete = null) {
-        // While a write is queued, further changes start no new write, so they stay in memory
-        // until a later write.
-        if (_isSaving) {
+        // While a load or write is queued, further changes start no new write; another write
+        // is started once it completes.
+        if (_isSaving || _isLoading) {
+            _saveRequested = true;
             return;
         }
         
@@ -96,6 +107,10 @@ public class VirtualFileSystem
                 // The flag is cleared whatever the result, so a failed save does not block later
                 // writes.
                 _isSaving = false;
+                if (_saveRequested) {
+                    _saveRequested = false;
+                    WriteFilesToDisk();
+                }
                 onComplete?.Invoke();
             }
         });
