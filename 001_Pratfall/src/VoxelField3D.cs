@@ -197,20 +197,21 @@ public class VoxelField3D
     {
         while (!_shutdown)
         {
-            // This is the handshake with Update. While the main thread holds the write lock and no
-            // worker is inside a pass, workers wait, so voxel edits never overlap a mesh build. A
-            // worker that has already incremented the counter finishes its pass first, because
-            // Update only starts when the counter is zero.
-            if (_hasWriteLock && _threadWriteLock == 0)
+            // The counter must go up before any chunk is touched and come down only after both
+            // loops. Any early exit between the two that skips the decrement would stop Update
+            // from ever running its actions again.
+            System.Threading.Interlocked.Increment(ref _threadWriteLock);
+
+            // This is the handshake with Update. While the main thread holds the write lock,
+            // workers back out and wait, so voxel edits never overlap a mesh build. A worker
+            // that has incremented the counter and seen no lock finishes its pass first, because
+            // Update backs out while the counter is not zero.
+            if (System.Threading.Volatile.Read(ref _hasWriteLock))
             {
+                System.Threading.Interlocked.Decrement(ref _threadWriteLock);
                 System.Threading.Thread.Sleep(10);
                 continue;
             }
-
-            // The counter must go up before any chunk is touched and come down only after both
-            // loops. Any early exit between the two would stop Update from ever running its
-            // actions again.
-            System.Threading.Interlocked.Increment(ref _threadWriteLock);
 
             int busyChunks = 0;
             List<VoxelChunk3DComponent> reschedule = new List<VoxelChunk3DComponent>();
@@ -231,9 +232,9 @@ public class VoxelField3D
                     busyChunks++;
                 }
                 // UpdateMeshInThread returning true means the chunk is done and leaves the queue.
-                // A dead chunk, or one that returns false, is retried on the next pass, 50 ms
-                // later.
-                if (chunk.IsAlive && chunk.UpdateMeshInThread())
+                // A dead chunk also leaves the queue. One that returns false is retried on the
+                // next pass, 50 ms later.
+                if (!chunk.IsAlive || chunk.UpdateMeshInThread())
                 {
                     continue;
                 }
@@ -343,6 +344,12 @@ public class VoxelField3D
         if (_updateActions.Count > 0 && !_hasWriteLock && _threadWriteLock == 0)
         {
             _hasWriteLock = true;
+            System.Threading.Interlocked.MemoryBarrier();
+            if (System.Threading.Volatile.Read(ref _threadWriteLock) != 0)
+            {
+                _hasWriteLock = false;
+                return;
+            }
             WorldEntity.LogOperation("[Voxel Update] START");
             ulong startTime = Time.GetTicksMsec();
             // The budget is checked after each action runs, so at least one action runs per frame
@@ -1322,7 +1329,7 @@ public class VoxelField3D
             // and the protected-material rule apply again here.
             foreach(var pos in _cachedMaterialChanges)
             {
-                VoxelData data = GetVoxelAt(pos);
+                VoxelData data = customChunk != null ? GetVoxelAtCustomChunk(customChunk, pos) : GetVoxelAt(pos);
                 if (predicate != null && !predicate(data))
                 {
                     continue;
@@ -1330,7 +1337,14 @@ public class VoxelField3D
                 if (IsAllowedToChangeVoxel(data))
                 {
                     data.materialId = materialId;
-                    SetVoxelAtDirectly(pos, data);
+                    if (customChunk != null)
+                    {
+                        SetVoxelAtDirectlyCustomChunk(customChunk, pos, data);
+                    }
+                    else
+                    {
+                        SetVoxelAtDirectly(pos, data);
+                    }
                 }
             }
             _cachedMaterialChanges.Clear();
