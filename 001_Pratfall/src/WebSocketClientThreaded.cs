@@ -32,6 +32,8 @@ public sealed class WebSocketClientThreaded
     /// <param name="uri"></param>
     public void Start(string uri)
     {
+        if (_cts.IsCancellationRequested)
+            _cts = new();
         // The async loop is blocked on inside a dedicated thread so that Stop can Join it.
         _thread = new Thread(() => RunAsync(uri, _cts.Token).GetAwaiter().GetResult());
         _thread.IsBackground = true;
@@ -82,7 +84,7 @@ public sealed class WebSocketClientThreaded
         try
         {
             await ws.ConnectAsync(new Uri(uri), token);
-        }catch (WebSocketException ex)
+        }catch (Exception ex) when (ex is WebSocketException or OperationCanceledException or UriFormatException)
         {
             Console.WriteLine(ex);
             return; // Got invalid request -> return immediately
@@ -136,9 +138,12 @@ public sealed class WebSocketClientThreaded
     /// <returns></returns>
     private async Task ReceiveLoop(ClientWebSocket ws, CancellationToken token)
     {
-        // Each ReceiveAsync result becomes its own message; EndOfMessage is not checked, so text
-        // over 4096 bytes arrives split across several entries.
+        // ReceiveAsync results are collected until EndOfMessage, so text over 4096 bytes arrives
+        // as a single entry.
         var buffer = new byte[4096];
+        var decoder = Encoding.UTF8.GetDecoder();
+        var chars = new char[Encoding.UTF8.GetMaxCharCount(buffer.Length)];
+        var sb = new StringBuilder();
 
         while (!token.IsCancellationRequested && ws.State == WebSocketState.Open)
         {
@@ -153,7 +158,13 @@ public sealed class WebSocketClientThreaded
             if (result.MessageType == WebSocketMessageType.Close)
                 break;
 
-            string text = Encoding.UTF8.GetString(buffer, 0, result.Count);
+            int charCount = decoder.GetChars(buffer, 0, result.Count, chars, 0, result.EndOfMessage);
+            sb.Append(chars, 0, charCount);
+            if (!result.EndOfMessage)
+                continue;
+
+            string text = sb.ToString();
+            sb.Clear();
             _incoming.Enqueue(text);
         }
     }
