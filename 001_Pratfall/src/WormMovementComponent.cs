@@ -229,7 +229,7 @@ public partial class WormMovementComponent : Node, IComponent, ILifecycleHandler
 			// The knockback is flattened to horizontal, then given an upward Y of 0.5 and
 			// normalised again. A horizontal direction of (1, 0, 0) becomes about (0.894, 0.447,
 			// 0).
-			var direction = obj.Position - player.GlobalPosition;
+			var direction = player.GlobalPosition - GetClosestPointOnWorm(player.GlobalPosition);
 			direction.Y = 0;
 			direction = direction.Normalized();
 			direction.Y = 0.5f;
@@ -335,7 +335,7 @@ public partial class WormMovementComponent : Node, IComponent, ILifecycleHandler
 			}
 
 			// Without a valid target, homing stops and the lifetime countdown starts now.
-			if (!Target.IsValid())
+			if (_isHoming && !Target.IsValid())
 			{
 				_isHoming = false;
 				_timeTargetReached = _currentTime;
