@@ -37,9 +37,8 @@ namespace SharedCode
             
             try
             {
-                // Only the platform's newline splits lines, so on Windows a file with bare "\n"
-                // line endings becomes one single header line. Quoted separators are not handled.
-                var lines = content.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+                // Lines split on "\r\n", "\n" or "\r". Quoted separators are not handled.
+                var lines = content.Split(new[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
                 var columns = new Dictionary<string, string[]>();
 
                 for (var i = 0; i < lines.Length; i++)
