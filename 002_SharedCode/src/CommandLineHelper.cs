@@ -52,22 +52,29 @@ namespace SharedCode
             // instead of blocking forever.
             process.StandardInput.Close();
 
-            // Both streams are read to the end before waiting, so the timeout below only takes
-            // effect after the process has closed its output.
-            result = process.StandardOutput.ReadToEnd();
-            // Stderr is read only after stdout reaches its end, so a child that fills the stderr
-            // pipe buffer can stall before stdout closes.
-            error = process.StandardError.ReadToEnd();
+            // Both streams are read in the background while waiting, so the timeout below applies
+            // even when the process keeps its output open.
+            var outputTask = process.StandardOutput.ReadToEndAsync();
+            // Stderr is drained alongside stdout, so a child that fills the stderr pipe buffer
+            // does not stall.
+            var errorTask = process.StandardError.ReadToEndAsync();
+            var exited = true;
 
             if (timeoutInSeconds > 0)
             {
                 // The timeout is multiplied to milliseconds in int arithmetic, so values above
                 // about 2,147,483 seconds overflow.
-                process.WaitForExit(timeoutInSeconds * 1000);
+                exited = process.WaitForExit(timeoutInSeconds * 1000);
             }
             else
             {
                 process.WaitForExit();
+            }
+
+            if (exited)
+            {
+                result = outputTask.Result;
+                error = errorTask.Result;
             }
 
             if (writeToLog)
@@ -268,15 +275,18 @@ namespace SharedCode
 
             if (timeoutInSeconds > 0)
             {
-                process.WaitForExit(timeoutInSeconds * 1000);
+                if (!process.WaitForExit(timeoutInSeconds * 1000))
+                {
+                    process.Kill(true);
+                    process.WaitForExit();
+                }
             }
             else
             {
                 process.WaitForExit();
             }
 
-            // After a timed-out wait the process may still be running, and reading ExitCode then
-            // throws InvalidOperationException.
+            // After a timed-out wait the process is killed and awaited, so ExitCode can be read.
             return process.ExitCode;
         }
 
@@ -288,7 +298,7 @@ namespace SharedCode
         {
             var executableName = Path.GetFileName(executable);
             
-            using Process process = new Process();
+            Process process = new Process();
             ProcessStartInfo processStartInfo = new ProcessStartInfo();
             processStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             processStartInfo.FileName = executable;
