@@ -30,6 +30,7 @@ namespace SharedCode
         public static string DateTimeFormat = "HH:mm:ss";
         private static readonly object FileLock = new();
         private static string _logFilePath;
+        [ThreadStatic] private static bool _inFirstChance;
 
         static Log()
         {
@@ -37,9 +38,17 @@ namespace SharedCode
             // caught later, so handled exceptions get logged too.
             AppDomain.CurrentDomain.FirstChanceException += (_, eventArgs) =>
             {
-                if (LogAppExceptions)
+                if (LogAppExceptions && !_inFirstChance)
                 {
-                    Exception(eventArgs.Exception);
+                    _inFirstChance = true;
+                    try
+                    {
+                        Exception(eventArgs.Exception);
+                    }
+                    finally
+                    {
+                        _inFirstChance = false;
+                    }
                 }
             };
         }
