@@ -773,7 +773,10 @@ public partial class CustomGameModeUIController : UIViewControllerBase
 		// Tab switching and cancel only react while this view is visible and the cursor is shown.
 		if (!IsVisible() || !InputManager.IsCursorVisible) return;
 
-		HandleTabBar(CustomizationTabBar);
+		if (inputEvent.IsActionPressed(InputActions.UiTabNext) || inputEvent.IsActionPressed(InputActions.UiTabPrev))
+		{
+			HandleTabBar(CustomizationTabBar);
+		}
 
 		if (inputEvent.IsActionReleased(InputActions.UiCancel))
 		{
