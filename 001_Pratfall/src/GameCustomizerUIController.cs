@@ -126,7 +126,8 @@ public partial class GameCustomizerUIController : UIViewControllerBase
         if (!IsVisible() || !InputManager.IsCursorVisible) return;
 
         // Tab cycling only works in mode 1, the only mode that shows the leaderboard.
-        if (GameModeManager.Instance.GetCurrentModeIndex() == 1)
+        if (GameModeManager.Instance.GetCurrentModeIndex() == 1
+            && (inputEvent.IsActionPressed(InputActions.UiTabNext) || inputEvent.IsActionPressed(InputActions.UiTabPrev)))
         {
             HandleTabBar(LeaderboardTabBar);
         }
