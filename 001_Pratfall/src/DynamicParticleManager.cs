@@ -52,12 +52,10 @@ public partial class DynamicParticleManager : Node3D, IEntity
             Vector3 velocity = Vector3.Zero;
             if (system.RandomVelocity)
             {
-                velocity.X += (float)GD.RandRange(-1, 1);
-                velocity.Y += (float)GD.RandRange(-1, 1);
-                velocity.Z += (float)GD.RandRange(-1, 1);
+                velocity.X += (float)GD.RandRange(-1.0, 1.0);
+                velocity.Y += (float)GD.RandRange(-1.0, 1.0);
+                velocity.Z += (float)GD.RandRange(-1.0, 1.0);
 
-                // If all three random components come out zero, the normalized vector is zero and
-                // the piece gets no push.
                 velocity = velocity.Normalized() * velocityStrength;
             }
             else
