@@ -52,7 +52,7 @@ public partial class CoreDamageCrackComponent : Node, IComponent, ILifecycleHand
 		CreateHoleAt(worldPos);
 
 		// Random entirely-random direction vector
-		var direction = new Vector3(GD.RandRange(-1, 1), GD.RandRange(-1, 1), GD.RandRange(-1, 1));
+		var direction = new Vector3((float)GD.RandRange(-1.0, 1.0), (float)GD.RandRange(-1.0, 1.0), (float)GD.RandRange(-1.0, 1.0));
 
 		for (int i = 0; i < CrackLength; i++)
 		{
@@ -60,7 +60,7 @@ public partial class CoreDamageCrackComponent : Node, IComponent, ILifecycleHand
 			var localPos = entity.GlobalTransform.Inverse() * worldPos;
 
 			// Make a random fully direction vector
-			var randomDirection = new Vector3(GD.RandRange(-1, 1), GD.RandRange(-1, 1), GD.RandRange(-1, 1));
+			var randomDirection = new Vector3((float)GD.RandRange(-1.0, 1.0), (float)GD.RandRange(-1.0, 1.0), (float)GD.RandRange(-1.0, 1.0));
 			// Add a perturbation/deflection from the initial random vector by an adjustable percentage
 			randomDirection = (direction + (randomDirection * CrackRandomDirectionPercent)).Normalized();
 
