@@ -171,9 +171,9 @@ public partial class FirstPersonMovementComponent : Node, IComponent, ILifecycle
     {
         var node3d = GetEntity<RigidBody3DEntity>();
         var randomDirection = new Vector3(
-            (float)GD.RandRange(-1, 1),
-            (float)GD.RandRange(0, 1),
-            (float)GD.RandRange(-1, 1)
+            (float)GD.RandRange(-1.0, 1.0),
+            (float)GD.RandRange(0.0, 1.0),
+            (float)GD.RandRange(-1.0, 1.0)
         ).Normalized();
         node3d.ApplyCentralImpulseSafe(randomDirection * power);
         node3d.PlayerUnconsciousComponent.SetUnconsciousFor(3);
