@@ -89,6 +89,21 @@ namespace Tests.Jobs
             Assert.Equal(new[] { "done" }, log);
         }
 
+        private static int _staticRuns;
+        private static void CountStaticRun() => _staticRuns++;
+
+        [Fact]
+        public void Execute_RunsAStaticMethod()
+        {
+            _staticRuns = 0;
+            var queue = new TaskQueue(TaskQueueUpdateMode.Call);
+            queue.Add(CommonTasks.Execute(CountStaticRun));
+
+            queue.UpdateQueue(0.016);
+
+            Assert.Equal(1, _staticRuns);
+        }
+
         [Fact]
         public void Clear_DropsQueuedItemsUnrun()
         {
