@@ -157,10 +157,15 @@ public static class EosLobbyManger
         };
 
 
-        // The result of UpdateLobbyModification is not checked, so an unknown lobby id leaves
-        // modification unset when AddAttribute is called on it.
-        EosManager.Platform.GetLobbyInterface().UpdateLobbyModification(ref optionsLobbyModification,
+        var result = EosManager.Platform.GetLobbyInterface().UpdateLobbyModification(ref optionsLobbyModification,
             out var modification);
+
+        if (result != Result.Success || modification == null)
+        {
+            Log.Error($"Creating lobby modification failed: {result}", "[color=brown]EOS[/color]");
+            onComplete?.Invoke(false);
+            return;
+        }
 
 
         var attributeData = new AttributeData
