@@ -142,5 +142,19 @@ namespace Tests.World
             Assert.Equal(6 * 6 * 6, indices.Count);
             Assert.All(vertices, v => Assert.Equal(2.5f, v.Y, 3));
         }
+
+        [Fact]
+        public void Qef_WithAFixedAxis_SolvesTheOtherTwo()
+        {
+            // The planes x = 1, y = 2 and z = 3 meet at (1, 2, 3); pinning y to 2 keeps that point.
+            var qef = DualContouringQEF.QEF.Make3D(
+                new List<Vector3> { new(1, 0, 0), new(0, 2, 0), new(0, 0, 3) },
+                new List<Vector3> { Vector3.Right, Vector3.Up, Vector3.Back });
+
+            var (error, point) = qef.FixAxis(1, 2f).Solve();
+
+            Assert.Equal(new Vector3(1, 2, 3), point);
+            Assert.Equal(0f, error, 5);
+        }
     }
 }
