@@ -22,6 +22,11 @@ public partial class InteractableSpinComponent : Node, IComponent {
             else RigidBody3D.AngularVelocity = SpinVelocity;
 		});
     }
+
+    public void OnDestroy()
+    {
+        SpinActivation.CleanupIfNotNull();
+    }
     /// <summary>
     /// Gives the axis a random direction, then adds an offset within ±Randomize; e.g. spin 2 with
     /// Randomize 0.5 yields [-2.5, -1.5] or [1.5, 2.5].
