@@ -146,6 +146,22 @@ namespace Tests.Networking
             Assert.Equal(0, pool.RentedCount);
         }
 
+        [Fact]
+        public void VoiceJitterBuffer_DuplicatePacket_CountsOnce()
+        {
+            var pool = new TrackedArrayPool<byte>();
+            var buffer = new NetworkVoiceJitterBuffer(pool);
+
+            // 10 arrives twice: two packets are buffered, fewer than PlayoutDelay.
+            Push(buffer, pool, 10);
+            Push(buffer, pool, 10);
+            Push(buffer, pool, 11);
+            Assert.Equal(NetworkVoiceJitterBufferResult.Buffering, Pull(buffer, pool).Item1);
+
+            buffer.Clear();
+            Assert.Equal(0, pool.RentedCount);
+        }
+
         private static byte[] Chunk(byte packetId, byte fragId, byte fragCount, params byte[] payload)
         {
             return new[] { packetId, fragId, fragCount }.Concat(payload).ToArray();
