@@ -63,11 +63,11 @@ public partial class InteractableExplosionComponent : Node, IComponent, ILifecyc
 							if (body.IsValid()) 
 							{
 								Vector3 dir = Vector3.Zero;
-								// The int overload gives -1, 0 or 1 per axis, so the push may be
-								// zero and reaches √3 × 20 ≈ 34.6 at the default force.
-								dir.X = GD.RandRange(-1, 1);
-								dir.Y = GD.RandRange(-1, 1);
-								dir.Z = GD.RandRange(-1, 1);
+								// Each axis is random in [-1, 1], so the push reaches at most
+								// √3 × 20 ≈ 34.6 at the default force.
+								dir.X = (float)GD.RandRange(-1.0, 1.0);
+								dir.Y = (float)GD.RandRange(-1.0, 1.0);
+								dir.Z = (float)GD.RandRange(-1.0, 1.0);
 
 								body.ApplyCentralImpulseSafe(dir * AutoTriggerForce); 
 
