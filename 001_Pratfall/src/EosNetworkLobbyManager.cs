@@ -198,6 +198,7 @@ public class EosNetworkLobbyManager : NetworkLobbyManagerBase
             EosNetworkLobby eosLobby = lobby as EosNetworkLobby;
             if (eosLobby == null)
             {
+                Status = NetworkLobbyManagerStatus.Ready;
                 onComplete?.Invoke(false, null);
                 Network.SignalBus.Publish(NetworkSignal.Create(NetworkSignalType.LobbyJoinFailed));
                 return;
