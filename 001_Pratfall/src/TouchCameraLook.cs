@@ -45,6 +45,8 @@ public partial class TouchCameraLook : Node
 	{
 		if (!IsEnabled)
 		{
+			// A finger held while disabling is let go, so a press after re-enabling is not blocked.
+			_touchIndex = -1;
 			return;
 		}
 
