@@ -26,5 +26,13 @@ namespace Tests.SharedCode
             Assert.Contains("built", output);
             Assert.Contains("failed", errors);
         }
+
+        [Fact]
+        public void ExecutableWithArguments_TimeoutElapsed_EndsProcessAndReturnsExitCode()
+        {
+            int exitCode = CommandLineHelper.ExecutableWithArguments("sh", "-c \"sleep 30\"", null, timeoutInSeconds: 1);
+
+            Assert.NotEqual(0, exitCode);
+        }
     }
 }

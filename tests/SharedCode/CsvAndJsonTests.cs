@@ -10,7 +10,7 @@ namespace Tests.SharedCode
 
     public class CsvAndJsonTests
     {
-        // The parser splits lines on Environment.NewLine only, so test input uses it too.
+        // Test input uses the platform's newline.
         private static string Lines(string text)
         {
             return text.Replace("\n", Environment.NewLine);
@@ -37,6 +37,15 @@ namespace Tests.SharedCode
         public void Parse_EmptyOrMalformedInput_ReturnsNull(string content)
         {
             Assert.Null(CSVParser.Parse(Lines(content)));
+        }
+
+        [Fact]
+        public void Parse_SplitsOnAnyLineEnding()
+        {
+            var columns = CSVParser.Parse("name;platform\r\ngame;Win64\ntool;Linux\r\n");
+
+            Assert.Equal(new[] { "name", "platform" }, columns.Keys);
+            Assert.Equal(new[] { "Win64", "Linux" }, columns["platform"]);
         }
 
         private class JsonSample
