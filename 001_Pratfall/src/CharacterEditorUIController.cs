@@ -196,12 +196,15 @@ public partial class CharacterEditorUIController : UIViewControllerBase, ILifecy
 
 		if (inputEvent.IsActionReleased(InputActions.UiCancel)) 
 		{
-			// Deferred by a frame so that handling the input and closing happen after this event's
-			// processing, not during it.
+			// The input is marked handled during this event; closing is deferred one frame, and the
+			// node is checked again because it may be freed by then.
+			GetViewport().SetInputAsHandled();
 			WaitFrameJob.Create(_ =>
 			{
-				GetViewport().SetInputAsHandled();
-				OnCloseButtonClicked();
+				if (this.IsValid())
+				{
+					OnCloseButtonClicked();
+				}
 			});
 		}
 	}

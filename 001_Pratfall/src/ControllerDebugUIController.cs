@@ -222,13 +222,13 @@ public partial class ControllerDebugUIController : UIViewControllerBase
         {
             // Closing is deferred a frame, and the validity check covers the panel being freed in
             // the meantime.
+            // Marks the cancel as handled during this event so the same press does not also reach
+            // other handlers.
+            GetViewport().SetInputAsHandled();
             WaitFrameJob.Create((_) => {
                 if(!this.IsValid()){
                     return;
                 }
-                // Marks the cancel as handled so the same press does not also reach other
-                // handlers.
-                GetViewport().SetInputAsHandled();
                 OnCloseButtonClicked();
             });
         }

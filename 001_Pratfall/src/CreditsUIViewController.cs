@@ -120,12 +120,15 @@ public partial class CreditsUIViewController : UIViewControllerBase
         if (!IsVisible() || !InputManager.IsCursorVisible) return;
         if (inputEvent.IsActionPressed(InputActions.UiCancel))
         {
-            // Hiding waits a frame, and the event is marked handled then, so the same cancel press
-            // is not handled again by whatever view is shown next.
+            // The event is marked handled during this event, so the same cancel press is not
+            // handled again by whatever view is shown next; hiding waits a frame.
+            GetViewport().SetInputAsHandled();
             WaitFrameJob.Create(_ =>
             {
-                GetViewport().SetInputAsHandled();
-                Hide();
+                if (this.IsValid())
+                {
+                    Hide();
+                }
             });
         }
     }

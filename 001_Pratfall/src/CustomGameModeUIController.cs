@@ -780,12 +780,15 @@ public partial class CustomGameModeUIController : UIViewControllerBase
 
 		if (inputEvent.IsActionReleased(InputActions.UiCancel))
 		{
-			// Closing waits one frame, and the input is marked handled at that point, so the same
-			// cancel release does not also reach whatever is behind this view.
+			// The input is marked handled during this event, so the same cancel release does not
+			// also reach whatever is behind this view; closing waits one frame.
+			GetViewport().SetInputAsHandled();
 			WaitFrameJob.Create((_) =>
 			{
-				GetViewport().SetInputAsHandled();
-				OnCloseButtonClicked();
+				if (this.IsValid())
+				{
+					OnCloseButtonClicked();
+				}
 			});
 		}
 	}

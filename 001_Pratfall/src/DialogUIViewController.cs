@@ -69,12 +69,15 @@ public partial class DialogUIViewController : UIViewControllerBase
 
         if (inputEvent.IsActionPressed(InputActions.UiCancel))
         {
-            // Hiding waits one frame, so the cancel press is marked handled and the dialog closes
-            // on the next frame. Closing this way never invokes the completion callback.
+            // The cancel press is marked handled during this event and the dialog closes on the
+            // next frame. Closing this way never invokes the completion callback.
+            GetViewport().SetInputAsHandled();
             WaitFrameJob.Create(onComplete: _ =>
             {
-                GetViewport().SetInputAsHandled();
-                Hide();
+                if (this.IsValid())
+                {
+                    Hide();
+                }
             });
         }
     }

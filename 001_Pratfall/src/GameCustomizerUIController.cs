@@ -134,12 +134,15 @@ public partial class GameCustomizerUIController : UIViewControllerBase
         
         if (inputEvent.IsActionReleased(InputActions.UiCancel))
         {
-            // Waits a frame before marking the cancel input handled and closing. This keeps the
-            // same release from also reaching whatever is underneath once this panel hides.
+            // Marks the cancel input handled during this event and closes a frame later. This keeps
+            // the same release from also reaching whatever is underneath once this panel hides.
+            GetViewport().SetInputAsHandled();
             WaitFrameJob.Create(_ =>
             {
-                GetViewport().SetInputAsHandled();
-                OnCloseButtonClicked();
+                if (this.IsValid())
+                {
+                    OnCloseButtonClicked();
+                }
             });
         }
     }

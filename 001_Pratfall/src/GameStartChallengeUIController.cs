@@ -98,12 +98,15 @@ public partial class GameStartChallengeUIController : UIViewControllerBase
 
         if (inputEvent.IsActionReleased(InputActions.UiCancel))
         {
-            // The close is deferred by one frame. The input is marked handled only when that
-            // frame's callback runs, not at release time.
+            // The input is marked handled at release time, during this event; the close is
+            // deferred by one frame.
+            GetViewport().SetInputAsHandled();
             WaitFrameJob.Create(_ =>
             {
-                GetViewport().SetInputAsHandled();
-                OnCloseButtonClicked();
+                if (this.IsValid())
+                {
+                    OnCloseButtonClicked();
+                }
             }, 1);
         }
     }

@@ -81,12 +81,15 @@ public partial class GameStartProgressionUIController : UIViewControllerBase
 
 		if (inputEvent.IsActionReleased(InputActions.UiCancel))
 		{
-			// The close is put off one frame, so the release of cancel is handled by this view
-			// before it hides.
+			// The release of cancel is marked handled during this event; the close is put off one
+			// frame.
+			GetViewport().SetInputAsHandled();
 			WaitFrameJob.Create((_) =>
 				{
-					GetViewport().SetInputAsHandled();
-					OnCloseButtonClicked();
+					if (this.IsValid())
+					{
+						OnCloseButtonClicked();
+					}
 				}
 			);
 		}

@@ -200,7 +200,8 @@ public partial class ManageBlockedPlayersUIViewController : UIViewControllerBase
         if (inputEvent.IsActionPressed(InputActions.UiCancel))
         {
             // Hiding waits one frame and re-checks validity, because the node may be freed before
-            // the job runs.
+            // the job runs. The input is marked handled during this event.
+            GetViewport().SetInputAsHandled();
             WaitFrameJob.Create(_ =>
             {
                 if (!this.IsValid())
@@ -208,7 +209,6 @@ public partial class ManageBlockedPlayersUIViewController : UIViewControllerBase
                     return;
                 }
 
-                GetViewport().SetInputAsHandled();
                 Hide();
             });
         }

@@ -42,12 +42,12 @@ public partial class ManagePlayerUIViewController : UIViewControllerBase
 
         if (inputEvent.IsActionPressed(InputActions.UiCancel))
         {
-            // Hiding is deferred by one frame and the input is marked handled then. The callback
-            // checks that the node still exists, since it may be freed during the wait.
+            // The input is marked handled during this event; hiding is deferred by one frame. The
+            // callback checks that the node still exists, since it may be freed during the wait.
+            GetViewport().SetInputAsHandled();
             WaitFrameJob.Create(_ =>
             {
                 if (!this.IsValid()) return;
-                GetViewport().SetInputAsHandled();
                 Hide();
             }, 1);
         }

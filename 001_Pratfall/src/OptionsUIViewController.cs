@@ -224,12 +224,15 @@ public partial class OptionsUIViewController : UIViewControllerBase
 
         if (inputEvent.IsActionPressed(InputActions.UiCancel, false, false))
         {
-            // Hiding and marking the input handled are deferred by one frame through WaitFrameJob.
+            // The input is marked handled during this event; hiding is deferred by one frame
+            // through WaitFrameJob.
+            GetViewport().SetInputAsHandled();
             WaitFrameJob.Create((_) =>
             {
-                GetViewport().SetInputAsHandled();
-
-                Hide();
+                if (this.IsValid())
+                {
+                    Hide();
+                }
             });
         }
     }

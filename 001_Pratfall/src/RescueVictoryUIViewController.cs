@@ -94,11 +94,13 @@ public partial class RescueVictoryUIViewController : UIViewControllerBase, ILife
         }
 
         if (inputEvent.IsActionPressed(InputActions.UiCancel)) {
-            // Delayed by one frame, then marks the input as handled, so the cancel press does not
-            // also reach other handlers in the frame it arrives.
+            // Marks the input as handled during this event, so the cancel press does not also
+            // reach other handlers; continuing is delayed by one frame.
+            GetViewport().SetInputAsHandled();
             WaitFrameJob.Create((JobHandle _) => {
-                GetViewport().SetInputAsHandled();
-                OnContinuePressed();
+                if (this.IsValid()) {
+                    OnContinuePressed();
+                }
             }, 1);
         }
     }

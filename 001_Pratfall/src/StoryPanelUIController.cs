@@ -55,11 +55,12 @@ public partial class StoryPanelUIController : UIViewControllerBase, ILifecycleHa
         if (inputEvent.IsActionReleased(InputActions.UiCancel)) {
             // Waits one frame is necessary so the input is not read by the parent ui controller
             // If not, parent ui controller can try skip the cutscene for example
+            // The release is marked handled during this event; Skip runs on the next frame.
+            GetViewport().SetInputAsHandled();
             WaitFrameJob.Create(_ => {
-                // Runs on the next frame, after the parent controller has already seen the
-                // release, then marks it handled.
-                GetViewport().SetInputAsHandled();
-                Skip();
+                if (this.IsValid()) {
+                    Skip();
+                }
             });
         }
     }
