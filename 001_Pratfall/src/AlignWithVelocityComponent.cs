@@ -26,7 +26,7 @@ public partial class AlignWithVelocityComponent : Node, IComponent, ILifecycleHa
 	public LifecycleUpdateType GetUpdateType() => LifecycleUpdateType.None;
 
 	[MethodImpl(MethodImplOptions.AggressiveInlining)]
-	public void ProcessNotification(int what) => LifecycleHelper.ProcessNotification((ILifecycleHandler)this, (Node)this, what);
+	public void ProcessNotification(int what) => LifecycleHelper.ProcessNotification(this, this, what);
 
 	/// <summary>
 	/// The entity's contact listener and the exported InteractableComponent are used without

@@ -146,7 +146,7 @@ public partial class BiomeFlagPoleComponent : Node3D, IComponent, ILifecycleHand
             _currentCheckDelay = 0;
 
             BiomeDepthMapping biomeMapping = ProceduralCaveComponent.Instance.GetBiomeMappingForDepthIndex(
-                    ProceduralCaveComponent.Instance.GetIndexForDepthPosition(((Node3D)Player.LocalPlayer).GlobalPosition.RoundToVector3I() + Vector3I.Up * 5));
+                    ProceduralCaveComponent.Instance.GetIndexForDepthPosition(Player.LocalPlayer.GlobalPosition.RoundToVector3I() + Vector3I.Up * 5));
             SetFlagPoleVisible(biomeMapping == _biomeMapping);
         }
     }

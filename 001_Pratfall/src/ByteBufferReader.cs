@@ -206,8 +206,8 @@ public class ByteBufferReader
     {
         ulong num = 0;
         var num2 =  (ulong)Buffer.ReadByte();
-        return (ulong) ((((num | num2) | ((ulong) Buffer.ReadByte() << 8 )) | ((ulong) Buffer.ReadByte() << 0x10)) | ((ulong) Buffer.ReadByte() << 0x18) |
-                         ((ulong) Buffer.ReadByte() << 0x20) | ((ulong) Buffer.ReadByte() << 0x28) | ((ulong) Buffer.ReadByte() << 0x30) |  ((ulong) Buffer.ReadByte() << 0x38));
+        return (((num | num2) | ((ulong) Buffer.ReadByte() << 8 )) | ((ulong) Buffer.ReadByte() << 0x10)) | ((ulong) Buffer.ReadByte() << 0x18) |
+                         ((ulong) Buffer.ReadByte() << 0x20) | ((ulong) Buffer.ReadByte() << 0x28) | ((ulong) Buffer.ReadByte() << 0x30) |  ((ulong) Buffer.ReadByte() << 0x38);
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]

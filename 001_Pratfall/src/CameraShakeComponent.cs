@@ -147,7 +147,7 @@ public partial class CameraShakeComponent : Node, IComponent, ILifecycleHandler
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void ProcessNotification(int what)
     {
-        LifecycleHelper.ProcessNotification((ILifecycleHandler)this, this, what);
+        LifecycleHelper.ProcessNotification(this, this, what);
     }
     #endregion
 

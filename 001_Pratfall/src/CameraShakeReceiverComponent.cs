@@ -84,7 +84,7 @@ public partial class CameraShakeReceiverComponent : Node, IComponent, ILifecycle
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void ProcessNotification(int what)
     {
-        LifecycleHelper.ProcessNotification((ILifecycleHandler)this, this, what);
+        LifecycleHelper.ProcessNotification(this, this, what);
     }
     #endregion
 

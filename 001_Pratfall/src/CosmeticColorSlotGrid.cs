@@ -71,7 +71,7 @@ public partial class CosmeticColorSlotGrid : MarginContainer
     {
         // Both bounds are inclusive, hence Count - 1; with no swatches the indexing below throws.
         var randomIndex = GD.RandRange(0, _addedControls.Count - 1);
-        OnEntryPressed((int)randomIndex, _addedControls[(int)randomIndex]);
+        OnEntryPressed(randomIndex, _addedControls[randomIndex]);
     }
 
     private void OnEntryPressed(int colorIndex, CosmeticColorItemEntry entry)

@@ -14,7 +14,7 @@ public class EosNetworkLobbyManager : NetworkLobbyManagerBase
     /// </summary>
     public EosNetworkLobbyManager()
     {
-        MaxLobbyMembers = (uint)(Network.Config.MaxLobbyMembers > 0 ? Network.Config.MaxLobbyMembers : 64);
+        MaxLobbyMembers = Network.Config.MaxLobbyMembers > 0 ? Network.Config.MaxLobbyMembers : 64;
         // Subscribe to lobby member changes
         EosLobbyManager.OnLobbyMembersChanged += OnLobbyMembersChanged;
     }

@@ -294,9 +294,9 @@ public partial class GoldManager : Node, IEntity, ILifecycleHandler
 				_currentGoldCount.Value += coin.GoldCoinComponent.Value;	
 			}
 
-			var pos = ((Node3D)coin).GlobalPosition;
+			var pos = coin.GlobalPosition;
 			_goldCoins.Remove(coin.GoldCoinComponent.Id);
-			((Node)coin).QueueFree();
+			coin.QueueFree();
 			
 			if (Player.LocalPlayer.IsValid())
 			{

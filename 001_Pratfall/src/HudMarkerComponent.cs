@@ -53,7 +53,7 @@ public partial class HudMarkerComponent : Node3D, IComponent, ILifecycleHandler
 			}
 
 			// Straight-line distance in metres between this marker's entity and the local player.
-			float num = (float)this.GetEntity<Node3D>().GlobalPosition.DistanceTo(((Node3D)Player.LocalPlayer).GlobalPosition);
+			float num = this.GetEntity<Node3D>().GlobalPosition.DistanceTo(Player.LocalPlayer.GlobalPosition);
 			// The threshold is compared in metres, before any unit conversion, so the default of
 			// 100 hides the label past 100 m whichever unit is shown.
 			if (num > MinDistanceToShowLabel)

@@ -185,7 +185,7 @@ public partial class InteractableLaserGunComponent : Node, IComponent, ILifecycl
 	{
 		if (Entity.NetworkComponent.HasAuthority())
 		{
-			Entity.NetworkComponent.SendEvent((ushort)Constants.EventIdLaserBeamSpawn, new NetworkEvent<Vector3, Vector3>(from, to), NetworkMessageSendOption.Reliable, "Constants.EventIdLaserBeamSpawn");
+			Entity.NetworkComponent.SendEvent(Constants.EventIdLaserBeamSpawn, new NetworkEvent<Vector3, Vector3>(from, to), NetworkMessageSendOption.Reliable, "Constants.EventIdLaserBeamSpawn");
 		}
 
 		var spawnResults = Network.ComponentManager.SpawnNetworkPrefab(LaserLineScene);

@@ -29,7 +29,7 @@ public partial class InteractableTeleporterComponent : Node, IComponent, ILifecy
     public LifecycleUpdateType GetUpdateType() => LifecycleUpdateType.None;
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public void ProcessNotification(int what) => LifecycleHelper.ProcessNotification((ILifecycleHandler)this, (Node)this, what);
+    public void ProcessNotification(int what) => LifecycleHelper.ProcessNotification(this, this, what);
     #endregion
 
     public void OnStart()

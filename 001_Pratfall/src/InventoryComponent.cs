@@ -590,15 +590,15 @@ public partial class InventoryComponent : Node, IComponent, ILifecycleHandler
     public Node3D GetInteractable(int slot)
     {
         if (slot == 0)
-            return _interactableSlot0.Value as Node3D;
+            return _interactableSlot0.Value;
         if (slot == 1)
-            return _interactableSlot1.Value as Node3D;
+            return _interactableSlot1.Value;
         if (slot == 2)
-            return _interactableSlot2.Value as Node3D;
+            return _interactableSlot2.Value;
         if (slot == 3)
-            return _interactableSlot3.Value as Node3D;
+            return _interactableSlot3.Value;
         if (slot == 4)
-            return _interactableSlot4.Value as Node3D;
+            return _interactableSlot4.Value;
 
         return null;
     }
@@ -665,7 +665,7 @@ public partial class InventoryComponent : Node, IComponent, ILifecycleHandler
 
 	public IEntity Entity
 	{
-		get => EcsHelper.GetEntityRef(ref __internalEntity, (Node)this);
+		get => EcsHelper.GetEntityRef(ref __internalEntity, this);
 	}
 
 	public T GetEntity<T>() where T : class
@@ -691,7 +691,7 @@ public partial class InventoryComponent : Node, IComponent, ILifecycleHandler
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
 	public void ProcessNotification(int what)
 	{
-		LifecycleHelper.ProcessNotification(this, (Node)this, what);
+		LifecycleHelper.ProcessNotification(this, this, what);
 	}
 	#endregion
 }

@@ -163,8 +163,8 @@ public partial class PlayerCatchComponent : Node3D, IComponent, ILifecycleHandle
             var camera = Entity.FirstPersonMovementComponent.Camera;
             if (camera.IsValid())
             {
-                var from = ((Node3D)camera).GlobalPosition;
-                var rayLength = ((Node3D)camera).GlobalBasis.Z;
+                var from = camera.GlobalPosition;
+                var rayLength = camera.GlobalBasis.Z;
                 // Godot cameras look down -Z, so the ray goes forward; with the default range it
                 // reaches 100 units.
                 var to = from + -rayLength * OverlapCheckRange.Y;
@@ -175,7 +175,7 @@ public partial class PlayerCatchComponent : Node3D, IComponent, ILifecycleHandle
                     var player = obj.GetParentOfType<Player>();
                     if (player.IsValid() && !player.DeathComponent.IsDead())
                     {
-                        var playerPos = ((Node3D)player).GlobalPosition;
+                        var playerPos = player.GlobalPosition;
                         var camToPlayer = playerPos - from;
 
                         // Ensure they are not too close

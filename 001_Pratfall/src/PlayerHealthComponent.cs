@@ -181,7 +181,7 @@ public partial class PlayerHealthComponent : Node, IComponent, ILifecycleHandler
                 }
                 else
                 {
-                    damage -= (ushort)_foodValue.Value;
+                    damage -= _foodValue.Value;
                     _foodValue.Value = 0;
                 }
             }

@@ -19,7 +19,7 @@ public partial class PlayerPingingComponent : Node3D, IComponent
         {
             return;
         }
-        if (Input.IsActionJustPressed((StringName)InputActions.Ping))
+        if (Input.IsActionJustPressed(InputActions.Ping))
         {
             Ping();
         }

@@ -157,7 +157,7 @@ public partial class PlayerSpawnManager : Node3D, ILifecycleHandler
         // with 4 spawns returns the first spawn.
         if (PlayerSpawns is not null && index >= 0 && index < PlayerSpawns.Count)
         {
-            return PlayerSpawns[index] as PlayerSpawn;
+            return PlayerSpawns[index];
         }
         return null;
     }

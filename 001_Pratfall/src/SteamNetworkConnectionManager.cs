@@ -182,7 +182,7 @@ public class SteamNetworkConnectionManager : NetworkConnectionManagerBase
             // An existing connection reports false and is not reused or rebuilt.
             if (steamMember.Connection == null)
             {
-                var userId = (SteamId)steamMember.UserId;
+                var userId = steamMember.UserId;
                 steamMember.Connection = SteamNetworkingSockets.ConnectRelay<SteamConnectionManager>(userId);
                 steamMember.Connection.Server = steamMember;
                 SteamConnectionManager pendingConnection = steamMember.Connection;

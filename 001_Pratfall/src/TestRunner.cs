@@ -188,7 +188,7 @@ public partial class TestRunner : Node
             return;
         }
         
-        Image image = ((Texture2D)screenshot).GetImage();
+        Image image = screenshot.GetImage();
         
         if (image == null)
         {

@@ -181,7 +181,7 @@ public partial class ThrowFlareComponent : Node, IComponent
     }
     public LifecycleUpdateType GetUpdateType() => LifecycleUpdateType.Update;
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public void ProcessNotification(int what) => LifecycleHelper.ProcessNotification((ILifecycleHandler)this, this, what);
+    public void ProcessNotification(int what) => LifecycleHelper.ProcessNotification(this, this, what);
     public override void _Notification(int what) => this.ProcessNotification(what);
     #endregion
 

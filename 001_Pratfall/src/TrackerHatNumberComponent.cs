@@ -74,7 +74,7 @@ public partial class TrackerHatNumberComponent : Node, IComponent, ILifecycleHan
     }
     public LifecycleUpdateType GetUpdateType() => LifecycleUpdateType.Update;
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public void ProcessNotification(int what) => LifecycleHelper.ProcessNotification((ILifecycleHandler)this, this, what);
+    public void ProcessNotification(int what) => LifecycleHelper.ProcessNotification(this, this, what);
     public override void _Notification(int what) => this.ProcessNotification(what);
     public T GetEntity<T>() where T : class => EcsHelper.CastEntityTo<T>(Entity);
     private IEntity __internalEntity;

@@ -296,7 +296,7 @@ public partial class WormSpawnComponent : Node3D, IComponent
 					var parts2 = (int) parts;
 					if (parts2 > 0)
 					{
-						ParticleSystem.NumParticles = (int) parts2;
+						ParticleSystem.NumParticles = parts2;
 						SpawnRandomParticle(playerCameraPos);
 					}
 				}

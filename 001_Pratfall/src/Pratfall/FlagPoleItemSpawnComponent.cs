@@ -138,14 +138,14 @@ public partial class FlagPoleItemSpawnComponent : Node3D, IComponent
 				networkedFood.GlobalPosition = SpawnTransform.GlobalPosition;
 				networkedFood.GlobalRotation = SpawnTransform.GlobalRotation;
 				networkedFood.LookAtSafe(networkedFood.GlobalPosition - networkedFood.GlobalBasis.Z);
-				(networkedFood as RigidBody3D).LinearVelocity = networkedFood.GlobalBasis.Z * ThrowPower;
+				networkedFood.LinearVelocity = networkedFood.GlobalBasis.Z * ThrowPower;
 				Vector3 spin = Vector3.Zero;
 				// Each axis spins by a random sign times Spin plus random jitter. With the
 				// defaults, the size on each axis is 2 to 8.
 				spin.X = (float)GD.RandRange(-RandomSpin.X,RandomSpin.X) + (GD.RandRange(0,100) < 50 ? -1 : 1)* Spin.X;
 				spin.Y = (float)GD.RandRange(-RandomSpin.Y,RandomSpin.Y) + (GD.RandRange(0,100) < 50 ? -1 : 1)* Spin.Y;
 				spin.Z = (float)GD.RandRange(-RandomSpin.Z,RandomSpin.Z) + (GD.RandRange(0,100) < 50 ? -1 : 1)* Spin.Z;
-				(networkedFood as RigidBody3D).AngularVelocity = spin;
+				networkedFood.AngularVelocity = spin;
 
 				if (networkEntity.InteractableTreasureChestComponent.IsValid())
 				{
