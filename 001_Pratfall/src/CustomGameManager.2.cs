@@ -122,8 +122,7 @@ public partial class CustomGameManager : Node, IEntity, ILifecycleHandler
 
     private void EventManagerOnOnNetworkEventReceived(ushort eventId, NetworkFrameEvent eventData)
     {
-        // Constants.EventIdUpdateCustomGameSettings
-        if (eventId == 151)
+        if (eventId == Constants.EventIdUpdateCustomGameSettings)
         {
             var data = eventData.GetEvent<CustomGameSettingsNetworkEvent>();
             if (data.Settings != null)
@@ -133,8 +132,7 @@ public partial class CustomGameManager : Node, IEntity, ILifecycleHandler
                 OnSettingsChanged?.Invoke();
             }
         }
-        // Constants.EventIdUpdateProgressionGameSettings
-        else if (eventId == 153)
+        else if (eventId == Constants.EventIdUpdateProgressionGameSettings)
         {
             var data = eventData.GetEvent<CustomGameSettingsNetworkEvent>();
             if (data.Settings != null)
@@ -142,7 +140,7 @@ public partial class CustomGameManager : Node, IEntity, ILifecycleHandler
                 ProgressionSettings = data.Settings;
             }
         }
-        else if (eventId == 166)
+        else if (eventId == Constants.EventIdApplyDifficulty)
         {
             if (!NetworkComponent.HasAuthority())
             {
@@ -276,7 +274,7 @@ public partial class CustomGameManager : Node, IEntity, ILifecycleHandler
     {
         if (!NetworkComponent.HasAuthority())
         {
-            NetworkComponent.SendEvent(166, new NetworkEvent<int>((int)difficultyLevel),
+            NetworkComponent.SendEvent(Constants.EventIdApplyDifficulty, new NetworkEvent<int>((int)difficultyLevel),
                 eventIdName: "Constants.EventIdApplyDifficulty");
             return;
         }
@@ -424,13 +422,13 @@ public partial class CustomGameManager : Node, IEntity, ILifecycleHandler
     {
         if (LevelManager.Instance.IsValid() && LevelManager.Instance.NetworkComponent.HasAuthority())
         {
-            NetworkComponent.SendEvent(151, new CustomGameSettingsNetworkEvent
+            NetworkComponent.SendEvent(Constants.EventIdUpdateCustomGameSettings, new CustomGameSettingsNetworkEvent
                 {
                     Settings = Settings,
                     FixedSeedString = FixedSeedString
                 }, NetworkMessageSendOption.Reliable,
                 eventIdName: "Constants.EventIdUpdateCustomGameSettings");
-            NetworkComponent.SendEvent(153,
+            NetworkComponent.SendEvent(Constants.EventIdUpdateProgressionGameSettings,
                 new CustomGameSettingsNetworkEvent { Settings = ProgressionSettings },
                 eventIdName: "Constants.EventIdUpdateProgressionGameSettings");
             return;

@@ -36,7 +36,7 @@ public class EosChunkReassembler
     {
         message = null;
 
-        if (packetData.Length < 3)
+        if (packetData.Length < HeaderSize)
             return false;
 
         byte packetId = packetData[0];
@@ -46,7 +46,7 @@ public class EosChunkReassembler
         if (fragCount == 0 || fragId >= fragCount)
             return false;
 
-        var payload = packetData[3..]; // chunk payload slice after 3-byte header
+        var payload = packetData[HeaderSize..]; // chunk payload slice after 3-byte header
 
         var key = (connectionKey, packetId);
 

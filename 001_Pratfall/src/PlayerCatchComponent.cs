@@ -79,7 +79,7 @@ public partial class PlayerCatchComponent : Node3D, IComponent, ILifecycleHandle
     /// </summary>
     void OnNetworkEventReceived(ushort eventId, NetworkFrameEvent eventData)
     {
-        if (eventId == 118)
+        if (eventId == Constants.EventIdCaughtPlayer)
         {
             var eventValues = eventData.GetEvent<NetworkEvent<NetworkId, int>>();
 
@@ -112,7 +112,7 @@ public partial class PlayerCatchComponent : Node3D, IComponent, ILifecycleHandle
 
                     var parent = GetEntity<Node3D>();
                     var audioId = CatchAudio.Play(parent.GlobalPosition);
-                    Entity.NetworkComponent.SendEvent((ushort)118, new NetworkEvent<NetworkId, int>(Entity.NetworkComponent.NetworkId, audioId), NetworkMessageSendOption.Reliable, "Constants.EventIdCaughtPlayer");
+                    Entity.NetworkComponent.SendEvent(Constants.EventIdCaughtPlayer, new NetworkEvent<NetworkId, int>(Entity.NetworkComponent.NetworkId, audioId), NetworkMessageSendOption.Reliable, "Constants.EventIdCaughtPlayer");
 
                     GameEventBus.Instance.SendEvent(GameplayTags.Stats_Gameplay_Caught_Player, new GameEvent<IEntity>(Entity));
                 }

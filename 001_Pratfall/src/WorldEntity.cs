@@ -106,7 +106,7 @@ public partial class WorldEntity : Node3D, IEntity, ILifecycleHandler
 
 	private void OnNetworkEventReceived(ushort eventId, NetworkFrameEvent eventData)
 	{
-		if (eventId == 117)
+		if (eventId == Constants.EventIdGameRestart)
 		{
 			var restartEvent = eventData.GetEvent<NetworkEvent<bool>>();
 			GameEventBus.Instance.SendEvent(GameplayTags.Game_Restart, new GameEvent<bool>(restartEvent.Value));
