@@ -83,8 +83,7 @@ public partial class CameraShakeComponent : Node, IComponent, ILifecycleHandler
         var result = (_shakeOriginPosition - CameraNode.GlobalPosition).Normalized() *
                 shakeIntensity * (float)GD.RandRange(-1d, 1d);
 
-        var finalCameraPosition = originalCamPos + result;
-        return finalCameraPosition;
+        return originalCamPos + result;
     }
 
     /// <summary>

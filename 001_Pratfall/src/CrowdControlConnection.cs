@@ -275,9 +275,7 @@ public partial class CrowdControlConnection : GenericTwitchConnection
         }
         // Get bytes from string and convert to UTF-8
         byte[] bytes = Convert.FromBase64String(val);
-        string decoded = System.Text.Encoding.UTF8.GetString(bytes);
-
-        return decoded;
+        return System.Text.Encoding.UTF8.GetString(bytes);
     }
 
 

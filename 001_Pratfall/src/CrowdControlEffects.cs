@@ -382,9 +382,7 @@ public partial class CrowdControlEffects : Node
     /// </summary>
     public static CCEffectResult OnParameterEffectTriggered(string id, Variant parameter, string username, string eventName)
     {
-        var result = CCEffectResult.SUCCESS;
-        
-        return result;
+        return CCEffectResult.SUCCESS;
     }
 
     /// <summary>
@@ -392,9 +390,7 @@ public partial class CrowdControlEffects : Node
     /// </summary>
     public static CCEffectResult OnBidWarEffectTriggered(string id, string bid, string username, string eventName)
     {
-        var result = CCEffectResult.SUCCESS;
-        
-        return result;
+        return CCEffectResult.SUCCESS;
     }
 
     public static CCEffectResult OnTimedEffectChanged(string id, TimedEffectType type, string username, string eventName)

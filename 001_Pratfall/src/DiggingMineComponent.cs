@@ -405,8 +405,7 @@ public partial class DiggingMineComponent : Node, IComponent, ILifecycleHandler
     private MaterialConfig GetBiomeMaterialAt(Vector3 pos)
     {
         var firstVoxelMaterialId = ProceduralCaveComponent.Instance.VoxelField.GetVoxelAtWorldPosition(pos).materialId;
-        var firstMaterial = ProceduralCaveComponent.Instance.GetMaterialForId(firstVoxelMaterialId);
-        return firstMaterial;
+        return ProceduralCaveComponent.Instance.GetMaterialForId(firstVoxelMaterialId);
     }
 
     private Vector3 RandomDirection()

@@ -256,9 +256,7 @@ public partial class GifRecorder : Node
         var now = DateTime.Now;
         // Names the file by local time to the second, so two recordings saved within the same
         // second use the same file name.
-        var result = $"{now.Year}-{now.Month}-{now.Day} {now.Hour}-{now.Minute}-{now.Second}.gif";
-
-        return result;
+        return $"{now.Year}-{now.Month}-{now.Day} {now.Hour}-{now.Minute}-{now.Second}.gif";
     }
 
 }

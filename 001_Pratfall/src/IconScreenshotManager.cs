@@ -20,8 +20,7 @@ public partial class IconScreenshotManager : Node3D
     {
         string path = scene.ResourcePath;
         var splits = path.Split("/");
-        string sceneName = splits.Last().Replace(".", "_").Replace("_tscn", "");
-        return sceneName;
+        return splits.Last().Replace(".", "_").Replace("_tscn", "");
     }
 
     /// <summary>

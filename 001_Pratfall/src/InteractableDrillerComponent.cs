@@ -268,8 +268,7 @@ public partial class InteractableDrillerComponent : Node, IComponent
     MaterialConfig GetBiomeMaterialAt(Vector3 pos)
     {
         var sample = ProceduralCaveComponent.Instance.VoxelField.GetVoxelAtWorldPosition(pos);
-        var mat = ProceduralCaveComponent.Instance.GetMaterialForId(sample.materialId);
-        return mat;
+        return ProceduralCaveComponent.Instance.GetMaterialForId(sample.materialId);
     }
 
     void Drill(Vector3 pos)

@@ -100,8 +100,7 @@ public class NetworkLobbyMember
                 return false;
             }
 
-            bool isEqualEos = EosUserId.Equals(member.EosUserId);
-            return isEqualEos;
+            return EosUserId.Equals(member.EosUserId);
         }
 
         // Members of a backend other than Steam or EOS are equal whenever their types match.

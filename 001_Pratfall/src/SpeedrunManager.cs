@@ -265,8 +265,7 @@ public partial class SpeedrunManager : Node, IEntity
         const float depthLimit = 300;
         ushort y = (ushort)Mathf.RoundToInt((Mathf.Clamp(pos.Y, -depthLimit, 0) + depthLimit) / depthLimit * ushort.MaxValue);
 
-        int result = x << 24 | y << 8 | z;
-        return result;
+        return x << 24 | y << 8 | z;
     }
 
 

@@ -13,8 +13,7 @@ namespace SharedCode
         {
             CultureInfo culture = new CultureInfo(name);
             var cal = culture.Calendar;
-            var week = cal.GetWeekOfYear(date, culture.DateTimeFormat.CalendarWeekRule, culture.DateTimeFormat.FirstDayOfWeek);
-            return week;
+            return cal.GetWeekOfYear(date, culture.DateTimeFormat.CalendarWeekRule, culture.DateTimeFormat.FirstDayOfWeek);
         }
 
         public static DateTime GetPreviousWorkday()
