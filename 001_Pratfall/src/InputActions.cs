@@ -158,18 +158,18 @@ public static class InputActions
 	public static void Setup()
 	{
 		CachedActionNames.Clear();
-		foreach (var every in AllActions)
+		foreach (var action in AllActions)
 		{
-			var inputActionName = every.Item1;
+			var inputActionName = action.Item1;
 			var inputSettingsActionName = new StringName(inputActionName);
 			var inputSettingsDisplayName = GetInputActionName(inputActionName);
 
 			// For example "ui_accept", "debug_toggle_hud" and "_rotate" are skipped, while
 			// "move_left" is kept.
 			var skip = false;
-			foreach (var every2 in IgnoreActionNamesStartWith)
+			foreach (var ignoredPrefix in IgnoreActionNamesStartWith)
 			{
-				if (!inputActionName.StartsWith(every2))
+				if (!inputActionName.StartsWith(ignoredPrefix))
 				{
 					continue;
 				}
