@@ -40,9 +40,9 @@ public partial class AudioPlayerComponent : Node3D, IComponent, ILifecycleHandle
             _targetTrack.Value = TargetTrackIndex;
 
         if (Networked)
-            AudioPlayer.Stream = Tracks[TargetTrackIndex];
-        else
             AudioPlayer.Stream = Tracks[_targetTrack];
+        else
+            AudioPlayer.Stream = Tracks[TargetTrackIndex];
         AudioPlayer.Play();
     }
 
