@@ -178,15 +178,16 @@ public static class CommonTasks
     }
 
     /// <summary>
-    /// Every task is ticked every frame, even ones already done, and the result is true only when
-    /// all report done together.
+    /// Every task is ticked every frame until it reports done, and the result is true once all
+    /// have.
     /// </summary>
     public static Func<double, bool> Combine(params Func<double, bool>[] tasks) {
+        var done = new bool[tasks.Length];
         return (delta) => {
             var isTrue = true;
-            foreach (var task in tasks)
+            for (var i = 0; i < tasks.Length; i++)
             {
-                if (!task(delta)) {
+                if (!done[i] && !(done[i] = tasks[i](delta))) {
                     isTrue = false;
                 }
             }

@@ -105,6 +105,21 @@ namespace Tests.Jobs
         }
 
         [Fact]
+        public void Combine_RunsAnExecuteOnceWhileALongerWaitGoesOn()
+        {
+            var log = new List<string>();
+            var queue = new TaskQueue(TaskQueueUpdateMode.Call);
+            queue.Add(CommonTasks.Combine(Record(log, "once"), CommonTasks.Wait(1.0)));
+
+            queue.UpdateQueue(0.4);
+            queue.UpdateQueue(0.4);
+            queue.UpdateQueue(0.4);
+
+            Assert.Equal(new[] { "once" }, log);
+            Assert.Equal(0, queue.Count);
+        }
+
+        [Fact]
         public void Clear_DropsQueuedItemsUnrun()
         {
             var log = new List<string>();
