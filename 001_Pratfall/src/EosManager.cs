@@ -34,7 +34,6 @@ public static class EosManager
         {
             if (IsInitialized) return true;
 
-            IsInitialized = true;
             Config = config;
 
             if (!InitializePlatform())
@@ -49,6 +48,7 @@ public static class EosManager
                 return false;
             }
 
+            IsInitialized = true;
             InitializeLogging(Config.LogLevel);
             SetupLoginRefresh();
 

@@ -113,8 +113,7 @@ public partial class Network : Node, ILifecycleHandler
 
 	/// <summary>
 	/// Native is the platform's own backend (Steam); it and EOS are available once their client
-	/// is running. EosManager.IsInitialized is set before the EOS platform starts and stays set when
-	/// it fails, so EOS counts once its platform exists.
+	/// is running; EOS counts once its platform exists.
 	/// </summary>
 	public static bool IsConnectionBackendAvailable(NetworkBackendType backendType) => backendType switch
 	{
