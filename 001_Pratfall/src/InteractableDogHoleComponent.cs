@@ -83,9 +83,9 @@ public partial class InteractableDogHoleComponent : Node, IComponent, ILifecycle
         {
             foreach (var player in PlayerManager.Instance.GetAllPlayer())
             {
-                if (player.IsValid() && player.PlayerProgressionComponent.IsModeUnlocked(ProgressionMode.Progression))
+                if (player.IsValid() && player.PlayerProgressionComponent.IsDifficultyUnlocked(DifficultyLevel))
                 {
-                    // When the flag is set, any valid player having Progression unlocked forces
+                    // When the flag is set, any valid player having DifficultyLevel unlocked forces
                     // the hole back to the locked state, even if GetIsUnlocked returned true.
                     isUnlocked = false;
                     break;
