@@ -13,7 +13,7 @@ public partial class StatsRuntimeBehavior_AteCount : StatsRuntimeBehavior_BoolAc
 
         if (StatsRuntimeComponent.Entity.NetworkComponent.HasAuthority())
         {
-            _accumulated.Value = SavegameManager.CurrentSavegame.DeathByExplosionCount;
+            _accumulated.Value = SavegameManager.CurrentSavegame.AteCount;
         }
     }
 
@@ -25,7 +25,7 @@ public partial class StatsRuntimeBehavior_AteCount : StatsRuntimeBehavior_BoolAc
         {
             // Reloads the saved total rather than zeroing, so a reset never loses the stored
             // count.
-            _accumulated.Value = SavegameManager.CurrentSavegame.DeathByExplosionCount;
+            _accumulated.Value = SavegameManager.CurrentSavegame.AteCount;
         }
     }
 
@@ -33,7 +33,7 @@ public partial class StatsRuntimeBehavior_AteCount : StatsRuntimeBehavior_BoolAc
     {
         if (StatsRuntimeComponent.Entity.NetworkComponent.HasAuthority())
         {
-            SavegameManager.CurrentSavegame.DeathByExplosionCount += value;
+            SavegameManager.CurrentSavegame.AteCount += value;
         }
         
         // Saves before the base adds the value.

@@ -93,6 +93,9 @@ public partial class Savegame
     [MemoryPackOrder(30)]
     public int TotalWormsChasedAway { get; set; }
     
+    [MemoryPackOrder(31)]
+    public int AteCount { get; set; }
+    
     /// <summary>
     /// Call after loading. Deserialized data can leave these collections null, so each null one
     /// becomes an empty instance and callers can add to it without null checks.
