@@ -5,7 +5,8 @@ using Steamworks.Data;
 
 /// <summary>
 /// Caches the achievement list from the first read for the object's lifetime, so later reads
-/// reflect unlocks only through the Steam state objects.
+/// reflect unlocks only through the Steam state objects. The status list is built again after an
+/// unlock or reset made here.
 /// </summary>
 public class SteamAchievementsManager
 {
@@ -23,6 +24,7 @@ public class SteamAchievementsManager
 
             Steamworks.Data.Achievement steamAchievement = new Steamworks.Data.Achievement(achievement.SteamAchievementId);
             var result = steamAchievement.Trigger();
+            _achievements = null;
             // Marks stats dirty so the updater stores them on the next frame.
             SteamUpdater.Instance.SetHasChangesFlag();
 
@@ -143,8 +145,8 @@ public class SteamAchievementsManager
                 return;
             }
 
-            // Built once. Later calls return the same list with the unlock flags captured at the
-            // time it was built.
+            // Built on the first call and again after an unlock or reset; other calls return the
+            // same list.
             if (_achievements == null)
             {
                 ReadAchievements();
@@ -181,6 +183,7 @@ public class SteamAchievementsManager
 
             // The true argument also resets all achievements, not only stats.
             SteamUserStats.ResetAll(true);
+            _achievements = null;
             SteamUpdater.Instance.SetHasChangesFlag();
         }
         catch
