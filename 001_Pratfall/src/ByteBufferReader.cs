@@ -267,8 +267,8 @@ public class ByteBufferReader
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public char ReadChar()
     {
-        // Only one byte is read, so only character codes up to 255 come through.
-        return (char)Buffer.ReadByte();
+        // Reads the two-byte UTF-16 code unit that Write(char) writes.
+        return (char)ReadUInt16();
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]

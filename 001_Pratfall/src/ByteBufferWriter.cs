@@ -169,9 +169,8 @@ public class ByteBufferWriter
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public void Write(char value)
     {
-        // Only the low byte of the UTF-16 code unit is kept; characters above 255 lose their high
-        // byte.
-        Buffer.WriteByte((byte)value);
+        // The whole UTF-16 code unit is written, as a ushort.
+        Write((ushort)value);
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]

@@ -163,5 +163,13 @@ namespace Tests.Networking
             Assert.Equal(2u, writer.Position);
             Assert.Equal((Half)0.333f, ReaderOver(writer).ReadHalf());
         }
+
+        [Fact]
+        public void Char_AboveCode255_ReadsBackEqual()
+        {
+            var writer = new ByteBufferWriter(4);
+            writer.Write('Ω');
+            Assert.Equal('Ω', ReaderOver(writer).ReadChar());
+        }
     }
 }
